@@ -1,0 +1,14 @@
+using UnityEngine;
+using System;
+
+public class attackMonsterFin : EventArgs {
+
+	private bool _isWin;
+	public attackMonsterFin(bool isWin){
+		_isWin = isWin;
+	}
+
+	public bool hveWin{
+		get{ return _isWin; }
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class attbuttonManager : MonoBehaviour {
+
+	public string Stype;
+	public int sID;
+
+}

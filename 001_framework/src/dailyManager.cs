@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class dailyManager : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,166 @@
+/*
+ * Spawns tops at free slots from a fixed list on a timer, lets the player drag them upward, and
+ * drops them once their tuoluoItem reports they are finished. FixedUpdate drives everything in
+ * order: it counts steps and spawns, reads the press, hold or release, and then sweeps the tracked
+ * list. The isHandle flag on each top is shared state. Input sets it while a top is being dragged,
+ * and the sweep leaves every top with it set alone.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+using DG.Tweening;
+
+public class mantuoluoManager : MonoBehaviour {
+    public List<Vector3> positions = new List<Vector3>();
+    public GameObject MTOArray;
+    public GameObject prefbMTO;
+    /// <summary>
+    /// Counted in FixedUpdate steps as beganTime * 50, which equals seconds only at Unity's default
+    /// 0.02 s fixed timestep.
+    /// </summary>
+    public int beganTime = 3;
+
+    public int LifeTime = 4;
+    /// <summary>
+    /// An upward drag beyond this many screen pixels knocks the top out instead of moving it.
+    /// </summary>
+    public int distanceY = 40;
+
+    private List<GameObject> mantouArrays = new List<GameObject>();
+    private int timeCount = 0;
+    private GameObject touchChooseObj = null;
+    /// <summary>
+    /// Holds the screen point where the press began, not a distance.
+    /// </summary>
+    private Vector2 moveDistance = new Vector2(0, 0);
+    // Use this for initialization
+    void Start ()
+    {
+        DOTween.Init(true, true, LogBehaviour.Verbose);
+    }
+
+    void createMOT() {
+        // With distinct positions, fewer tops than slots guarantees randomPosition finds a free
+        // slot.
+        if (mantouArrays.Count >= positions.Count) return;
+        GameObject a = Instantiate(prefbMTO);
+        a.GetComponent<tuoluoItem>().lifeTime = LifeTime;
+        a.transform.SetParent(MTOArray.transform);
+        a.transform.localScale = new Vector3(96,96,1);
+        a.transform.localPosition = randomPosition();
+        a.GetComponent<Animator>().SetTrigger("tuoin");
+        mantouArrays.Add(a);
+    }
+    Vector3 randomPosition()
+    {
+        // A slot counts as free when no tracked top's localPosition equals it, so dragging a top
+        // off its slot frees that slot.
+        List<Vector3> ary = new List<Vector3>();
+        List<Vector3> arytool = new List<Vector3>();
+        foreach (GameObject b in mantouArrays)
+        {
+            arytool.Add(b.transform.localPosition);
+        }
+        foreach (Vector3 a in positions)
+        {
+            if (!arytool.Contains(a))
+            {
+                ary.Add(a);
+            }
+        }
+        // The integer Random.Range excludes its upper bound, so the index runs from 0 to Count-1.
+        Vector3 v = ary[Random.Range(0, ary.Count)];
+        return v;
+    }
+
+    void checkOutTimeEx() {
+        //存放未过期的 陀螺对象
+        List<GameObject> a = new List<GameObject>();
+        // Tops held by a drag are always kept. Other tops are destroyed once endOver is set, and
+        // are given the exit trigger while canendOver is set.
+        foreach (GameObject g in mantouArrays) {
+            if (g.GetComponent<tuoluoItem>().isHandle == false)
+            {
+                if (g.GetComponent<tuoluoItem>().endOver)
+                {
+                    Destroy(g);
+                }
+                else
+                {
+                    if (g.GetComponent<tuoluoItem>().canendOver)
+                    {
+                        g.GetComponent<Animator>().SetTrigger("tuoout");
+                    }
+                    a.Add(g);
+                }
+            }
+            else
+            {
+                a.Add(g);
+            }
+        }
+        mantouArrays.Clear();
+        // A new list is built instead of removing items inside the foreach, which would throw.
+        mantouArrays = a;
+    }
+    void FixedUpdate () {
+		//时间记录；
+        timeCount = timeCount + 1;
+        // With beganTime 3, a top spawns every 150 steps.
+        if (timeCount == beganTime * 50)
+        {
+            timeCount = 0;
+            createMOT();
+        }
+
+        if (Input.GetMouseButtonDown(0))
+        {
+            moveDistance = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+        }
+        else if (Input.GetMouseButton(0))
+        {
+            Vector2 nowPoint = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+
+            // A zero direction makes this a point test for the collider under the pointer.
+            var hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(nowPoint), Vector2.zero);
+            if (hit)
+            {
+                Debug.Log(hit.transform.gameObject.name);
+                touchChooseObj = hit.transform.gameObject;
+
+                // yy is the total drag since the press. At distanceY 40, a 30 px drag moves the
+                // top up, while a 50 px drag fires the exit trigger and clears isHandle so the
+                // sweep can remove it.
+                if (nowPoint.y > moveDistance.y)
+                {
+                    //点击 产生 移动效果;
+                    float yy = nowPoint.y - moveDistance.y;
+                    touchChooseObj.GetComponent<tuoluoItem>().isHandle = true;
+                    Vector3 tt = touchChooseObj.transform.localPosition;
+                    if ((nowPoint.y - moveDistance.y) > distanceY)
+                    {
+                        touchChooseObj.GetComponent<Animator>().SetTrigger("tuoout");
+                        touchChooseObj.GetComponent<tuoluoItem>().isHandle = false;
+                    }
+                    else
+                    {
+                        // Snapping is on, so the target Y is rounded to a whole number.
+                        touchChooseObj.transform.DOLocalMoveY(tt.y + yy, 0.02f, true);
+                    }
+                }
+            }
+        }
+        else if (Input.GetMouseButtonUp(0))
+        {
+            if (touchChooseObj != null)
+            {
+                touchChooseObj.transform.localScale = new Vector3(96, 96, 1);
+                touchChooseObj.GetComponent<Animator>().SetTrigger("backIdle");
+                touchChooseObj.GetComponent<tuoluoItem>().isHandle = false;
+            }
+            moveDistance = new Vector2(0, 0);
+            touchChooseObj = null;
+        }
+        //检查 是否有陀螺过了时间 , 并销毁
+        checkOutTimeEx();
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class warning : MonoBehaviour {
+
+	public void removeSelf(){
+		Destroy(this.gameObject);
+	}
+}
