@@ -4,7 +4,6 @@ using System;
 using UnityEngine.UI;
 using DG.Tweening;
 
-public delegate void EndCompleteHandle (object sender, EventArgs e);
 
 public class EventLayer : MonoBehaviour {
 	public GameObject gbackGroundpic;

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System;
 using DG.Tweening;
 
-public delegate void endCompleteAttack(object sender,attackMonsterFin theEventArgs);
 
 
 public class attackMonsterManager : MonoBehaviour {

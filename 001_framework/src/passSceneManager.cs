@@ -612,7 +612,7 @@ public class passSceneManager : MonoBehaviour
     public void functionGoOut(int place)
     {
         Debug.Log("点击地域" + place);
-        int eventID = GameManager.Instance.checkEventwithBELLATIX(place, "goout");
+        int eventID = GameManager.Instance.checkEventwithDYM(place, "goout");
         if (eventID == -1)
         {
             eventID = GameManager.Instance.checkRubbishWith(place);
