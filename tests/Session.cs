@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
@@ -47,6 +48,55 @@ public abstract class Session : IDisposable
     protected static GameObject Obj(string name) { return GameObject.Find(name); }
 
     protected static string TextOf(string name) { return Obj(name).GetComponent<Text>().text; }
+
+    /// <summary>Plays an event script from the album's event prefab (a scene with no events of its own).</summary>
+    protected EventLayer StartEvent(int id)
+    {
+        if (Find<photoManager>() == null) Do("load photoScene");
+        GameObject ev = Object.Instantiate(Find<photoManager>().preEvent);
+        EventLayer layer = ev.GetComponent<EventLayer>();
+        layer._eventID = id;
+        return layer;
+    }
+
+    /// <summary>Runs frames, pressing what the event's lines wait for, until its fin.</summary>
+    protected void PlayToFin(EventLayer layer, bool winFights = true, Action each = null)
+    {
+        int quiet = 0;
+        for (int frame = 0; layer && frame < 30000; frame++)
+        {
+            Runtime.Frame();
+            if (each != null) each();
+            if (--quiet > 0) continue;
+            attackMonsterManager fight = Find<attackMonsterManager>();
+            Animator sword = fight ? fight.sword.GetComponent<Animator>() : null;
+            if (fight && !fight.endPanel.activeSelf)
+            {
+                if (sword.state == "swing" && sword.speed > 0 && fight.sword.GetComponent<swordCollider>().getMoveType() == (winFights ? "crit" : "miss"))
+                    Do("tap 0 0");
+                continue;
+            }
+            foreach (string c in new[] { "attackMonsterManager.functionEnd", "EventLayer.onClickTextField", "EventLayer.chooseMenuFunction 1",
+                "EventLayer.removeItemPanel", "EventLayer.removepositionPanel" })
+            {
+                if (!Pressable(c)) continue;
+                Do("click " + c);
+                quiet = 40;
+                break;
+            }
+        }
+        Assert.False(layer, "the event did not reach its fin");
+    }
+
+    /// <summary>Whether the button wired to a handler is shown and enabled.</summary>
+    protected static bool Pressable(string handler)
+    {
+        string[] w = handler.Split(' ');
+        int dot = w[0].LastIndexOf('.');
+        System.Type type = typeof(GameManager).Assembly.GetType(w[0].Substring(0, dot));
+        return Runtime.AllObjects().Where(g => g.activeInHierarchy).SelectMany(Runtime.ComponentsOf).OfType<Button>()
+            .Any(b => b.enabled && b.Calls(type, w[0].Substring(dot + 1), w.Length > 1 ? w[1] : null));
+    }
 
     public virtual void Dispose()
     {

@@ -277,7 +277,7 @@ public class EventLayer : MonoBehaviour {
 		}
 		string _fileName=string.Empty;
 		string _threeNum = _nowEvents[3];
-		if (!_threeNum.Contains(string.Empty)) {
+		if (!_threeNum.Equals(string.Empty)) {
 			string _filePath = "music/" + string.Format ("music_{0}", _threeNum);
 			AudioSource _music = geventSound.GetComponent<AudioSource> ();
 			_music.clip = Resources.Load (_filePath, typeof(AudioClip)) as AudioClip;
@@ -384,7 +384,7 @@ public class EventLayer : MonoBehaviour {
 		string outStr = _nowEvents [5];
 		string music = _nowEvents [3];
 
-		if (!music.Contains(string.Empty)) {
+		if (!music.Equals(string.Empty)) {
 			string _filePath = "music/" + string.Format ("music_{0}", music);
 			AudioSource _music = geventSound.GetComponent<AudioSource> ();
 			_music.clip = Resources.Load (_filePath, typeof(AudioClip)) as AudioClip;
@@ -418,7 +418,7 @@ public class EventLayer : MonoBehaviour {
 		string sideStr = _nowEvents [4];//方向
 		string motionStr =  _nowEvents [5];//开始动作
 		string music = _nowEvents [3];
-		if (!music.Contains(string.Empty)) {
+		if (!music.Equals(string.Empty)) {
 			string _filePath = "music/" + string.Format ("music_{0}", music);
 			AudioSource _music = geventSound.GetComponent<AudioSource> ();
 			_music.clip = Resources.Load (_filePath, typeof(AudioClip)) as AudioClip;

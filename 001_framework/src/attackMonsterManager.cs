@@ -91,6 +91,8 @@ public class attackMonsterManager : MonoBehaviour {
 	private float updateTime;
 
 	private GameObject roundObj;
+
+	private bool isWinEnd;
 	
 	private void initData(){
 
@@ -403,6 +405,7 @@ public class attackMonsterManager : MonoBehaviour {
 
 	private void gameEnd(bool isWin){
 
+		isWinEnd = isWin;
 		endPanel.SetActive (true);
 		List<string> endType = new List<string> ();
 		if (isWin) {
@@ -461,7 +464,7 @@ public class attackMonsterManager : MonoBehaviour {
 		Debug.Log ("success");
 
 		if (MonsterAttackEnd != null) {
-			MonsterAttackEnd(this,new attackMonsterFin(true));
+			MonsterAttackEnd(this,new attackMonsterFin(isWinEnd));
 		}
 
 		Destroy (this.gameObject);
