@@ -49,6 +49,25 @@ public abstract class Session : IDisposable
 
     protected static string TextOf(string name) { return Obj(name).GetComponent<Text>().text; }
 
+    /// <summary>A saved playthrough at that year and month (the guide seen; grown up after year 1 month 4),
+    /// continued from the start screen into MainScene.</summary>
+    protected void MainAt(int year, int month, Action<PlayerModel> setup = null)
+    {
+        Profile.playerNormal._year = year;
+        Profile.playerNormal._month = month;
+        Profile.playerNormal._eventArray.Add("2");
+        if (year > 1 || month > 4)
+        {
+            Profile.playerNormal._eventArray.Add("4");
+            Profile.playerNormal._personId = 2;
+        }
+        if (setup != null) setup(Profile);
+        Profile.saveProfile();
+        Do("load startScene", "click startManager.ContinueGameButton", "wait 0.1");
+    }
+
+    protected static EventLayer Playing { get { return Find<EventLayer>(); } }
+
     /// <summary>Plays an event script from the album's event prefab (a scene with no events of its own).</summary>
     protected EventLayer StartEvent(int id)
     {

@@ -58,8 +58,9 @@ public static class Scenes
         startManager m = Manager<startManager>();
         m.warning = Manager<warning>().gameObject;
         Fill(m);
-        Wire(m.newGame, m, "startGameButton");
-        Wire(m.LoadGame, m, "ContinueGameButton");
+        Wire(Child(m.newGame, "start"), m, "startGameButton");
+        Wire(Child(m.LoadGame, "start"), m, "startGameButton");
+        Wire(Child(m.LoadGame, "continue"), m, "ContinueGameButton");
         Wire(Child(m.popPanel, "confirm"), m, "functionToGuide");
         Wire(Child(m.popPanel, "cancel"), m, "functiontoRemovePanel");
         Wire(m.moreGameButton, m, "moregameFunction");
@@ -141,11 +142,14 @@ public static class Scenes
         Wire(Child(m.PreAlert, "close"), alert, "functionRemoveAlert");
         m.AniController = Child(m.gameObject, "AniController");
         m.AniController.AddComponent<ccospassAnimation>();
+        string[] panel = { "weekPanel", "WeekBg" };
         for (int week = 1; week <= 4; week++)
         {
-            Clips(m.AniController, new Clip { Trigger = "week" + week, State = "week" + week, Event = "weekAnimationEnd" });
-            Clips(m.AniController, new Clip { Trigger = "week" + week + "Back", State = "week" + week + "Back", Event = "weekBackAnimationEnd" });
+            Clips(m.AniController, new Clip { Trigger = "week" + week, State = "week" + week, Event = "weekAnimationEnd", Show = panel });
+            Clips(m.AniController, new Clip { Trigger = "week" + week + "Back", State = "week" + week + "Back", Event = "weekBackAnimationEnd", Hide = panel });
         }
+        m.weekPanel = Child(m.AniController, "weekPanel");
+        m.WeekBg = Child(m.AniController, "WeekBg");
         Fill(m);
         GameObject[] weeks = { m.week1, m.week2, m.week3, m.week4 };
         for (int week = 1; week <= 4; week++) Wire(weeks[week - 1], m, "functionWeek", week);

@@ -19,6 +19,8 @@ namespace UnityEngine.StandIn
         public string Next;         // the state that follows
         public bool Loop;
         public Vector3? From, To;   // a looping clip may sweep localPosition between these, there and back
+        public string[] Show;       // objects under the animator that the clip shows when it starts
+        public string[] Hide;       // and those it hides when it ends
     }
 }
 
@@ -70,6 +72,14 @@ namespace UnityEngine
             time = 0;
             ended = false;
             Runtime.Playing(this);
+            SetShown(clip.Show, true);
+        }
+
+        private void SetShown(string[] names, bool shown)
+        {
+            if (names == null) return;
+            foreach (GameObject go in Runtime.AllObjects())
+                if (Array.IndexOf(names, go.name) >= 0 && go.transform.IsChildOf(transform)) go.SetActive(shown);
         }
 
         internal override void OnShown()
@@ -91,6 +101,7 @@ namespace UnityEngine
             }
             if (clip.Loop || ended || time < clip.Length) return;
             ended = true;
+            SetShown(clip.Hide, false);
             if (clip.Event != null) gameObject.SendMessage(clip.Event);
             if (clip.Next != null && current == clip)
             {
