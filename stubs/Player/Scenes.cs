@@ -69,7 +69,7 @@ public static class Scenes
         Wire(m.egameButton, m, "egameFunction");
         Wire(m.Setegameback, m, "egameQuit");
         m.Setegameback.transform.SetParent(m.egameUI.transform);
-        Hide(m.moreGameButton, m.quitGameButton, m.noticeButton, m.egameButton, m.popPanel, m.egameUI);
+        Hide(m.newGame, m.LoadGame, m.moreGameButton, m.quitGameButton, m.noticeButton, m.egameButton, m.popPanel, m.egameUI);
     }
 
     private static void MainScene()
@@ -97,7 +97,7 @@ public static class Scenes
         Wire(seven.quiteButton, seven, "functionQuit");
         foreach (GameObject part in new[] { seven.onlineVisible, seven.quiteButton, seven.popBg })
             part.transform.SetParent(seven.sevenPanel.transform);
-        Hide(seven.textPanel, m.SevenDayManager);
+        Hide(seven.textPanel, seven.sevenPanel, seven.onlineVisible, seven.noConnectObj, m.SevenDayManager);
 
         shensheManager shrine = Child(m.gameObject, "shenshe").AddComponent<shensheManager>();
         m.shenshe = shrine.gameObject;
@@ -108,7 +108,7 @@ public static class Scenes
         Wire(shrine.freeDiamondButton, shrine, "functioncurrency", 1);
         Wire(shrine.buyDiamondButton, shrine, "functioncurrency", 1);
         Wire(Child(shrine.noMoneyAlert, "toStore"), shrine, "functionToStore", 0);
-        Hide(shrine.online, shrine.offLine, m.shenshe);
+        Hide(shrine.online, shrine.offLine, shrine.chestAlert, shrine.noMoneyAlert, m.shenshe);
 
         Fill(m);
         Wire(m.talkButton, m, "functionSay");
@@ -119,7 +119,7 @@ public static class Scenes
         Wire(Child(m.sickPanel, "treat"), m, "fcuntionZhiliao");
         Wire(Child(m.sickPanel, "giveUp"), m, "fucntonFangqi");
         m.sickPanelText.transform.SetParent(m.sickPanel.transform);
-        Hide(m.celebrationPanel, m.giftPanel, m.videoButton, m.sickPanel, m.goStorePanel, m.dianzi, m.SetPanel);
+        Hide(m.celebrationPanel, m.giftPanel, m.videoButton, m.sickPanel, m.goStorePanel, m.dianzi, m.SetPanel, m.talkPanel, m.evolutionPlane);
 
         goldLayerManager gold = Manager<goldLayerManager>();
         gold.cantouchMenu = true;
@@ -155,7 +155,7 @@ public static class Scenes
         for (int week = 1; week <= 4; week++) Wire(weeks[week - 1], m, "functionWeek", week);
         Wire(m.confirmButton.gameObject, m, "functionExecution");
         Wire(m.lastButton.gameObject, m, "functionLastMonth");
-        Hide(m.PreAlert);
+        Hide(m.PreAlert, m.weekPanel, m.WeekBg);
     }
 
     private static void PassScene()
@@ -182,7 +182,7 @@ public static class Scenes
         Wire(Child(m.alertPanel, "cancel"), m, "functionHomeCanel");
         foreach (GameObject part in new[] { m.OutCity, m.OutContry, m.homeButton, m.gooutButton, m.goCountyButton })
             part.transform.SetParent(m.OutLayer.transform);
-        Hide(m.alertPanel, m.gooutButton);
+        Hide(m.alertPanel, m.gooutButton, m.overPlane, m.attButton, m.OutLayer, m.title);
     }
 
     private static void PropertyScene()
@@ -229,7 +229,7 @@ public static class Scenes
         m.popItemCount.transform.SetParent(m.popAlert.transform);
         m.noMoneyObj.transform.SetParent(m.popMAlert.transform);
         m.noDiamondObj.transform.SetParent(m.popMAlert.transform);
-        Hide(m.VIPPanle, m.BuyingIap);
+        Hide(m.VIPPanle, m.BuyingIap, m.popAlert, m.popMAlert);
     }
 
     private static void WareHouse()
@@ -243,6 +243,7 @@ public static class Scenes
         Fill(m);
         Wire(Child(m.popAlert, "close"), m, "functionQuitAlert");
         m.popItemConfirm.transform.SetParent(m.popAlert.transform);
+        Hide(m.popAlert);
     }
 
     private static void PhotoScene()
@@ -264,7 +265,7 @@ public static class Scenes
         Wire(Child(m.CGpanel, "close"), m, "functionDeleteBG");
         Wire(Child(m.popAlert, "close"), m, "functionDeletAlert");
         foreach (GameObject part in new[] { m.buttonSave, m.buttonshare, m.CGBG }) part.transform.SetParent(m.CGpanel.transform);
-        Hide(m.CGpanel, m.popAlert, m.NPCPanel);
+        Hide(m.CGpanel, m.popAlert, m.NPCPanel, m.npc6, m.npc7, m.npc8, m.npc9);
     }
 
     private static void EndScene()
@@ -357,7 +358,7 @@ public static class Scenes
             e.alertTextDetail.transform.SetParent(e.alertTextpanel.transform);
             e.gdialogText.transform.SetParent(e.gTalkPanel.transform);
             e.gpersonNameText.transform.SetParent(e.gTalkPanel.transform);
-            Hide(e.itemPanel, e.alertTextpanel, e.gHeart, e.gWordPanel, e.gCGMask);
+            Hide(e.itemPanel, e.alertTextpanel, e.gHeart, e.gWordPanel, e.gCGMask, e.gdialogButton, e.gTalkPanel, e.gChoose1, e.gChoose2, e.gChoose3, e.gCG, e.gbackGroundpic, e.gsceneName);
         });
     }
 
