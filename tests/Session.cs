@@ -49,6 +49,14 @@ public abstract class Session : IDisposable
 
     protected static string TextOf(string name) { return Obj(name).GetComponent<Text>().text; }
 
+    /// <summary>The text of the named child of the parent's n-th child.</summary>
+    protected static string TextIn(string parent, int n, string child)
+    {
+        foreach (Transform t in Obj(parent).transform.GetChild(n))
+            if (t.gameObject.name == child) return t.gameObject.GetComponent<Text>().text;
+        return null;
+    }
+
     /// <summary>A saved playthrough at that year and month (the guide seen; grown up after year 1 month 4),
     /// continued from the start screen into MainScene.</summary>
     protected void MainAt(int year, int month, Action<PlayerModel> setup = null)
