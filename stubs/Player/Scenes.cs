@@ -297,7 +297,7 @@ public static class Scenes
             go.AddComponent<tuoluoItem>();
             go.AddComponent<BoxCollider2D>();
             Clips(go, new Clip { Trigger = "tuoin", State = "tuoin", Length = 0.5f, Next = "tuo_idle" },
-                new Clip { Trigger = "tuoout", State = "tuo_out", Length = 0.5f });
+                new Clip { Trigger = "tuoout", State = "tuo_out", Length = 0.5f, Hold = true });
         });
         Fill(m);
     }

@@ -13,11 +13,12 @@ namespace UnityEngine.StandIn
     public sealed class Clip
     {
         public string Trigger;      // the trigger that starts it; null for a clip that plays when its object is shown
-        public string State;        // the state's name while it plays
+        public string State;        // the state's name while it plays (a trigger into the state it is in does nothing)
         public float Length = 0.5f;
         public string Event;        // method sent to the object when the clip ends
         public string Next;         // the state that follows
         public bool Loop;
+        public bool Hold;           // the state stays when the clip ends; otherwise it goes to Next or back to the default state
         public Vector3? From, To;   // a looping clip may sweep localPosition between these, there and back
         public string[] Show;       // objects under the animator that the clip shows when it starts
         public string[] Hide;       // and those it hides when it ends
@@ -62,7 +63,7 @@ namespace UnityEngine
         {
             lastTrigger = name;
             Clip clip = clips.Find(c => c.Trigger == name);
-            if (clip != null) Play(clip);
+            if (clip != null && clip.State != state) Play(clip);
         }
 
         private void Play(Clip clip)
@@ -103,12 +104,10 @@ namespace UnityEngine
             ended = true;
             SetShown(clip.Hide, false);
             if (clip.Event != null) gameObject.SendMessage(clip.Event);
-            if (clip.Next != null && current == clip)
-            {
-                Clip next = clips.Find(c => c.State == clip.Next && c != clip);
-                if (next != null) Play(next);
-                else { current = null; state = clip.Next; }
-            }
+            if (clip.Hold || current != clip) return;
+            Clip next = clips.Find(c => c.State == clip.Next && c != clip);
+            if (next != null) Play(next);
+            else { current = null; state = clip.Next ?? string.Empty; }
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
