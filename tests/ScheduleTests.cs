@@ -151,4 +151,32 @@ public class ScheduleTests : Session
         Do("click passSceneManager.functionEndPass", "wait 0.5");
         Assert.Equal("endScene", Runtime.ActiveScene);
     }
+
+    [Fact]
+    public void TheTenthPassLevelsTheCourseUpAndPlaysItsEndEvent()
+    {
+        Schedule(2, 2, p => { p.playerNormal._lastMonthClass.AddRange(new[] { 1, 1, 43, 43 }); p.playerNormal._lastMonthClassReward.AddRange(new[] { 1, 1, 43, 43 }); p.playerNormal._passClassDict[1] = 9; });
+        Do("click choosePassDayManager.functionLastMonth", "click choosePassDayManager.functionExecution", "wait 3.5", "click passSceneManager.functionAtt", "wait 0.1");
+        Assert.Equal(104, Playing._eventID);
+        Assert.Equal(new List<string> { "2", "2", "43", "43" }, Plan);
+        Assert.Equal(new List<int> { 2, 2, 43, 43 }, Profile.playerNormal._lastMonthClassReward);
+        PlayToFin(Playing);
+        Do("wait 1.3");
+        Assert.Equal("咒术课 中级", TextOf("titleText"));
+        Assert.Equal(101, Playing._eventID);
+    }
+
+    [Fact]
+    public void AWeekWithoutTheMoneyPlaysNoMoneyAndChangesNothing()
+    {
+        Schedule(2, 2, p => { p.playerNormal._lastMonthClass.AddRange(new[] { 1, 43, 43, 43 }); p.playerNormal._lastMonthClassReward.AddRange(new[] { 1, 43, 43, 43 }); p.playerNormal._passClassDict[1] = 3; p.playerForever._gold = 50; });
+        Do("click choosePassDayManager.functionLastMonth", "click choosePassDayManager.functionExecution", "wait 1.3");
+        Assert.Equal(103, Playing._eventID);
+        PlayToFin(Playing);
+        Do("wait 2.1");
+        Assert.True(Obj("class_0_2(Clone)") && Obj("attButton"));
+        Assert.Equal(0, Obj("attPlane").transform.childCount);
+        Assert.Equal(50, Profile.playerForever._gold);
+        Assert.Equal(3, Profile.playerNormal._passClassDict[1]);
+    }
 }
