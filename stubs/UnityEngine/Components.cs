@@ -34,7 +34,6 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Pause() { isPlaying = false; }
-        public void Stop() { isPlaying = false; }
     }
 
     public struct AnimatorStateInfo
@@ -144,7 +143,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Behaviour
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
     }
 
     public struct RaycastHit2D

@@ -45,7 +45,6 @@ namespace UnityEngine
         internal bool active = true;
         private readonly RectTransform rect;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -56,7 +55,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return rect; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy
         {
@@ -153,7 +151,6 @@ namespace UnityEngine
     {
         [SerializeField] private bool isEnabled = true;
         public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
-        public bool isActiveAndEnabled { get { return isEnabled && owner.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -177,7 +174,6 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
         public Quaternion localRotation = Quaternion.identity;
 
-        public Transform parent { get { return parentTransform; } set { SetParent(value); } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
@@ -191,18 +187,10 @@ namespace UnityEngine
         public Vector3 position
         {
             get { return parentTransform == null ? localPosition : parentTransform.position + Vector3.Scale(parentTransform.lossyScale, localPosition); }
-            set
-            {
-                if (parentTransform == null) { localPosition = value; return; }
-                Vector3 s = parentTransform.lossyScale;
-                Vector3 d = value - parentTransform.position;
-                localPosition = new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
-            }
         }
 
-        public void SetParent(Transform newParent) { SetParent(newParent, true); }
-
-        public void SetParent(Transform newParent, bool worldPositionStays)
+        // The local values are kept (the engine would keep the world ones; the callers set local ones after).
+        public void SetParent(Transform newParent)
         {
             if (newParent == parentTransform) return;
             bool was = owner.activeInHierarchy;
@@ -228,7 +216,6 @@ namespace UnityEngine
             return false;
         }
 
-        public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
     }
 
     public class RectTransform : Transform

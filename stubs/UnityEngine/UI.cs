@@ -17,7 +17,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
-        public int ListenerCount { get { return listeners.Count; } }
         public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
     }
 }

@@ -14,10 +14,6 @@ namespace UnityEngine
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 zero { get { return new Vector2(0, 0); } }
-        public static Vector2 one { get { return new Vector2(1, 1); } }
-        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-        public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
         public static bool operator ==(Vector2 a, Vector2 b) { return a.Equals(b); }
         public static bool operator !=(Vector2 a, Vector2 b) { return !a.Equals(b); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
@@ -59,15 +55,12 @@ namespace UnityEngine
     public struct Color
     {
         public float r, g, b, a;
-        public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        public static Color white { get { return new Color(1, 1, 1, 1); } }
+        public static Color white { get { return new Color { r = 1, g = 1, b = 1, a = 1 }; } }
     }
 
     public static class Time
     {
         public static float deltaTime { get { return Runtime.FrameTime; } }
-        public static float fixedDeltaTime { get { return Runtime.FrameTime; } }
-        public static float time { get { return (float)Runtime.Now; } }
     }
 
     public static class Random
@@ -75,7 +68,6 @@ namespace UnityEngine
         private static System.Random generator = new System.Random();
         public static void InitState(int seed) { generator = new System.Random(seed); }
         public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
-        public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
     }
 
     public static class Debug
@@ -122,7 +114,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue) { Load(); return strings.TryGetValue(key, out string v) ? v : defaultValue; }
         public static void SetInt(string key, int value) { Load(); strings.Remove(key); ints[key] = value; }
         public static void SetString(string key, string value) { Load(); ints.Remove(key); strings[key] = value ?? string.Empty; }
-        public static void DeleteAll() { Load(); ints.Clear(); strings.Clear(); }
 
         public static void Save()
         {
