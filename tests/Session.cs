@@ -119,10 +119,7 @@ public abstract class Session : IDisposable
     protected static bool Pressable(string handler)
     {
         string[] w = handler.Split(' ');
-        int dot = w[0].LastIndexOf('.');
-        System.Type type = typeof(GameManager).Assembly.GetType(w[0].Substring(0, dot));
-        return Runtime.AllObjects().Where(g => g.activeInHierarchy).SelectMany(Runtime.ComponentsOf).OfType<Button>()
-            .Any(b => b.enabled && b.Calls(type, w[0].Substring(dot + 1), w.Length > 1 ? w[1] : null));
+        return Player.CanClick(w[0], w.Length > 1 ? w[1] : null);
     }
 
     public virtual void Dispose()

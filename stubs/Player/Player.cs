@@ -22,7 +22,7 @@ public sealed class Player : IDisposable
   press NAME [N]            press the Button of the N-th active object of that name
   tap X Y | drag X1 Y1 X2 Y2  the mouse, over frames
   wait SECONDS              run frames
-  load SCENE                load a scene: " + "{0}" + @"
+  load SCENE                load a scene: {0}
   show [NAME]               the active objects with their texts, sprites, animator states, positions
   prefs                     the saved profile
   clock +SECONDS | clock stop | clock start   the time server
@@ -104,22 +104,42 @@ public sealed class Player : IDisposable
 
     private static IEnumerable<GameObject> Active() { return Runtime.AllObjects().Where(go => go.activeInHierarchy); }
 
-    private void Click(string handler, string argument)
+    private static Type GameType(string handler, out string method)
     {
         int dot = handler.LastIndexOf('.');
         if (dot < 0) throw new ArgumentException("click wants TYPE.METHOD");
         Type type = typeof(GameManager).Assembly.GetType(handler.Substring(0, dot));
-        string method = handler.Substring(dot + 1);
         if (type == null) throw new ArgumentException("no game type " + handler.Substring(0, dot));
+        method = handler.Substring(dot + 1);
+        return type;
+    }
+
+    // The buttons wired to the handler in the scene, and among them the one a person can press.
+    private static List<Button> Wired(string handler, string argument, out Button pressable)
+    {
+        Type type = GameType(handler, out string method);
         List<Button> wired = Runtime.AllObjects().SelectMany(go => Runtime.ComponentsOf(go).OfType<Button>())
             .Where(b => b.Calls(type, method, argument)).ToList();
-        if (wired.Count > 0)
+        pressable = wired.FirstOrDefault(b => b.gameObject.activeInHierarchy && b.enabled);
+        return wired;
+    }
+
+    /// <summary>Whether a button wired to the handler is shown and enabled.</summary>
+    public static bool CanClick(string handler, string argument = null)
+    {
+        Wired(handler, argument, out Button button);
+        return button != null;
+    }
+
+    private void Click(string handler, string argument)
+    {
+        if (Wired(handler, argument, out Button button).Count > 0)
         {
-            Button button = wired.FirstOrDefault(b => b.gameObject.activeInHierarchy && b.enabled);
             if (button == null) throw new InvalidOperationException("the button for " + handler + " is not shown or not enabled");
             button.Press();
             return;
         }
+        Type type = GameType(handler, out string method);
         Component target = Active().SelectMany(go => Runtime.ComponentsOf(go)).FirstOrDefault(c => type.IsInstanceOfType(c));
         if (target == null) throw new InvalidOperationException("no active " + type.Name);
         MethodInfo m = type.GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (argument == null ? 0 : 1));
