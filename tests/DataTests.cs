@@ -19,7 +19,8 @@ public class DataTests : Session
     {
         GameManager g = GameManager.Instance;
         loadCsv load = new loadCsv();
-        List<string> events = new List<string> { "0", "2", "3", "4", "5", "6", "8", "9", "10", "11", "21", "22", "49", "50", "51", "52", "111", "112" };
+        List<string> named = new List<string> { "0", "2", "3", "4", "5", "6", "8", "9", "10", "11", "21", "22", "49", "50", "51", "52", "111", "112" };
+        List<string> events = new List<string>();
         foreach (Dictionary<string, string> row in g.allPassReward.Values) events.AddRange(new[] { row["firstEvent"], row["noMoney"], row["endEvent"] });
         events.AddRange(g.allHoliday.Select(r => r["eventID"]));
         events.AddRange(g.allGoOut.Select(r => r["event"]));
@@ -29,7 +30,7 @@ public class DataTests : Session
         events.AddRange(load.readCSVForArray("talk").Select(r => r["eventID"]));
         events.AddRange(load.readCSVForArray("photoStory").Select(r => r["eventID"]));
         events.AddRange(load.readCSVForArray("end").Select(r => r["ID"]));
-        foreach (string id in events.Where(e => e != "-1" && (e != "0" || events.IndexOf(e) == 0)))
+        foreach (string id in named.Concat(events.Where(e => e != "-1" && e != "0")))
             Assert.True(File.Exists(Path.Combine(Scripts, id + ".csv")), "no script for event " + id);
 
         List<int> rewards = Enumerable.Range(1, 47).Concat(new[] { 201, 205, 209, 213, 217, 218 }).ToList();
