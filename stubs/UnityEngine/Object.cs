@@ -140,7 +140,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-        public void SendMessage(string methodName) { owner.SendMessage(methodName); }
 
         // Engine components override this to start what plays when their object is shown.
         internal virtual void OnShown() { }
@@ -158,8 +157,7 @@ namespace UnityEngine
         internal bool awoken, started;
 
         public void Invoke(string methodName, float time) { Runtime.Invoke(this, methodName, time); }
-        public void CancelInvoke() { Runtime.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { Runtime.CancelInvoke(this, methodName); }
+        public void CancelInvoke() { Runtime.CancelInvoke(this); }
         public Coroutine StartCoroutine(IEnumerator routine) { return Runtime.StartCoroutine(this, routine); }
         public void StopCoroutine(Coroutine routine) { Runtime.StopCoroutine(routine); }
         public void StopCoroutine(IEnumerator routine) { Runtime.StopCoroutine(this, routine); }

@@ -224,9 +224,9 @@ namespace UnityEngine.StandIn
             invokes.Add(new Invocation { owner = owner, method = method, due = Now + Math.Max(0, time) - 1e-9, seq = sequence++ });
         }
 
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        internal static void CancelInvoke(MonoBehaviour owner)
         {
-            invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
+            invokes.RemoveAll(i => i.owner == (object)owner);
         }
 
         private static void RunInvokes()
