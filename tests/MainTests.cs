@@ -93,17 +93,19 @@ public class MainTests : Session
     public void MenuSettingsAttentionAndBackToStart()
     {
         MainAt(2, 2);
+        Assert.Null(Obj("musicOn"));
         Do("click mainManager.mainButtonFunction", "wait 0.5");
-        Assert.Equal("mainBtnDead", Obj("leftMenu4").GetComponent<Animator>().lastTrigger);
+        Assert.Null(Obj("leftMenu4"));
+        Assert.False(Pressable("mainManager.functionStore"));
         Do("click mainManager.mainButtonFunction", "wait 0.5");
-        Assert.Equal("mainBtnBorn", Obj("leftMenu4").GetComponent<Animator>().lastTrigger);
+        Assert.True(Pressable("mainManager.functionStore"));
         Do("click mainManager.functionBack");
-        Assert.True(Obj("SetPanel") && Obj("SetUP"));
+        Assert.True(Obj("SetPanel") && Obj("SetUP") && Obj("musicOn"));
         Do("click mainManager.functionBooking");
         Assert.True(Obj("setBooking") && Obj("bookingUnlck"));
         Do("click mainManager.SetPanelQuit", "wait 0.5");
         Assert.Null(Obj("SetPanel"));
-        Do("click mainManager.fuctionBackMain");
+        Do("click mainManager.functionBack", "click mainManager.fuctionBackMain");
         Assert.Equal("startScene", Runtime.ActiveScene);
     }
 

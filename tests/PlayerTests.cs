@@ -17,6 +17,16 @@ public class PlayerTests : Session
     }
 
     [Fact]
+    public void APressBeneathAPlayingEventIsRefused()
+    {
+        MainAt(1, 4);
+        P.Execute("click mainManager.functionStore");
+        Assert.Contains("error: the button for mainManager.functionStore is not shown, not enabled or under a playing event", Log.ToString());
+        Do("wait 1", "click EventLayer.onClickTextField");
+        Assert.Equal("MainScene", Runtime.ActiveScene);
+    }
+
+    [Fact]
     public void AWrongCommandIsReportedAndAGameExceptionPrintedWhileTheSessionGoesOn()
     {
         P.Execute("jump 3");

@@ -107,7 +107,10 @@ public class ScreenTests : Session
         Assert.Null(Obj("BuyingIap"));
         Assert.Contains("[platform] Purchase 2: declined", Log.ToString());
         Assert.Equal(10, Profile.playerForever._diamond);
-        Do("click stroeManager.functionVipPanel");
+        P.Execute("click stroeManager.buyPurchase 2");
+        Assert.Contains("error: no button is wired to stroeManager.buyPurchase 2", Log.ToString());
+        Assert.Equal(10, Profile.playerForever._diamond);
+        Do("click stroeManager.functionButton 3", "click stroeManager.functionVipPanel");
         Assert.True(Obj("VIPPanle"));
         Do("click stroeManager.functionDeletPanel");
         Assert.Null(Obj("VIPPanle"));
@@ -129,6 +132,19 @@ public class ScreenTests : Session
     {
         Runtime.Later(() => Find<stroeManager>().buyPurchase(id.ToString()));
         return null;
+    }
+
+    [Fact]
+    public void StoreWarehouseAndAlbumInOneSessionEachListTheirOwn()
+    {
+        MainAt(2, 2, p => p.playerForever._CGArray.Add("1"));
+        Do("click mainManager.functionStore", "wait 0.1", "press storeButton 1", "click stroeManager.functionButton 4", "wait 0.1",
+            "click mainManager.functionCangku", "wait 0.1");
+        Assert.Equal("x1", TextIn("itemContent", 0, "visbText"));
+        Do("click wareHouseManager.functionButton 3", "wait 0.1", "click mainManager.functionStore", "wait 0.1");
+        Assert.Equal("元气丹", TextIn("itemContent", 0, "titleObj"));
+        Do("load photoScene", "click photoManager.functionButton 1", "wait 0.1", "press preButton 1");
+        Assert.Equal("cg/cg_1", Obj("CGBG").GetComponent<Image>().sprite.name);
     }
 
     [Fact]
@@ -165,7 +181,8 @@ public class ScreenTests : Session
         Do("click photoManager.functionButton 0", "click photoManager.functionToOpenNPC 6", "wait 0.1", "press preNPCButton", "wait 1.5");
         Assert.Equal(131, Playing._eventID);
         Assert.True(Obj("playerModel_6(Clone)"));
-        Do("click photoManager.functionChooseSex 2", "wait 0.1");
+        PlayToFin(Playing);
+        Do("click photoManager.initSexPhoto", "click photoManager.functionChooseSex 2", "wait 0.1");
         Assert.Equal("startScene", Runtime.ActiveScene);
     }
 

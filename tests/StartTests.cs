@@ -77,10 +77,11 @@ public class StartTests : Session
         Assert.True(Obj("egameUI"));
         Do("click startManager.egameQuit");
         Assert.Null(Obj("egameUI"));
-        MainAt(2, 2);
-        Do("click mainManager.functionEgg", "click mainManager.funcitonWechatShare", "load propertyScene");
+        MainAt(2, 2, p => p.playerForever._CGArray.Add("1"));
+        Do("click mainManager.functionBack", "click mainManager.functionEgg", "click mainManager.funcitonWechatShare", "load propertyScene");
         for (int i = 0; i < 15; i++) Do("click protertyManager.functionEgg");
-        Do("load photoScene", "click photoManager.functionSavePicture", "click photoManager.functionSharPicture");
+        Do("load photoScene", "click photoManager.functionButton 1", "wait 0.1", "press preButton 1");
+        Do("click photoManager.functionSavePicture", "click photoManager.functionSharPicture");
         string log = Log.ToString();
         foreach (string call in new[] { "ShowMoreGame", "ShowAnnouncement", "ShareText", "IsavePicture", "Share" })
             Assert.Contains("[platform] " + call, log);

@@ -47,7 +47,10 @@ public class WidgetTests : Session
         Do("load taskList");
         Assert.Equal(new Vector2(0, 1200), ((RectTransform)Obj("Content").transform).sizeDelta);
         Do("load workPlan", "wait 0.1");
-        Assert.Equal(8, Runtime.AllObjects().Count(g => g.name == "PreClass(Clone)"));
+        Assert.Equal(8, Obj("classPlan").GetComponent<workPlanManager>().ItemArray.transform.childCount);
+        Assert.Equal(6, Obj("workPlan").GetComponent<workPlanManager>().ItemArray.transform.childCount);
+        Do("click workPlanManager.delete", "click workPlanManager.delete");
+        Assert.Null(Obj("touchScreen"));
         Do("load adGift", "wait 0.1");
         Assert.True(Obj("guanggao"));
         Do("platform openADGift no", "wait 0.1");

@@ -18,12 +18,12 @@ using UnityEngine.UI;
 public sealed class Player : IDisposable
 {
     public const string Help = @"commands:
-  click TYPE.METHOD [ARG]   press the scene button wired to that handler (or call it on the active TYPE)
+  click TYPE.METHOD [ARG]   press the shown, enabled scene button wired to that handler
   press NAME [N]            press the Button of the N-th active object of that name
   tap X Y | drag X1 Y1 X2 Y2  the mouse, over frames
   wait SECONDS              run frames
   load SCENE                load a scene: {0}
-  show [NAME]               the active objects with their texts, sprites, animator states, positions
+  show [NAME]               the active objects with their texts, sprites, animator states, places, sizes, turns
   prefs                     the saved profile
   clock +SECONDS | clock stop | clock start   the time server
   platform QUESTION yes|no  what the platform wrapper answers
@@ -120,32 +120,34 @@ public sealed class Player : IDisposable
         Type type = GameType(handler, out string method);
         List<Button> wired = Runtime.AllObjects().SelectMany(go => Runtime.ComponentsOf(go).OfType<Button>())
             .Where(b => b.Calls(type, method, argument)).ToList();
-        pressable = wired.FirstOrDefault(b => b.gameObject.activeInHierarchy && b.enabled);
+        pressable = wired.FirstOrDefault(b => b.gameObject.activeInHierarchy && b.enabled && !Covered(b.gameObject));
         return wired;
     }
 
-    /// <summary>Whether a button wired to the handler is shown and enabled.</summary>
+    /// <summary>Whether a button wired to the handler is shown, enabled and not under a playing event.</summary>
     public static bool CanClick(string handler, string argument = null)
     {
         Wired(handler, argument, out Button button);
         return button != null;
     }
 
+    // A playing event's full-screen background takes the touches meant for what lies beneath it,
+    // the scene and whatever came before it; what it opens above itself (a fight) stays pressable.
+    private static bool Covered(GameObject go)
+    {
+        List<GameObject> roots = Runtime.Roots.ToList();
+        int at = roots.FindIndex(r => go.transform.IsChildOf(r.transform));
+        for (int i = at + 1; i < roots.Count; i++)
+            if (roots[i].activeInHierarchy && roots[i].GetComponent<EventLayer>() != null) return true;
+        return false;
+    }
+
     private void Click(string handler, string argument)
     {
-        if (Wired(handler, argument, out Button button).Count > 0)
-        {
-            if (button == null) throw new InvalidOperationException("the button for " + handler + " is not shown or not enabled");
-            button.Press();
-            return;
-        }
-        Type type = GameType(handler, out string method);
-        Component target = Active().SelectMany(go => Runtime.ComponentsOf(go)).FirstOrDefault(c => type.IsInstanceOfType(c));
-        if (target == null) throw new InvalidOperationException("no active " + type.Name);
-        MethodInfo m = type.GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (argument == null ? 0 : 1));
-        if (m == null) throw new ArgumentException("no public " + handler + " taking " + (argument == null ? "nothing" : "one argument"));
-        object[] args = argument == null ? null : new[] { Convert.ChangeType(argument, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
-        Runtime.Call(target, m, args);
+        if (Wired(handler, argument, out Button button).Count == 0)
+            throw new InvalidOperationException("no button is wired to " + handler + (argument == null ? string.Empty : " " + argument));
+        if (button == null) throw new InvalidOperationException("the button for " + handler + " is not shown, not enabled or under a playing event");
+        button.Press();
     }
 
     private void Press(string name, int nth)
@@ -155,6 +157,7 @@ public sealed class Player : IDisposable
         if (buttons.Count < nth) throw new InvalidOperationException("no active button " + name + (nth > 1 ? " #" + nth : string.Empty));
         Button button = buttons[nth - 1];
         if (!button.enabled) throw new InvalidOperationException("the button " + name + " is not enabled");
+        if (Covered(button.gameObject)) throw new InvalidOperationException("the button " + name + " is under a playing event");
         button.Press();
     }
 
@@ -191,7 +194,8 @@ public sealed class Player : IDisposable
     /// <summary>The renderer's stand-in: the active objects as a tree.</summary>
     public void Show(string name)
     {
-        Out.WriteLine("scene " + Runtime.ActiveScene + ", t=" + Runtime.Now.ToString("0.00", CultureInfo.InvariantCulture) + "s");
+        string volume = Scenes.Mixer.GetFloat("VolumeMaster", out float v) ? ", VolumeMaster " + v.ToString(CultureInfo.InvariantCulture) : string.Empty;
+        Out.WriteLine("scene " + Runtime.ActiveScene + ", t=" + Runtime.Now.ToString("0.00", CultureInfo.InvariantCulture) + "s" + volume);
         foreach (GameObject root in Runtime.Roots)
             ShowTree(root, 0, name);
     }
@@ -219,6 +223,10 @@ public sealed class Player : IDisposable
         }
         Vector3 p = go.transform.position;
         if (p != Vector3.zero) s.Append(" at " + p);
+        RectTransform rect = (RectTransform)go.transform;
+        if (rect.sizeDelta != new Vector2(100, 100)) s.Append(" size " + rect.sizeDelta);
+        Quaternion r = rect.localRotation;
+        if (r.x != 0 || r.y != 0 || r.z != 0) s.Append(" turned " + r);
         return s.ToString();
     }
 

@@ -3,7 +3,8 @@
 // scene's managers, the prefabs and Resources paths the code instantiates, the sizes of the arrays
 // the code indexes, the objects found by name, the objects that start hidden, the buttons whose
 // OnClick is wired in the Inspector, the animator clips that end in an animation event, and values
-// set in the Inspector. Every other field a manager reads is filled with a blank child object.
+// set in the Inspector. Every other field a manager reads is filled with a blank child object,
+// put inside the panel that shows it. Each scene builds its own prefabs.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -28,10 +29,11 @@ public static class Scenes
 
     public static void Build(string scene)
     {
+        prefabs.Clear();
         switch (scene.ToLowerInvariant())
         {
             case "startscene": StartScene(); break;
-            case "guidescene": Music(100); Fill(Manager<beganManager>()); break;
+            case "guidescene": GuideScene(); break;
             case "mainscene": MainScene(); break;
             case "choosepassday": ChoosePassDay(); break;
             case "passscene": PassScene(); break;
@@ -56,11 +58,15 @@ public static class Scenes
     {
         Music(100);
         startManager m = Manager<startManager>();
-        m.warning = Manager<warning>().gameObject;
+        warning notice = Manager<warning>();
+        m.warning = notice.gameObject;
+        Wire(Child(m.warning, "close"), notice, "removeSelf");
         Fill(m);
         Wire(Child(m.newGame, "start"), m, "startGameButton");
         Wire(Child(m.LoadGame, "start"), m, "startGameButton");
         Wire(Child(m.LoadGame, "continue"), m, "ContinueGameButton");
+        Wire(Child(m.gameObject, "memory"), m, "memoryGameButton");
+        Wire(Child(m.gameObject, "music"), m, "VolumeMasters");
         Wire(Child(m.popPanel, "confirm"), m, "functionToGuide");
         Wire(Child(m.popPanel, "cancel"), m, "functiontoRemovePanel");
         Wire(m.moreGameButton, m, "moregameFunction");
@@ -68,8 +74,17 @@ public static class Scenes
         Wire(m.noticeButton, m, "noticeFunction");
         Wire(m.egameButton, m, "egameFunction");
         Wire(m.Setegameback, m, "egameQuit");
-        m.Setegameback.transform.SetParent(m.egameUI.transform);
+        In(m.egameUI, m.SetegameUIBg, m.SetegameBg, m.SetegameTitle, m.Setegameback);
+        In(m.popPanel, m.popBG);
         Hide(m.newGame, m.LoadGame, m.moreGameButton, m.quitGameButton, m.noticeButton, m.egameButton, m.popPanel, m.egameUI);
+    }
+
+    private static void GuideScene()
+    {
+        Music(100);
+        beganManager m = Manager<beganManager>();
+        Fill(m);
+        Wire(Child(m.gameObject, "start"), m, "startGameButton");
     }
 
     private static void MainScene()
@@ -79,6 +94,17 @@ public static class Scenes
         m.PrefabEvent = EventPrefab();
         m.leftMenuArray = Objs(m, "leftMenu", 4);
         m.rightMenuArray = Objs(m, "rightMenu", 4);
+        // each menu slot holds its button; the slots come and go as the menu opens and closes
+        string[] left = { "functionState", "functionChoosePassDay", "functionCangku", "functionStore" };
+        string[] right = { "functionShengshe", "functionLibao", "functionDengLU", "functionBack" };
+        for (int i = 0; i < 4; i++)
+        {
+            MenuSlot(m.leftMenuArray[i]);
+            MenuSlot(m.rightMenuArray[i]);
+            Wire(Child(m.leftMenuArray[i], left[i]), m, left[i]);
+            if (i != 2) Wire(Child(m.rightMenuArray[i], right[i]), m, right[i]);
+        }
+        m.dailyButton = Child(m.rightMenuArray[2], "dailyButton");
         m.evolutionPlane = Child(m.gameObject, "evolutionPlane");
         m.evolutionPlane.AddComponent<evolution>();
         Clips(m.evolutionPlane, new Clip { State = "evolution", Length = 3f, Event = "endAnimation" });
@@ -95,8 +121,15 @@ public static class Scenes
         Wire(seven.gift1, seven, "functionDayes", 2);
         Wire(seven.gift2, seven, "functionDayes", 7);
         Wire(seven.quiteButton, seven, "functionQuit");
-        foreach (GameObject part in new[] { seven.onlineVisible, seven.quiteButton, seven.popBg })
-            part.transform.SetParent(seven.sevenPanel.transform);
+        Wire(Child(seven.textPanel, "close"), seven, "functionRemoveText");
+        In(seven.onlineVisible, seven.lineArray);
+        In(seven.onlineVisible, seven.buttonsArray);
+        In(seven.onlineVisible, seven.getArray);
+        In(seven.onlineVisible, seven.texiao);
+        In(seven.onlineVisible, seven.gift1, seven.gift2, seven.diamond2, seven.diamond7);
+        In(seven.textPanel, seven.textBG, seven.textPanelText);
+        In(seven.sevenPanel, seven.popBg, seven.quiteButton, seven.onlineVisible, seven.noConnectObj, seven.textPanel);
+        Hide(seven.texiao);
         Hide(seven.textPanel, seven.sevenPanel, seven.onlineVisible, seven.noConnectObj, m.SevenDayManager);
 
         shensheManager shrine = Child(m.gameObject, "shenshe").AddComponent<shensheManager>();
@@ -108,9 +141,17 @@ public static class Scenes
         Wire(shrine.freeDiamondButton, shrine, "functioncurrency", 1);
         Wire(shrine.buyDiamondButton, shrine, "functioncurrency", 1);
         Wire(Child(shrine.noMoneyAlert, "toStore"), shrine, "functionToStore", 0);
+        Wire(Child(shrine.noMoneyAlert, "close"), shrine, "closeNomoney");
+        Wire(Child(shrine.chestAlert, "close"), shrine, "closeAlert");
+        Wire(Child(shrine.gameObject, "close"), m, "functionShensheDelete");
+        In(shrine.online, shrine.freeGoldButton, shrine.buyGoldButton, shrine.freeDiamondButton, shrine.buyDiamondButton,
+            shrine.goldButtonText, shrine.diamondButtonText, shrine.goldFreeAlert, shrine.diamondFreeAlert);
+        In(shrine.chestAlert, shrine.chestBg, shrine.chestObj, shrine.chestNum);
+        In(shrine.noMoneyAlert, shrine.noMoneyBg, shrine.noGold, shrine.noDiamond);
         Hide(shrine.online, shrine.offLine, shrine.chestAlert, shrine.noMoneyAlert, m.shenshe);
 
         Fill(m);
+        Wire(m.mainButton, m, "mainButtonFunction");
         Wire(m.talkButton, m, "functionSay");
         for (int topic = 1; topic <= 3; topic++) Wire(Child(m.talkPanel, "topic" + topic), m, "choosButtonSay", topic);
         Wire(m.videoButton, m, "functionVideo");
@@ -118,12 +159,28 @@ public static class Scenes
         Wire(m.yigui, m, "functionzhuangban");
         Wire(Child(m.sickPanel, "treat"), m, "fcuntionZhiliao");
         Wire(Child(m.sickPanel, "giveUp"), m, "fucntonFangqi");
-        m.sickPanelText.transform.SetParent(m.sickPanel.transform);
+        Wire(Child(m.goStorePanel, "toStore"), m, "functionStore");
+        Wire(Child(m.goStorePanel, "cancel"), m, "functionStoreCancel");
+        Wire(Child(m.giftPanel, "close"), m, "fucntionQuitLibao");
+        In(m.sickPanel, m.sickPanelText);
+        In(m.celebrationPanel, m.celebrationBG);
+        In(m.giftPanel, m.giftBg);
+        // the settings: the settings page and the attention page
+        GameObject booking = Child(m.SetUP, "booking");
+        Wire(booking, m, "functionBooking");
+        In(booking, m.bookingANI);
+        Wire(m.musicOn, m, "VolumeMasters");
+        Wire(m.musicOff, m, "VolumeMasters");
+        Wire(m.wechatshare, m, "funcitonWechatShare");
+        Wire(Child(m.SetUP, "exchange"), m, "functionEgg");
+        Wire(Child(m.SetUP, "backToStart"), m, "fuctionBackMain");
+        In(m.SetUP, m.musicOn, m.musicOff, m.wechatshare);
+        In(m.setBooking, m.bookingUnlck, m.bookingLock);
+        In(m.SetPanel, m.SetBg, m.SetUP, m.setBooking);
+        Wire(Child(m.SetPanel, "close"), m, "SetPanelQuit");
         Hide(m.celebrationPanel, m.giftPanel, m.videoButton, m.sickPanel, m.goStorePanel, m.dianzi, m.SetPanel, m.talkPanel, m.evolutionPlane);
 
-        goldLayerManager gold = Manager<goldLayerManager>();
-        gold.cantouchMenu = true;
-        Fill(gold);
+        Gold(true);
     }
 
     private static void ChoosePassDay()
@@ -155,6 +212,9 @@ public static class Scenes
         for (int week = 1; week <= 4; week++) Wire(weeks[week - 1], m, "functionWeek", week);
         Wire(m.confirmButton.gameObject, m, "functionExecution");
         Wire(m.lastButton.gameObject, m, "functionLastMonth");
+        Wire(Child(m.weekPanel, "back"), m, "functionBackChoosSubject");
+        Wire(Child(m.gameObject, "cancel"), m, "functionCancel");
+        In(m.PreAlert, m.preAlertBg);
         Hide(m.PreAlert, m.weekPanel, m.WeekBg);
     }
 
@@ -180,8 +240,10 @@ public static class Scenes
         Wire(m.goCountyButton, m, "functionContry");
         Wire(Child(m.alertPanel, "confirm"), m, "functionHomeComfirm");
         Wire(Child(m.alertPanel, "cancel"), m, "functionHomeCanel");
-        foreach (GameObject part in new[] { m.OutCity, m.OutContry, m.homeButton, m.gooutButton, m.goCountyButton })
-            part.transform.SetParent(m.OutLayer.transform);
+        In(m.OutLayer, m.OutCity, m.OutContry, m.homeButton, m.gooutButton, m.goCountyButton);
+        In(m.title, m.titleSPs, m.titleText);
+        In(m.alertPanel, m.alertBG);
+        In(m.overPlane, m.overBg);
         Hide(m.alertPanel, m.gooutButton, m.overPlane, m.attButton, m.OutLayer, m.title);
     }
 
@@ -194,7 +256,9 @@ public static class Scenes
         m.chaArray = new List<GameObject>(Objs(m, "cha", 6));
         m.heartArray = Comps<Text>(m, "heart", 6);
         Fill(m);
-        m.gPosition.transform.SetParent(m.gPostionOBJ.transform);
+        In(m.gPostionOBJ, m.gPosition);
+        Wire(Child(m.gameObject, "back"), m, "functionBack");
+        Wire(Child(m.gameObject, "egg"), m, "functionEgg");
     }
 
     private static void ClothesScene()
@@ -208,7 +272,13 @@ public static class Scenes
         Wire(m.popExchange, m, "functionExchange");
         Wire(m.popCancel, m, "functionRemoveALert");
         Wire(Child(m.sizeAlert, "close"), m, "functionRemoveSizeAlert");
-        foreach (GameObject part in new[] { m.poptext, m.popBuy, m.popExchange, m.popCancel }) part.transform.SetParent(m.popPanel.transform);
+        Wire(m.buttonOBJ, m, "functionButton");
+        Wire(Child(m.gameObject, "back"), m, "functionToMain");
+        In(m.popBuy, m.popBuyText.gameObject);
+        In(m.popExchange, m.popExchangeText.gameObject);
+        In(m.popPanel, m.popBg, m.poptext, m.popBuy, m.popExchange, m.popCancel);
+        In(m.sizeAlert, m.sizeBg);
+        Gold(false);
         Hide(m.popPanel, m.sizeAlert);
     }
 
@@ -225,10 +295,21 @@ public static class Scenes
         Wire(Child(m.popMAlert, "close"), m, "functionDeletPopMAlert");
         Wire(Child(m.noMoneyObj, "toCoinShop"), m, "functonToWichButton", 1);
         Wire(Child(m.noDiamondObj, "toDiamondShop"), m, "functonToWichButton", 2);
-        m.popItemSprite.transform.SetParent(m.popAlert.transform);
-        m.popItemCount.transform.SetParent(m.popAlert.transform);
-        m.noMoneyObj.transform.SetParent(m.popMAlert.transform);
-        m.noDiamondObj.transform.SetParent(m.popMAlert.transform);
+        for (int i = 0; i < 4; i++)
+        {
+            Wire(m.buttons[i], m, "functionButton", i);
+            In(m.buttons[i], m.sheetText[i], m.sheetMaskText[i]);
+        }
+        Wire(Child(m.gameObject, "back"), m, "functionButton", 4);
+        Wire(m.IAPButton, m, "functionVipPanel");
+        Wire(Child(m.VIPPanle, "close"), m, "functionDeletPanel");
+        Wire(Child(m.activatyVIPPanel, "vip7days"), m, "functionVipIap", 1);
+        Wire(Child(m.activatyVIPPanel, "vip30days"), m, "functionVipIap", 2);
+        Wire(Child(m.activatyVIPPanel, "close"), m, "functionQuitVip");
+        In(m.VIPPanle, m.vipdaysText.gameObject, m.activatyVIPPanel);
+        In(m.popAlert, m.popbg, m.popItemSprite, m.popItemCount);
+        In(m.popMAlert, m.popMbg, m.noMoneyObj, m.noDiamondObj);
+        Gold(false);
         Hide(m.VIPPanle, m.BuyingIap, m.popAlert, m.popMAlert);
     }
 
@@ -242,7 +323,13 @@ public static class Scenes
         m.buttons = Objs(m, "sheet", 3);
         Fill(m);
         Wire(Child(m.popAlert, "close"), m, "functionQuitAlert");
-        m.popItemConfirm.transform.SetParent(m.popAlert.transform);
+        for (int i = 0; i < 3; i++)
+        {
+            Wire(m.buttons[i], m, "functionButton", i);
+            In(m.buttons[i], m.sheetMaskText[i]);
+        }
+        Wire(Child(m.gameObject, "back"), m, "functionButton", 3);
+        In(m.popAlert, m.popsss, m.popBG, m.popItemSprite, m.popItemDetail, m.popItemName, m.popItemConfirm, m.popBG2, m.attArray);
         Hide(m.popAlert);
     }
 
@@ -264,7 +351,23 @@ public static class Scenes
         Wire(Child(m.NPCPanel, "close"), m, "functondeletNPC");
         Wire(Child(m.CGpanel, "close"), m, "functionDeleteBG");
         Wire(Child(m.popAlert, "close"), m, "functionDeletAlert");
-        foreach (GameObject part in new[] { m.buttonSave, m.buttonshare, m.CGBG }) part.transform.SetParent(m.CGpanel.transform);
+        // the sides (male, female, back to start) and, once a side is chosen, the tabs (NPC stories, CGs, endings, back)
+        for (int i = 0; i < 3; i++)
+        {
+            Wire(m.buttons[i], m, "functionChooseSex", i);
+            In(m.buttons[i], m.sheetText[i], m.sheetMaskText[i]);
+            Wire(m.buttons2[i], m, "functionButton", i);
+            In(m.buttons2[i], m.sheetMaskText2[i]);
+        }
+        In(m.buttonParent, m.buttons);
+        In(m.buttonSecondParent, m.buttons2);
+        Wire(Child(m.buttonSecondParent, "back"), m, "functionButton", 3);
+        Wire(Child(m.buttonSecondParent, "sides"), m, "initSexPhoto");
+        Wire(m.buttonSave, m, "functionSavePicture");
+        Wire(m.buttonshare, m, "functionSharPicture");
+        In(m.CGpanel, m.buttonSave, m.buttonshare, m.CGBG);
+        In(m.NPCPanel, m.NPCContent, m.NPCBG, m.npc6, m.npc7, m.npc8, m.npc9);
+        In(m.popAlert, m.popBg, m.popText);
         Hide(m.CGpanel, m.popAlert, m.NPCPanel, m.npc6, m.npc7, m.npc8, m.npc9);
     }
 
@@ -275,6 +378,7 @@ public static class Scenes
         m.PrefabEvent = EventPrefab();
         Fill(m);
         Wire(Child(m.popPanel, "toStart"), m, "functionToBegan");
+        In(m.popPanel, m.popBg);
         Hide(m.popPanel);
     }
 
@@ -311,10 +415,15 @@ public static class Scenes
 
     private static void WorkPlan()
     {
-        workPlanManager m = Manager<workPlanManager>();
-        m.isClassOrWokt = true;
-        m.prefMenu = ClassPrefab();
-        Fill(m);
+        // both grids: the classes and the work
+        foreach (bool classes in new[] { true, false })
+        {
+            workPlanManager m = Manager<workPlanManager>(classes ? "classPlan" : "workPlan");
+            m.isClassOrWokt = classes;
+            m.prefMenu = ClassPrefab();
+            Fill(m);
+            Wire(m.touchScreen, m, "delete");
+        }
     }
 
     // ------------------------------------------------------------------ prefabs
@@ -354,10 +463,10 @@ public static class Scenes
             Wire(e.gdialogButton, e, "onClickTextField");
             Wire(Child(e.itemPanel, "close"), e, "removeItemPanel");
             Wire(Child(e.alertTextpanel, "close"), e, "removepositionPanel");
-            e.itemImageNum.transform.SetParent(e.itemPanel.transform);
-            e.alertTextDetail.transform.SetParent(e.alertTextpanel.transform);
-            e.gdialogText.transform.SetParent(e.gTalkPanel.transform);
-            e.gpersonNameText.transform.SetParent(e.gTalkPanel.transform);
+            In(e.itemPanel, e.itemBg, e.itemImage, e.itemImageNum);
+            In(e.alertTextpanel, e.alertTextBg, e.alertTextDetail);
+            In(e.gTalkPanel, e.gdialogText, e.gpersonNameText);
+            In(e.gWordPanel, e.gWordsArea);
             Hide(e.itemPanel, e.alertTextpanel, e.gHeart, e.gWordPanel, e.gCGMask, e.gdialogButton, e.gTalkPanel, e.gChoose1, e.gChoose2, e.gChoose3, e.gCG, e.gbackGroundpic, e.gsceneName);
         });
     }
@@ -401,6 +510,7 @@ public static class Scenes
             Child(go, "attackMonsterCamera").AddComponent<ShakeCamera>();
             Fill(a);
             Wire(a.endPanel, a, "functionEnd");
+            In(a.endPanel, a.endBg, a.endSPriteIcon, a.endNumText, a.endItemObj, a.endMoney);
             Hide(a.endPanel);
         });
     }
@@ -423,6 +533,27 @@ public static class Scenes
         source.clip = new AudioClip { name = "music/music_" + id };
         source.loop = true;
         source.Play();
+    }
+
+    private static void Gold(bool canTouchMenu)
+    {
+        goldLayerManager gold = Manager<goldLayerManager>();
+        gold.cantouchMenu = canTouchMenu;
+        Fill(gold);
+    }
+
+    // A slot of the main menu: it comes in and goes out with the menu.
+    private static void MenuSlot(GameObject slot)
+    {
+        string[] self = { slot.name };
+        Clips(slot, new Clip { Trigger = "mainBtnBorn", State = "mainBtnBorn", Length = 0.2f, Show = self },
+            new Clip { Trigger = "mainBtnDead", State = "mainBtnDead", Length = 0.2f, Hide = self });
+    }
+
+    /// <summary>Puts the parts inside the panel that shows them.</summary>
+    private static void In(GameObject panel, params GameObject[] parts)
+    {
+        foreach (GameObject part in parts) part.transform.SetParent(panel.transform);
     }
 
     private static T Manager<T>(string name = null) where T : Component

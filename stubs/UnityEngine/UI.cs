@@ -37,9 +37,11 @@ namespace UnityEngine.UI
         public void SetNativeSize() { }
     }
 
+    /// <summary>As the engine's, a text set to null reads back empty.</summary>
     public class Text : Graphic
     {
-        public string text = string.Empty;
+        [SerializeField] private string shown = string.Empty;
+        public string text { get { return shown; } set { shown = value ?? string.Empty; } }
     }
 
     public class Button : Behaviour
