@@ -29,7 +29,30 @@ public class classMenuManager : MonoBehaviour {
 			father.AlertInit (ClassSpriteID);
 			return;
 		}
+		//去过地点才开放的打工
+		string visitEvent = visitEventID ();
+		if (visitEvent != string.Empty && !GameManager.Instance._player.playerNormal._eventArray.Contains (visitEvent)) {
+			father.AlertInit (ClassSpriteID);
+			return;
+		}
 		father.functionClass (ClassSpriteID, rewardID != 0 ? rewardID : nowLevelID ());
+	}
+
+	//去过那个地点时记下的事件，其他课程没有
+	private string visitEventID(){
+		switch (ClassSpriteID) {
+		case 28:
+			return "135";//黎宫
+		case 31:
+			return "136";//大殿
+		case 34:
+			return "137";//破庙 第二年
+		case 37:
+			return "138";//天坛
+		case 40:
+			return "139";//破庙 第三年
+		}
+		return string.Empty;
 	}
 
 	//当前等级：第一个还没上满10次的等级
