@@ -179,4 +179,21 @@ public class ScheduleTests : Session
         Assert.Equal(50, Profile.playerForever._gold);
         Assert.Equal(3, Profile.playerNormal._passClassDict[1]);
     }
+
+    [Fact]
+    public void AWorkCourseOfAVisitShowsItsHintUntilTheVisitIsRecorded()
+    {
+        Schedule(1, 5, p => { p.playerNormal._lastMonthClass.AddRange(new[] { 44, 43, 43, 43 }); p.playerNormal._lastMonthClassReward.AddRange(new[] { 44, 43, 43, 43 }); });
+        Week(1, 4, 2);
+        Assert.Equal("第一年内去黎宫解锁~", TextOf("alertText"));
+        Assert.Null(Obj("choosePlan1").GetComponent<UnityEngine.UI.Image>().sprite);
+        Do("click choosePassDayManager.functionLastMonth", "click choosePassDayManager.functionExecution", "wait 0.1");
+        PlayToFin(Playing);
+        Do("click passSceneManager.functionGoOut 2", "wait 0.1");
+        Assert.Equal(135, Playing._eventID);
+        PlayToFin(Playing);
+        Schedule(1, 7);
+        Week(1, 4, 2);
+        Assert.Equal("choosePassDay/st_28", Obj("choosePlan1").GetComponent<UnityEngine.UI.Image>().sprite.name);
+    }
 }
