@@ -14,6 +14,21 @@ public class EventTests : Session
     }
 
     [Fact]
+    public void AWonFightShowsItsItemInTheIcon()
+    {
+        string icon = null;
+        PlayToFin(StartEvent(121), each: () => { if (Obj("endSPriteIcon")) icon = Obj("endSPriteIcon").GetComponent<UnityEngine.UI.Image>().sprite?.name; });
+        Assert.Equal("store/item_64", icon);
+    }
+
+    [Fact]
+    public void AOneLineWordEventGoesOn()
+    {
+        Data("csv/900.csv", "1,word,,,一行字。\r2,fin");
+        PlayToFin(StartEvent(900));
+    }
+
+    [Fact]
     public void InMotionAndOutPlayTheirSounds()
     {
         EventLayer layer = StartEvent(2);
@@ -97,8 +112,11 @@ public class EventScriptTests : Session
     public void FightRoundsHitByTheTapsMomentAndAWinPaysAndTakesTheWinLine()
     {
         EventLayer layer = StartEvent(143);
-        for (int i = 0; i < 500 && !Find<attackMonsterManager>(); i++) { Do("wait 0.5"); if (Pressable("EventLayer.onClickTextField")) Do("click EventLayer.onClickTextField"); }
+        for (int i = 0; i < 5000 && !Find<attackMonsterManager>(); i++) { Do("wait 0.02"); if (Pressable("EventLayer.onClickTextField")) Do("click EventLayer.onClickTextField"); }
         attackMonsterManager fight = Find<attackMonsterManager>();
+        string hp = TextOf("playerHPLabel");
+        Do("tap 0 0", "wait 2");
+        Assert.Equal(hp, TextOf("playerHPLabel"));
         swordCollider sword = fight.sword.GetComponent<swordCollider>();
         string[] wanted = { "miss", "normal", "crit" };
         string[] label = { "100/100", "80/100", "35/100" };

@@ -62,6 +62,9 @@ public class ScheduleTests : Session
         Do("click alertManager.functionRemoveAlert", "wait 0.5", "click choosePassDayManager.functionBackChoosSubject", "wait 1.5",
             "click choosePassDayManager.functionBackChoosSubject", "wait 1.5");
         Assert.True(Pressable("choosePassDayManager.functionWeek 1"));
+        Do("click choosePassDayManager.functionWeek 2", "wait 1", "click choosePassDayManager.functionBackChoosSubject", "press PreClass 1", "wait 1.5");
+        Assert.Null(Obj("choosePlan2").GetComponent<UnityEngine.UI.Image>().sprite);
+        Assert.True(Pressable("choosePassDayManager.functionWeek 2"));
         Do("click choosePassDayManager.functionLastMonth", "click choosePassDayManager.functionExecution", "wait 0.1");
         Assert.Equal(new List<string> { "43", "2", "43", "26" }, Plan);
         Schedule(2, 2);
@@ -79,7 +82,7 @@ public class ScheduleTests : Session
         PlayToFin(Playing);
         Do("wait 2.1");
         Assert.True(Obj("attButton"));
-        Assert.Contains(Obj("attPlane").transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text, new[] { "tired +5", "tired +6", "tired +7" });
+        Assert.Contains(Obj("attPlane").transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text, new[] { "tired +5", "tired +6", "tired +7", "tired +8" });
         int gold = Profile.playerForever._gold;
         RunWeeks();
         Assert.Equal(2, Profile.playerNormal._passClassDict[1]);

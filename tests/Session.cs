@@ -76,6 +76,21 @@ public abstract class Session : IDisposable
 
     protected static EventLayer Playing { get { return Find<EventLayer>(); } }
 
+    /// <summary>Points the game at a copy of its resources with one file written anew.</summary>
+    protected void Data(string file, string text)
+    {
+        string copy = Path.Combine(Folder, "resources");
+        if (!Directory.Exists(copy))
+            foreach (string f in Directory.GetFiles(Runtime.ResourcesPath, "*", SearchOption.AllDirectories))
+            {
+                string to = Path.Combine(copy, Path.GetRelativePath(Runtime.ResourcesPath, f));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(f, to);
+            }
+        Runtime.ResourcesPath = copy;
+        File.WriteAllText(Path.Combine(copy, file), text);
+    }
+
     /// <summary>Plays an event script from the album's event prefab (a scene with no events of its own).</summary>
     protected EventLayer StartEvent(int id)
     {

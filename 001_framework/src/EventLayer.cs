@@ -533,7 +533,7 @@ public class EventLayer : MonoBehaviour {
 					List<string> _allnum = new List<string> (_rewardArray [_datastr].Split ("|"[0]));	
 					int _targetNum = 0;
 					if (_allnum.Count > 1) {
-						_targetNum = UnityEngine.Random.Range (int.Parse (_allnum [0]), int.Parse (_allnum [1]));
+						_targetNum = UnityEngine.Random.Range (int.Parse (_allnum [0]), int.Parse (_allnum [1]) + 1);
 					} else {
 						_targetNum = int.Parse (_rewardArray [_datastr]);
 					}
@@ -763,8 +763,8 @@ public class EventLayer : MonoBehaviour {
 			string _charactor = _getEventStr.Replace("$myname", GameManager.Instance._player.playerForever._name.ToString ()).Replace("$girlname", GameManager.Instance._player.playerForever._girlName).Replace("$boyname", GameManager.Instance._player.playerForever._boyName);
 
 			List<String> _array = new List<string> ();
-			for (int i = 0; i < _array.Count; i+=3) {
-				_array.Add (_charactor.Substring (i, 3));
+			for (int i = 0; i < _charactor.Length; i+=3) {
+				_array.Add (_charactor.Substring (i, Math.Min (3, _charactor.Length - i)));
 			}
 			if (_array.Count > _maxLength) {
 				while (_array.Count > _maxLength) {
@@ -776,7 +776,7 @@ public class EventLayer : MonoBehaviour {
 						_str += _getRetWords;
 					}
 					wordVisibleArray.Add (_str);
-					if (_array.Count < _maxLength) {
+					if (_array.Count <= _maxLength) {
 						string _nextStr = string.Empty;
 						int _count = _array.Count;
 						for (int _i = 0; _i < _count; _i++) {
@@ -842,7 +842,7 @@ public class EventLayer : MonoBehaviour {
 				personNameText.text = string.Empty;
 			}
 		_sentenceArray.Clear ();
-		List<string> _sentenceArraySource = new List<string> (_charactorWords.Split ("||"[0]));
+		List<string> _sentenceArraySource = new List<string> (_charactorWords.Split (new string[] { "||" }, StringSplitOptions.None));
 		foreach (string _sentenceStr in _sentenceArraySource) {
 			if (!_sentenceStr.Equals (string.Empty)) {
 				_sentenceArray.Add (_sentenceStr);
@@ -894,11 +894,13 @@ public class EventLayer : MonoBehaviour {
 			_itmeWordsUpdate++;
 			if (_itmeWordsUpdate % 30 == 0) {
 				int _wordArrayToPoint = (int)(_itmeWordsUpdate / 30);
-				GameObject _bnObj = Instantiate (wordsPrefabs);
-				_bnObj.transform.SetParent (gWordsArea.transform);
-				_bnObj.transform.localPosition = new Vector3 (0, -41, 0);
-				_bnObj.transform.localScale = Vector3.one;
-				_bnObj.GetComponent<Text> ().text = wordVisibleArray [_wordArrayToPoint].ToString ();
+				if (_wordArrayToPoint < wordVisibleArray.Count) {//只有一行时第一行已经显示
+					GameObject _bnObj = Instantiate (wordsPrefabs);
+					_bnObj.transform.SetParent (gWordsArea.transform);
+					_bnObj.transform.localPosition = new Vector3 (0, -41, 0);
+					_bnObj.transform.localScale = Vector3.one;
+					_bnObj.GetComponent<Text> ().text = wordVisibleArray [_wordArrayToPoint].ToString ();
+				}
 				if (_wordArrayToPoint >= wordVisibleArray.Count-1) {
 					_itmeWordsUpdate = 0;
 					isWordsUpdete = false;

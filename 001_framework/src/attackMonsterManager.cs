@@ -83,7 +83,7 @@ public class attackMonsterManager : MonoBehaviour {
 	private float lastMonsterPercent;
 	private float lastPlayerPercent;
 
-	private bool touchAttackMonster;
+	private bool touchAttackMonster = true;//挥剑前不能出手
 
 	private bool updatePlayerHP;
 	private bool updateMonsterHP;
@@ -249,7 +249,7 @@ public class attackMonsterManager : MonoBehaviour {
 				
 				float temp= (lastPlayerHpDistance - (1 - updateTime/defenUpdateTime )*distance);
 				
-				Vector2 size = new Vector2 (temp, monsterHp.GetComponent<RectTransform> ().sizeDelta.y);
+				Vector2 size = new Vector2 (temp, playerHP.GetComponent<RectTransform> ().sizeDelta.y);
 				playerHP.GetComponent<RectTransform> ().sizeDelta = size;
 
 			}
@@ -424,7 +424,7 @@ public class attackMonsterManager : MonoBehaviour {
 			if (tempItemId == 0) {
 				endSPriteIcon.GetComponent<Image>().sprite = Resources.Load("store/item_coin",typeof(Sprite)) as Sprite;
 			}else{
-				endItemObj.GetComponent<Image>().sprite = Resources.Load("store/item_" + endType [0],typeof(Sprite)) as Sprite;
+				endSPriteIcon.GetComponent<Image>().sprite = Resources.Load("store/item_" + endType [0],typeof(Sprite)) as Sprite;
 			}
 			
 			

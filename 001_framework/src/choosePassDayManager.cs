@@ -262,6 +262,7 @@ public class choosePassDayManager : MonoBehaviour
         }
         StartCoroutine(WaitDestoryClass());
         isCanAnimation = false;
+        isCanTouchMenu = false;
 
     }
 

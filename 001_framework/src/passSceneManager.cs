@@ -299,7 +299,7 @@ public class passSceneManager : MonoBehaviour
                 }
                 else
                 {
-                    int addData = UnityEngine.Random.Range(int.Parse(attValue[0].ToString()), int.Parse(attValue[1].ToString()));
+                    int addData = UnityEngine.Random.Range(int.Parse(attValue[0].ToString()), int.Parse(attValue[1].ToString()) + 1);
                     dict[key] = addData.ToString();
                 }
 

@@ -224,7 +224,7 @@ public class wareHouseManager : MonoBehaviour {
                 if(attArray.Length == 1){
                     attisnObj[s] = tempDict[s];
                 }else{
-                    int id = UnityEngine.Random.Range(int.Parse(attArray[0].ToString()),int.Parse(attArray[1].ToString()));
+                    int id = UnityEngine.Random.Range(int.Parse(attArray[0].ToString()),int.Parse(attArray[1].ToString()) + 1);
                     attisnObj[s] = id.ToString();
                 }
             }
