@@ -42,6 +42,20 @@ public class MainTests : Session
     }
 
     [Fact]
+    public void CelebrationsQueuedBehindTheGuideOrASicknessPlayAfterIt()
+    {
+        Do("click startManager.startGameButton", "wait 0.1", "click beganManager.startGameButton", "wait 0.1");
+        PlayToFin(Playing);
+        Do("wait 2.1");
+        Assert.Equal(151, Playing._eventID);
+        MainAt(2, 8, p => p.playerNormal._tired = 200);
+        PlayToFin(Playing);
+        Assert.True(Obj("sickPanel"));
+        Do("wait 2.1");
+        Assert.Equal(153, Playing._eventID);
+    }
+
+    [Fact]
     public void GrowthPlaysTheEvolutionThenTheChildIsGrownAndEventFivePlays()
     {
         MainAt(1, 4);
@@ -53,6 +67,13 @@ public class MainTests : Session
         Assert.Equal(2, Profile.playerNormal._personId);
         Assert.Equal(1, Profile.playerForever._girlsTimes);
         Assert.Equal("playerModel_2_1_201(Clone)", Model);
+        MainAt(1, 4, p => { p.playerNormal._eventArray.Remove("4"); p.playerNormal._personId = 0; p.playerForever._birthDayMonth = 4; });
+        PlayToFin(Playing);
+        Do("wait 2.1");
+        Assert.Equal(151, Playing._eventID);
+        PlayToFin(Playing);
+        Do("wait 3.1");
+        Assert.Equal(8, Playing._eventID);
     }
 
     [Fact]

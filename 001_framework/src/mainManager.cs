@@ -53,6 +53,7 @@ public class mainManager : MonoBehaviour {
     	if(GameManager.Instance._player.playerNormal._year >=7)
     	{
         GameEnvironment.Instance.SceneManager.LoadScreen("endScene");
+        return;
     	}
     	if(!GameManager.Instance._player.playerNormal._monthKes.Contains("birthday")&&GameManager.Instance._player.playerForever._birthDayMonth==GameManager.Instance._player.playerNormal._month)
     	{
@@ -161,6 +162,19 @@ public class mainManager : MonoBehaviour {
 	      {
 		      Debug.Log("啥好事"+t);
 	      }
+    }
+    void startCelebration()//其他事件结束后，播放本月排队的庆祝事件
+    {
+    	if(mainEventArray.Count==0)
+    	{
+    		return;
+    	}
+    	if(!mainEventArrayType[0].Equals("position"))
+    	{
+    		celebrationBG.GetComponent<Image>().sprite = Resources.Load("main/jid_" + mainEventArrayType[0], typeof(Sprite)) as Sprite;
+    		celebrationPanel.SetActive(true);
+    	}
+    	Invoke("celebrationEvent", 2f);
     }
     void celebrationEvent()
     {
@@ -660,7 +674,11 @@ public class mainManager : MonoBehaviour {
 
             return;
         }
-        if (e.EventId == 4)//进阶后检测
+        if (e.EventId == 4 && mainEventArray.Count > 0)//先放本月的庆祝事件，最后一个结束时进阶
+        {
+        	startCelebration();
+        }
+        else if (e.EventId == 4)//进阶后检测
         {
         	evolutionPlane.SetActive(true);
         	musicManager.Instance.stopMusic();//进阶暂停音乐
@@ -686,6 +704,9 @@ public class mainManager : MonoBehaviour {
 					   Invoke("celebrationEvent", 2f);
                 	}
         		
+        }else if (e.EventId == 2 || e.EventId == 49)//引导、财富事件后放庆祝事件
+        {
+        	startCelebration();
         }else if (e.EventId == 21)//生病
         {
         	Debug.Log("弹出生病框");
@@ -693,6 +714,7 @@ public class mainManager : MonoBehaviour {
          	sickPanel.SetActive(true);
          	sickPanel.GetComponent<Animator>().SetTrigger("sickIn");
       	 	sickPanelText.GetComponent<Text>().text=sickNeedMoney.ToString();
+      	 	startCelebration();
         }
         else if (mainEventArray.Count > 0 && e.EventId == mainEventArray[0])//本月结算的事件
         {
