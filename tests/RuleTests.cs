@@ -52,6 +52,8 @@ public class RuleTests : Session
         for (int i = 0; i < 20; i++)
             Assert.Contains(Pick(1, Row("8", "2"), Row("9", "5"), Row("10", "5"), Row("11", "9", "charm", "999")), new[] { 9, 10 });
         Assert.Equal(-1, Pick(1));
+        Assert.Equal(9, Pick(1, Row("8", "-2"), Row("9", "-1")));
+        Assert.Contains(Pick(1, Row("8", ""), Row("9", "")), new[] { 8, 9 });
     }
 
     [Fact]
@@ -134,6 +136,16 @@ public class RuleTests : Session
         Assert.Equal(303, end.checkEndEvent());
         Profile.playerNormal._position = "3";
         Assert.Equal(302, end.checkEndEvent());
+        Data("data/end.csv", "ID,priority,keyEvent,stateliness,sorcery,position\r301,,,,,\r302,,,150,,3");
+        Assert.Contains(end.checkEndEvent(), new[] { 301, 302 });
+    }
+
+    [Fact]
+    public void ATableEndingInALineBreakLoadsItsRowsOnly()
+    {
+        Data("data/monster.csv", "ID,id,name\r1,1,山洞蝙蝠\r\n");
+        Assert.Equal(new[] { "1" }, new loadCsv().readCSVForDict("monster").Keys);
+        Assert.Single(new loadCsv().readCSVForArray("monster"));
     }
 
     [Fact]

@@ -660,10 +660,10 @@ public class GameManager
 		}
 
 		List<Dictionary<string,string>> priorityDates = new List<Dictionary<string, string>> ();
-		// Starts at 0, so after the loop currentPriority is the highest priority among the
-		// qualifying rows that is at least 0. Rows reaching the running maximum go to the front
+		// Starts below every number, so after the loop currentPriority is the highest priority
+		// among the qualifying rows that have one. Rows reaching the running maximum go to the front
 		// and others to the back, but only the filter below decides which rows can be picked.
-		int currentPriority = 0;
+		int currentPriority = int.MinValue;
 		foreach (Dictionary<string,string> singleDate in allDates)
 		{
 			if(singleDate["priority"]!=string.Empty)
@@ -696,6 +696,11 @@ public class GameManager
 			{
 				truePriorityDates.Add(singleDate);
 			}
+		}
+		// No row has a priority: all qualifying rows stay candidates.
+		if (truePriorityDates.Count == 0)
+		{
+			truePriorityDates = priorityDates;
 		}
 		
 		int getEvent = -1;

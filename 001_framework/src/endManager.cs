@@ -314,7 +314,7 @@ public class endManager : MonoBehaviour
         }
         List<Dictionary<string, string>> priorityList = new List<Dictionary<string, string>>();
         //再次排序
-        int lastPriority = 0;
+        int lastPriority = int.MinValue;
         foreach (Dictionary<string, string> story in lightList)
         {
             if (story["priority"] != string.Empty)
@@ -346,6 +346,11 @@ public class endManager : MonoBehaviour
                 finalPriorityList.Add(story);
             }
 
+        }
+        //都沒有priority時全部可選
+        if (finalPriorityList.Count == 0)
+        {
+            finalPriorityList = priorityList;
         }
         //挑機率
         int eventID = -1;

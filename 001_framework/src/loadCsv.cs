@@ -30,6 +30,8 @@ public class loadCsv {
         string[] names =  lineArray[0].Split(","[0]);
         for (int i = 1; i < lineArray.Length; i++)
         {
+            //末尾换行留下的空行不是数据
+            if (lineArray[i].Trim().Length == 0) continue;
             string[] lineData = lineArray[i].Split(","[0]);
             Dictionary<string, string> single = new Dictionary<string, string>();
             for (int j = 1; j < lineData.Length; j++)
@@ -55,6 +57,8 @@ public class loadCsv {
         //遍历所有数据行
         for (int i = 1; i < lineArray.Length; i++)
         {
+            //末尾换行留下的空行不是数据
+            if (lineArray[i].Trim().Length == 0) continue;
             string[] lineData = lineArray[i].Split(","[0]);
             Dictionary<string, string> single = new Dictionary<string, string>();
             for (int j = 0; j < lineData.Length; j++)
