@@ -14,7 +14,7 @@ public class WidgetTests : Session
         Do("wait 1.5");
         Assert.Equal("ce", girl.GetComponent<Animator>().lastTrigger);
         Do("wait 4");
-        Assert.Equal(new Vector3(150, 220, -1), girl.transform.localPosition);
+        Assert.Equal(new Vector3(0, 70, -1), girl.transform.localPosition);
         Assert.Equal("idle", girl.GetComponent<Animator>().lastTrigger);
     }
 
@@ -29,6 +29,15 @@ public class WidgetTests : Session
         Assert.True(top.transform.localPosition.y > 0);
         Assert.Equal("tuo_idle", top.GetComponent<Animator>().state);
         at = top.transform.position;
+        float y = top.transform.localPosition.y;
+        Input.Press(at);
+        Runtime.Frame();
+        Input.Move(at + new Vector3(0, 20, 0));
+        Runtime.Run(0.5f);
+        Assert.Equal(y + 20, top.transform.localPosition.y);
+        Input.Release(at + new Vector3(0, 20, 0));
+        Runtime.Frame();
+        at = top.transform.position;
         Do("drag " + at.x + " " + at.y + " " + at.x + " " + (at.y + 60), "wait 1");
         Assert.False(top);
         Do("wait 10");
@@ -37,6 +46,12 @@ public class WidgetTests : Session
         GameObject old = Obj("prefbMTO(Clone)");
         Do("wait 6");
         Assert.False(old);
+        Do("seed 1", "load tops", "wait 6.7");
+        GameObject[] two = Runtime.AllObjects().Where(g => g.name == "prefbMTO(Clone)").OrderBy(g => g.transform.position.x).ToArray();
+        Vector3 a = two[0].transform.position, b = two[1].transform.position;
+        Do("drag " + a.x + " " + a.y + " " + b.x + " " + (b.y + 30), "wait 8");
+        Assert.False(two[0]);
+        Assert.False(two[1]);
     }
 
     [Fact]
@@ -54,6 +69,8 @@ public class WidgetTests : Session
         Do("load adGift", "wait 0.1");
         Assert.True(Obj("guanggao"));
         Do("platform openADGift no", "wait 0.1");
-        Assert.Null(Obj("guanggao"));
+        Assert.False(Obj("guanggao").GetComponent<UnityEngine.UI.Image>().enabled || Obj("guanggao").GetComponent<UnityEngine.UI.Button>().enabled);
+        Do("platform openADGift yes", "wait 0.1");
+        Assert.True(Obj("guanggao").GetComponent<UnityEngine.UI.Image>().enabled);
     }
 }

@@ -27,7 +27,7 @@ public class adventureManager : MonoBehaviour {
 
 		DOTween.Init (true, true, LogBehaviour.Verbose);
 
-		loadCsv load = GetComponent<loadCsv> ();
+		loadCsv load = new loadCsv ();
 		itemDicts.Clear ();
 		itemDicts = load.readCSVForDict ("adventure");
 
@@ -113,6 +113,7 @@ public class adventureManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
+		initData ();
 		initMap ();
 	
 		Invoke ("nextStep", 3.0f);

@@ -1,5 +1,6 @@
 /*
- * Every frame, this object is shown only while pridelio_Native.openADGift returns true.
+ * Every frame, this button is shown and pressable only while pridelio_Native.openADGift returns true.
+ * Its image and button are switched, not the object, so Update keeps running to show it again.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,11 +10,13 @@ public class guanggao : MonoBehaviour
     {
         if (!pridelio_Native.openADGift())
         {
-            gameObject.SetActive(false);
+            GetComponent<Image>().enabled = false;
+            GetComponent<Button>().enabled = false;
         }
         else
         {
-            gameObject.SetActive(true);
+            GetComponent<Image>().enabled = true;
+            GetComponent<Button>().enabled = true;
         }
     }
 }

@@ -32,6 +32,14 @@ public class mantuoluoManager : MonoBehaviour {
     /// Holds the screen point where the press began, not a distance.
     /// </summary>
     private Vector2 moveDistance = new Vector2(0, 0);
+    /// <summary>
+    /// The held top's Y when the pointer took it; the drag is added to this, not to where it is now.
+    /// </summary>
+    private float touchBeganY;
+    /// <summary>
+    /// Whether the press was seen by a step, so a press or release between two steps is not lost.
+    /// </summary>
+    private bool isPressing = false;
     // Use this for initialization
     void Start ()
     {
@@ -112,8 +120,9 @@ public class mantuoluoManager : MonoBehaviour {
             createMOT();
         }
 
-        if (Input.GetMouseButtonDown(0))
+        if (Input.GetMouseButton(0) && !isPressing)
         {
+            isPressing = true;
             moveDistance = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
         }
         else if (Input.GetMouseButton(0))
@@ -125,6 +134,12 @@ public class mantuoluoManager : MonoBehaviour {
             if (hit)
             {
                 Debug.Log(hit.transform.gameObject.name);
+                if (touchChooseObj != hit.transform.gameObject)
+                {
+                    // The pointer left the top it held: that one is let go.
+                    if (touchChooseObj != null) touchChooseObj.GetComponent<tuoluoItem>().isHandle = false;
+                    touchBeganY = hit.transform.localPosition.y;
+                }
                 touchChooseObj = hit.transform.gameObject;
 
                 // yy is the total drag since the press. At distanceY 40, a 30 px drag moves the
@@ -135,7 +150,6 @@ public class mantuoluoManager : MonoBehaviour {
                     //点击 产生 移动效果;
                     float yy = nowPoint.y - moveDistance.y;
                     touchChooseObj.GetComponent<tuoluoItem>().isHandle = true;
-                    Vector3 tt = touchChooseObj.transform.localPosition;
                     if ((nowPoint.y - moveDistance.y) > distanceY)
                     {
                         touchChooseObj.GetComponent<Animator>().SetTrigger("tuoout");
@@ -144,13 +158,14 @@ public class mantuoluoManager : MonoBehaviour {
                     else
                     {
                         // Snapping is on, so the target Y is rounded to a whole number.
-                        touchChooseObj.transform.DOLocalMoveY(tt.y + yy, 0.02f, true);
+                        touchChooseObj.transform.DOLocalMoveY(touchBeganY + yy, 0.02f, true);
                     }
                 }
             }
         }
-        else if (Input.GetMouseButtonUp(0))
+        else if (isPressing)
         {
+            isPressing = false;
             if (touchChooseObj != null)
             {
                 touchChooseObj.transform.localScale = new Vector3(96, 96, 1);
