@@ -36,6 +36,8 @@ public class ScreenTests : Session
     public void WardrobeDressesBuysAndExchangesAndWarnsOfSize()
     {
         Screen("clothesScene", p => { p.playerForever._clothArray.Add("205"); p.playerForever._itemDict[217] = 5; });
+        itemCloth vip = Runtime.AllObjects().Select(g => g.GetComponent<itemCloth>()).First(c => c != null && c.clothID == 206);
+        Assert.Equal("开通VIP后可购买", vip.detailObj.GetComponent<UnityEngine.UI.Text>().text);
         PressCloth(205);
         Assert.Equal(13, Profile.playerNormal._charm);
         Assert.Equal(205, PlayerPrefs.GetInt("cloutID"));

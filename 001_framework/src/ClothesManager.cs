@@ -152,7 +152,7 @@ public class clothesManager : MonoBehaviour {
 
 					Dictionary<string,string> tempDict = new Dictionary<string, string>(GameManager.Instance.getValueFromReward(int.Parse(item["ID"])));
 					itemObj.GetComponent<itemCloth> ().detail = tempDict["name"].ToString ();
-				} else {
+				} else if (!item ["type"].Equals ("vipshop")) {
 				itemObj.GetComponent<itemCloth> ().detail = item ["bottomDesc"];
 				}
 

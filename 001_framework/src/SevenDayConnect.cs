@@ -93,8 +93,8 @@ public class SevenDayConnect : MonoBehaviour {
         }
         else
         {
-            startUpdate = false;
             getTimeStap = int.Parse(www.text.ToString());
+            startUpdate = false;
             if (ischeck)
             {
                 if (HaveNewDay())

@@ -20,6 +20,7 @@ public class shensheManager : MonoBehaviour {
 	private float updateOutTime;
 	public int timeOutSecond = 5;
 	private int getTimeStap;
+	private Coroutine getRoutine;
 
 	public GameObject freeGoldButton;
 	public GameObject freeDiamondButton;
@@ -59,7 +60,7 @@ public class shensheManager : MonoBehaviour {
 		initData ();
 		chestAlert.SetActive (false);
 		noMoneyAlert.SetActive (false);
-		StartCoroutine(GET(timeHttpStr));
+		getRoutine = StartCoroutine(GET(timeHttpStr));
 
 	}
 	void FixedUpdate(){
@@ -68,7 +69,7 @@ public class shensheManager : MonoBehaviour {
 			updateOutTime += Time.deltaTime;
 			if(updateOutTime >= timeOutSecond){
 				startUpdate = false;
-				StopCoroutine(GET(timeHttpStr));
+				StopCoroutine(getRoutine);
 				offLine.SetActive(true);
 				online.SetActive(false);
 			}
@@ -94,8 +95,8 @@ public class shensheManager : MonoBehaviour {
 		else
 		{
 			// 请求成功后的处理
-			startUpdate = false;
 			getTimeStap = int.Parse(www.text);
+			startUpdate = false;
 			Debug.Log("request ok : "+www.text);
 			online.SetActive(true);
 			initUI(checkShrine());
