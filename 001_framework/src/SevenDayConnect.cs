@@ -22,7 +22,7 @@ public class SevenDayConnect : MonoBehaviour {
 
     public string timeHttpStr = "http://time.example/deploy/timestamp.php";
     public int timeOutSecond = 5;
-    private int getTimeStap;
+    private int getTimeStamp;
     private Coroutine getRoutine;
 
     private int giveCount = 0;
@@ -93,7 +93,7 @@ public class SevenDayConnect : MonoBehaviour {
         }
         else
         {
-            getTimeStap = int.Parse(www.text.ToString());
+            getTimeStamp = int.Parse(www.text.ToString());
             startUpdate = false;
             if (ischeck)
             {
@@ -112,11 +112,11 @@ public class SevenDayConnect : MonoBehaviour {
         }
     }
 
-    void alertText(string name)
+    void alertText(string message)
     {
         textPanel.SetActive(true);
         textPanel.GetComponent<Animator>().SetTrigger("popIn");
-        textPanelText.GetComponent<Text>().text = name;
+        textPanelText.GetComponent<Text>().text = message;
     }
 
     public void functionRemoveText()
@@ -148,21 +148,21 @@ public class SevenDayConnect : MonoBehaviour {
     bool HaveNewDay()
     {
         int lastSaveTime = GameManager.Instance._player.playerForever._localSaveTime;
-        int Today = lastSaveTime - (lastSaveTime % 86400) + 86400;
+        int nextDayStart = lastSaveTime - (lastSaveTime % 86400) + 86400;
         //判断本地是否存过数据时间戳
         if (lastSaveTime == 0)
         {
             return true;
         }
 
-        if (getTimeStap > Today + 86400)
+        if (getTimeStamp > nextDayStart + 86400)
         {
             GameManager.Instance._player.playerForever._sevenDayNum = 0;
             //重置连续登陆奖励次数
             GameManager.Instance._player.playerForever._dailyDaysBreak = true;
             return true;
         }
-        else if (getTimeStap > Today)
+        else if (getTimeStamp > nextDayStart)
         {
             return true;
         }
@@ -175,7 +175,7 @@ public class SevenDayConnect : MonoBehaviour {
         onlineVisible.SetActive(true);
         Debug.Log("今天是签到的第几天" + GameManager.Instance._player.playerForever._sevenDayNum);
         int loginDayNum = GameManager.Instance._player.playerForever._sevenDayNum;
-        bool todayIsCilck = HaveNewDay();
+        bool todayIsClick = HaveNewDay();
         if (loginDayNum >= 7)
         {
             loginDayNum = 0;
@@ -237,7 +237,7 @@ public class SevenDayConnect : MonoBehaviour {
             else
             {
                 getArray[i].SetActive(false);
-                if (loginDayNum == i && todayIsCilck)
+                if (loginDayNum == i && todayIsClick)
                 {
                     if (i == 1)//第二天抽取橘禾s
                     {
@@ -294,7 +294,7 @@ public class SevenDayConnect : MonoBehaviour {
                 alertText("恭喜您获得奖励：钻石x" + giveCount);
             }
         }
-        GameManager.Instance._player.playerForever._localSaveTime = getTimeStap;
+        GameManager.Instance._player.playerForever._localSaveTime = getTimeStamp;
         GameManager.Instance._player.playerForever._sevenDayNum++;
         if (GameManager.Instance._player.playerForever._sevenDayNum >= 7)
         {

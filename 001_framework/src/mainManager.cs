@@ -48,7 +48,7 @@ public class mainManager : MonoBehaviour {
    
     private List<string> mainEventArrayType = new List<string>();
     private List<int> mainEventArray = new List<int>(); 
-    void checkCelebartion()
+    void checkCelebration()
     {
     	if(GameManager.Instance._player.playerNormal._year >=7)
     	{
@@ -238,7 +238,7 @@ public class mainManager : MonoBehaviour {
   	}
   	void Start()
   	{
-  		checkCelebartion();//检查本月是否符合条件生成事件
+  		checkCelebration();//检查本月是否符合条件生成事件
   		
         if (!GameManager.Instance._player.playerForever._IAPkeys.Contains("AD"))
         {
@@ -334,7 +334,7 @@ public class mainManager : MonoBehaviour {
 
         }
     }
-    public void fucntionEvolution(object sender,System.EventArgs e)//进阶
+    public void functionEvolution(object sender,System.EventArgs e)//进阶
     {
     	evolutionPlane.SetActive(false);
     	musicManager.Instance.playMusic();//进阶成人恢复音乐
@@ -682,7 +682,7 @@ public class mainManager : MonoBehaviour {
         {
         	evolutionPlane.SetActive(true);
         	musicManager.Instance.stopMusic();//进阶暂停音乐
-        	evolutionPlane.GetComponent<evolution>().evolutionAnimationEnd+=fucntionEvolution;
+        	evolutionPlane.GetComponent<evolution>().evolutionAnimationEnd+=functionEvolution;
         	GameManager.Instance._player.playerNormal._monthKes.Add("jinjie");
         }else if(e.EventId==5||e.EventId==6||e.EventId==8||e.EventId==9){
         	Debug.Log("转生完成");	
@@ -738,7 +738,7 @@ public class mainManager : MonoBehaviour {
                 {
                 	evolutionPlane.SetActive(true);
         			musicManager.Instance.stopMusic();//进阶暂停音乐
-        			evolutionPlane.GetComponent<evolution>().evolutionAnimationEnd+=fucntionEvolution;
+        			evolutionPlane.GetComponent<evolution>().evolutionAnimationEnd+=functionEvolution;
                 }
                 if(pridelio_Native.IIsdaily())
                 {

@@ -19,7 +19,7 @@ public class shensheManager : MonoBehaviour {
 	public string timeHttpStr = "http://time.example/deploy/timestamp.php"; 
 	private float updateOutTime;
 	public int timeOutSecond = 5;
-	private int getTimeStap;
+	private int getTimeStamp;
 	private Coroutine getRoutine;
 
 	public GameObject freeGoldButton;
@@ -95,7 +95,7 @@ public class shensheManager : MonoBehaviour {
 		else
 		{
 			// 请求成功后的处理
-			getTimeStap = int.Parse(www.text);
+			getTimeStamp = int.Parse(www.text);
 			startUpdate = false;
 			Debug.Log("request ok : "+www.text);
 			online.SetActive(true);
@@ -112,7 +112,7 @@ public class shensheManager : MonoBehaviour {
 		if (playerTime == 0) {
 			return true;
 		}
-		if(getTimeStap>cutSec){
+		if(getTimeStamp>cutSec){
 			return true;
 		}
 		return false;
@@ -123,7 +123,7 @@ public class shensheManager : MonoBehaviour {
 			Debug.Log ("excuse me?");
 			GameManager.Instance._player.playerForever._freeGoldShrine = 0;
 			GameManager.Instance._player.playerForever._freeDiamondShrine = 0;
-			GameManager.Instance._player.playerForever._shrineTime = getTimeStap;
+			GameManager.Instance._player.playerForever._shrineTime = getTimeStamp;
 			GameManager.Instance._player.saveProfile();
 		}
 
@@ -227,29 +227,29 @@ public class shensheManager : MonoBehaviour {
 		Debug.Log(key+"heheheheheheh");
 
 
-		bool isOk = false;
+		bool alreadyOwned = false;
 
 		if (key == "collection") {
-			isOk = true;
+			alreadyOwned = true;
 			foreach(Dictionary<string,string> d in collectHouse){
 				if(!GameManager.Instance._player.playerForever._itemDict.ContainsKey(int.Parse(d["ID"]))){
-					isOk = false;
+					alreadyOwned = false;
 					break;
 				}
 			}
 		} else if (key == "pieces1") {
-			isOk = true;
+			alreadyOwned = true;
 			if(!GameManager.Instance._player.playerForever._clothArray.Contains("202")){
-				isOk = false;
+				alreadyOwned = false;
 			}
 		}else if (key == "pieces2") {
-			isOk = true;
+			alreadyOwned = true;
 			if(!GameManager.Instance._player.playerForever._clothArray.Contains("210")){
-				isOk = false;
+				alreadyOwned = false;
 			}
 		}
 
-		if (isOk) {
+		if (alreadyOwned) {
 			List<string> strArr = new List<string>(trueData["coins"].Split("|"[0]));
 			int coins = int.Parse(strArr[2].ToString());
 			key = "coins";
@@ -258,68 +258,68 @@ public class shensheManager : MonoBehaviour {
 		}
 		if (i == 0) {
 			GameManager.Instance._player.playerForever._freeGoldShrine ++;
-			addItmebyType(key,num);
+			addItemByType(key,num);
 
 		} else {
 			GameManager.Instance._player.playerForever._freeDiamondShrine ++;
-			addItmebyType(key,num);
+			addItemByType(key,num);
 		}
 
 
 		
 	}
 
-	private void addItmebyType(string typeName,int typeNum){
+	private void addItemByType(string typeName,int typeNum){
 
 		int resID = 0;
 
 		if (typeName == "elementary") {
-			List<Dictionary<string,string>> tep = new List<Dictionary<string,string>>();
+			List<Dictionary<string,string>> candidates = new List<Dictionary<string,string>>();
 			foreach(Dictionary<string,string> dic in yuansuData){
 				if(dic["type"].Equals("elementary")){
-					tep.Add(dic);
+					candidates.Add(dic);
 				}
 			}
-			Dictionary<string,string> tep1 = tep[Random.Range(0,tep.Count)];
-			resID = int.Parse(tep1["ID"]);
+			Dictionary<string,string> picked = candidates[Random.Range(0,candidates.Count)];
+			resID = int.Parse(picked["ID"]);
 			GameManager.Instance._player.addItemWithIDNum (resID, typeNum);
 			Debug.Log("elementary"+resID);
 		} else if (typeName == "medium") {
-			List<Dictionary<string,string>> tep = new List<Dictionary<string,string>>();
+			List<Dictionary<string,string>> candidates = new List<Dictionary<string,string>>();
 			foreach(Dictionary<string,string> dic in yuansuData){
 				if(dic["type"].Equals("medium")){
-					tep.Add(dic);
+					candidates.Add(dic);
 				}
 			}
-			Dictionary<string,string> tep1 = tep[Random.Range(0,tep.Count)];
-			resID = int.Parse(tep1["ID"]);
+			Dictionary<string,string> picked = candidates[Random.Range(0,candidates.Count)];
+			resID = int.Parse(picked["ID"]);
 			GameManager.Instance._player.addItemWithIDNum (resID, typeNum);
 			Debug.Log("medium"+resID);
 		} else if (typeName == "advanced") {
 
-			List<Dictionary<string,string>> tep = new List<Dictionary<string,string>>();
+			List<Dictionary<string,string>> candidates = new List<Dictionary<string,string>>();
 			foreach(Dictionary<string,string> dic in yuansuData){
 				if(dic["type"].Equals("advanced")){
-					tep.Add(dic);
+					candidates.Add(dic);
 				}
 			}
-			Dictionary<string,string> tep1 = tep[Random.Range(0,tep.Count)];
+			Dictionary<string,string> picked = candidates[Random.Range(0,candidates.Count)];
 
-			resID = int.Parse(tep1["ID"]);
+			resID = int.Parse(picked["ID"]);
 			GameManager.Instance._player.addItemWithIDNum (resID, typeNum);
 			Debug.Log("advanced"+resID);
 		} else if (typeName == "collection") {
 
-			List<Dictionary<string,string>> tep = new List<Dictionary<string,string>>();
+			List<Dictionary<string,string>> candidates = new List<Dictionary<string,string>>();
 			foreach(Dictionary<string,string> dic in collectHouse){
 				if(!GameManager.Instance._player.playerForever._itemDict.ContainsKey(int.Parse(dic["ID"]))){
-					tep.Add(dic);
+					candidates.Add(dic);
 				}
 			}
-			Dictionary<string,string> tep1 = tep[Random.Range(0,tep.Count)];
+			Dictionary<string,string> picked = candidates[Random.Range(0,candidates.Count)];
 
 
-			resID = int.Parse(tep1["ID"]);
+			resID = int.Parse(picked["ID"]);
 			GameManager.Instance._player.addItemWithIDNum (resID, typeNum);
 			Debug.Log("collection"+resID);
 		} else if (typeName == "pieces1") {
