@@ -161,11 +161,11 @@ public class clothesManager : MonoBehaviour {
 				if (GameManager.Instance._player.playerForever._clothArray.Contains (int.Parse (item ["ID"])+"")) {
 
 					itemObj.GetComponent<Button> ().onClick.AddListener (() => {
-						functionDres (itemObj.GetComponent<itemCloth> ().selfDict);
+						functionDress (itemObj.GetComponent<itemCloth> ().selfDict);
 					});
 				} else {
 					itemObj.GetComponent<Button> ().onClick.AddListener (() => {
-						fuctionALert (itemObj.GetComponent<itemCloth> ().selfDict, itemObj.GetComponent<itemCloth> ().needValueCount,itemObj.GetComponent<itemCloth>().haveValueCount);
+						functionAlert (itemObj.GetComponent<itemCloth> ().selfDict, itemObj.GetComponent<itemCloth> ().needValueCount,itemObj.GetComponent<itemCloth>().haveValueCount);
 					});
 				}
 
@@ -173,28 +173,28 @@ public class clothesManager : MonoBehaviour {
 
 	}
 
-	private void functionChangeAtt(Dictionary<string,string> DictOne,Dictionary<string,string> DictTwo){
+	private void functionChangeAtt(Dictionary<string,string> oldDict,Dictionary<string,string> newDict){
 		//装备变化计算
-		Dictionary<string,string> targetDict = new Dictionary<string, string>();
+		Dictionary<string,string> attChangeDict = new Dictionary<string, string>();
 
 		foreach (var item in GameManager.Instance.attkeyArray) {
-			if (!DictOne [item].Equals (string.Empty) && !item.Equals ("coins")) {
-				targetDict [item] = ((0 - int.Parse (DictOne [item])) + "");
+			if (!oldDict [item].Equals (string.Empty) && !item.Equals ("coins")) {
+				attChangeDict [item] = ((0 - int.Parse (oldDict [item])) + "");
 			}
 		}
 
 		foreach (var item in GameManager.Instance.attkeyArray) {
-			if (!DictTwo [item].Equals (string.Empty) && !item.Equals ("coins")) {
+			if (!newDict [item].Equals (string.Empty) && !item.Equals ("coins")) {
 				int count = 0;
-				if (targetDict.ContainsKey (item)) {
-					count = int.Parse (targetDict [item]);
+				if (attChangeDict.ContainsKey (item)) {
+					count = int.Parse (attChangeDict [item]);
 				}
 
-				int tempCount = count + int.Parse (DictTwo [item]);
+				int tempCount = count + int.Parse (newDict [item]);
 
-				targetDict [item] = tempCount + "";
+				attChangeDict [item] = tempCount + "";
 
-				Debug.Log ("key is :" + item + "value :" + targetDict [item]);
+				Debug.Log ("key is :" + item + "value :" + attChangeDict [item]);
 			}
 		}
 
@@ -202,16 +202,16 @@ public class clothesManager : MonoBehaviour {
 
 		int cellCount = 0;
 
-		foreach (var item in targetDict.Keys) {
+		foreach (var item in attChangeDict.Keys) {
 
-			GameManager.Instance._player.changeAtt (item, int.Parse (targetDict [item]));
+			GameManager.Instance._player.changeAtt (item, int.Parse (attChangeDict [item]));
 
 			GameObject go = Instantiate (PrefabAtt);
 			go.transform.SetParent (attPlane.transform);
 			go.transform.localPosition = new Vector3 (50 + (cellCount % 2) * 200, -50 + (cellCount / 2) * 60, 0);
 			go.transform.localScale = Vector3.one;
 			go.GetComponent<attManager> ().keyname = item;
-			int tempCount = int.Parse (targetDict [item] + "");
+			int tempCount = int.Parse (attChangeDict [item] + "");
 			go.GetComponent<attManager> ().addCount = tempCount;
 			cellCount++;
 
@@ -242,7 +242,7 @@ public class clothesManager : MonoBehaviour {
 	}
 
 	//功能检测是否更换servent
-	private void functionDres(Dictionary<string,string> selfDict){
+	private void functionDress(Dictionary<string,string> selfDict){
 
 		if (GameManager.Instance._player.playerNormal._personId == 0 || 
 			(GameManager.Instance._player.playerNormal._ageLevel == 1 && clothType.Equals ("m")||
@@ -300,7 +300,7 @@ public class clothesManager : MonoBehaviour {
 	}
 
 	//检测检测是否购买或拥有
-	private void fuctionALert(Dictionary<string,string> selfDict,int needCount,int haveCount){
+	private void functionAlert(Dictionary<string,string> selfDict,int needCount,int haveCount){
 		//如果大小不符合
 		if ((GameManager.Instance._player.playerNormal._ageLevel == 1 && clothType.Equals ("m")||
 			(GameManager.Instance._player.playerNormal._ageLevel == 2 && clothType.Equals ("s")))) {
@@ -426,7 +426,7 @@ public class clothesManager : MonoBehaviour {
 		}
 
 		GameManager.Instance._player.playerForever._clothArray.Add (newDressID + "");
-		functionDres (targetDict);
+		functionDress (targetDict);
 		functionRemoveALert ();
 		initScrollviewWithSize (clothType);
 		GameManager.Instance._player.saveProfile ();
@@ -440,7 +440,7 @@ public class clothesManager : MonoBehaviour {
 		int needCount = int.Parse(newDict ["count"]);
 		GameManager.Instance._player.addItemWithIDNum (itemID, 0 - needCount);
 		GameManager.Instance._player.playerForever._clothArray.Add (newDressID + "");
-		functionDres (targetDict);
+		functionDress (targetDict);
 		functionRemoveALert ();
 		initScrollviewWithSize (clothType);
 		GameManager.Instance._player.saveProfile ();

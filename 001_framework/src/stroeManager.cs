@@ -128,7 +128,7 @@ public class stroeManager : MonoBehaviour {
          case 1:
                 int count = 2;
                 foreach(Dictionary<string,string> dict in goldStore){
-                    creatBUttonWithGold(dict);
+                    creatButtonWithGold(dict);
                     count++;
                 }
                 itemContent.GetComponent<RectTransform>().sizeDelta = new Vector2(0,160 * count);
@@ -170,12 +170,12 @@ public class stroeManager : MonoBehaviour {
           spendNum = int.Parse(tempDict["diamond"].ToString());
        }
        obj.GetComponent<storeItem>().storeButton.GetComponent<Button>().onClick.AddListener(()=>{
-             funtctionAlertItemShop(ids,spendNum,stype);
+             functionAlertItemShop(ids,spendNum,stype);
        });
     }
 
 
-    private void creatBUttonWithGold(Dictionary<string,string> tempDict){
+    private void creatButtonWithGold(Dictionary<string,string> tempDict){
 
        GameObject obj = Instantiate(preButton) as GameObject;
 
@@ -192,7 +192,7 @@ public class stroeManager : MonoBehaviour {
        obj.GetComponent<storeItem>().giveGold = int.Parse(tempDict["coinCount"].ToString());
 
        obj.GetComponent<storeItem>().storeButton.GetComponent<Button>().onClick.AddListener(()=>{
-             funtctionAlertCoins(int.Parse(tempDict["spendDiamond"].ToString()),int.Parse(tempDict["coinCount"].ToString()));
+             functionAlertCoins(int.Parse(tempDict["spendDiamond"].ToString()),int.Parse(tempDict["coinCount"].ToString()));
        });
 
     }
@@ -270,7 +270,7 @@ public class stroeManager : MonoBehaviour {
      
    }
 
-    public void funtctionAlertItemShop(int ids,int spendNum,string type){
+    public void functionAlertItemShop(int ids,int spendNum,string type){
         if(type == "coins"){
             if(GameManager.Instance._player.playerForever._gold < spendNum){
                 popMAlert.SetActive(true);
@@ -306,7 +306,7 @@ public class stroeManager : MonoBehaviour {
 
     }
 
-    public void funtctionAlertCoins(int spendDiamond,int giveGold){
+    public void functionAlertCoins(int spendDiamond,int giveGold){
          if(GameManager.Instance._player.playerForever._diamond < spendDiamond){
                 popMAlert.SetActive(true);
                 noMoneyObj.SetActive(false);

@@ -87,10 +87,10 @@ public class wareHouseManager : MonoBehaviour {
           case 0:
            int count = 2;
            for(int s = 0; s< storeHouse.Count;s++){
-                int count_id = int.Parse(storeHouse[s]["ID"]);
-                if(GameManager.Instance._player.playerForever._itemDict.ContainsKey(count_id)){
+                int itemId = int.Parse(storeHouse[s]["ID"]);
+                if(GameManager.Instance._player.playerForever._itemDict.ContainsKey(itemId)){
                    ++count;
-                   creatButtonWithIDAndNum(count_id,GameManager.Instance._player.getItemNumWithID(count_id),false,int.Parse(storeHouse[s]["canuse"]));
+                   creatButtonWithIDAndNum(itemId,GameManager.Instance._player.getItemNumWithID(itemId),false,int.Parse(storeHouse[s]["canuse"]));
                 }
            }
 
@@ -101,11 +101,11 @@ public class wareHouseManager : MonoBehaviour {
                 itemContent.GetComponent<RectTransform>().sizeDelta = new Vector2(0,160 * (storyHouse.Count + 2));
 
                 for(int s = 0; s< storyHouse.Count;s++){
-                   int count_id = int.Parse(storyHouse[s]["ID"]);
-                   if(GameManager.Instance._player.playerForever._itemDict.ContainsKey(count_id)){
-                           creatButtonWithIDAndNum(count_id,GameManager.Instance._player.getItemNumWithID(count_id),false,int.Parse(storyHouse[s]["canuse"]));
+                   int itemId = int.Parse(storyHouse[s]["ID"]);
+                   if(GameManager.Instance._player.playerForever._itemDict.ContainsKey(itemId)){
+                           creatButtonWithIDAndNum(itemId,GameManager.Instance._player.getItemNumWithID(itemId),false,int.Parse(storyHouse[s]["canuse"]));
                    }else{
-                        creatButtonWithIDAndNum(count_id,GameManager.Instance._player.getItemNumWithID(count_id),true,int.Parse(storyHouse[s]["canuse"]));
+                        creatButtonWithIDAndNum(itemId,GameManager.Instance._player.getItemNumWithID(itemId),true,int.Parse(storyHouse[s]["canuse"]));
                    }
                 }
 
@@ -216,16 +216,16 @@ public class wareHouseManager : MonoBehaviour {
         popBG2.SetActive(true);
         Dictionary<string,string> tempDict = new Dictionary<string, string>(GameManager.Instance.getValueFromReward(itemId));
 
-        Dictionary<string,string> attisnObj = new Dictionary<string, string>();
+        Dictionary<string,string> attAddDict = new Dictionary<string, string>();
 
         foreach(string s in GameManager.Instance.attkeyArray){
             if(tempDict[s] != string.Empty && !tempDict[s].Equals("coins")){
-                string[] attArray = tempDict[s].Split("|"[0]);
-                if(attArray.Length == 1){
-                    attisnObj[s] = tempDict[s];
+                string[] valueRange = tempDict[s].Split("|"[0]);
+                if(valueRange.Length == 1){
+                    attAddDict[s] = tempDict[s];
                 }else{
-                    int id = UnityEngine.Random.Range(int.Parse(attArray[0].ToString()),int.Parse(attArray[1].ToString()) + 1);
-                    attisnObj[s] = id.ToString();
+                    int randomValue = UnityEngine.Random.Range(int.Parse(valueRange[0].ToString()),int.Parse(valueRange[1].ToString()) + 1);
+                    attAddDict[s] = randomValue.ToString();
                 }
             }
         }
@@ -235,31 +235,31 @@ public class wareHouseManager : MonoBehaviour {
             Destroy(delete);
         }
 
-        int s_id = 0;
-        foreach(KeyValuePair<string,string> pair in attisnObj){
+        int cellCount = 0;
+        foreach(KeyValuePair<string,string> pair in attAddDict){
             if(!pair.Key.Equals("coins")){
                 GameObject obj = Instantiate(PreAtt) as GameObject;
                  obj.transform.SetParent(attArray.transform);
 
                  if (itemId == 108){
-                    obj.transform.localPosition = new Vector3(120 + (s_id % 3) * 160,-102 - (s_id / 3) * 46,0);
+                    obj.transform.localPosition = new Vector3(120 + (cellCount % 3) * 160,-102 - (cellCount / 3) * 46,0);
                  }else{
-                    obj.transform.localPosition = new Vector3(164 + (s_id % 2) * 248,-102 - (s_id / 2) * 46,0);
+                    obj.transform.localPosition = new Vector3(164 + (cellCount % 2) * 248,-102 - (cellCount / 2) * 46,0);
                  }
 
                  obj.transform.localScale = Vector3.one;
 
                  obj.GetComponent<attManager>().keyname = pair.Key;
 
-                 int char_key = int.Parse(pair.Value.ToString());
+                 int addCount = int.Parse(pair.Value.ToString());
 
                  GameManager.Instance.addMonthAtt(pair.Key,int.Parse(pair.Value.ToString()));
 
                  GameManager.Instance._player.changeAtt(pair.Key,int.Parse(pair.Value.ToString()));
 
-                 obj.GetComponent<attManager>().addCount = char_key;
+                 obj.GetComponent<attManager>().addCount = addCount;
 
-                 s_id ++;
+                 cellCount ++;
             }
 
         }
