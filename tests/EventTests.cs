@@ -52,7 +52,7 @@ public class EventScriptTests : Session
         Profile.playerNormal._personId = 2;
         EventLayer layer = StartEvent(5);
         int finished = 0;
-        layer.custonEndComplete += (s, e) => finished = e.EventId;
+        layer.customEndComplete += (s, e) => finished = e.EventId;
         Do("wait 0.7");
         string typed = TextOf("gdialogText");
         Assert.True(typed.Length > 0 && typed.Length < "我长大了！".Length, typed);

@@ -59,8 +59,8 @@ public class EventLayer : MonoBehaviour {
 	private int _timeUpdate;
 
 	//	剧情转开之后进入时间轴的运算
-	private bool isWordsUpdete;
-	private int _itmeWordsUpdate;
+	private bool isWordsUpdate;
+	private int _timeWordsUpdate;
 	private List<string> wordVisibleArray = new List<string>();
 
 	private GameObject LeftPlayer;
@@ -89,26 +89,26 @@ public class EventLayer : MonoBehaviour {
 	//	剧情设置
 	private bool storyMode;
 	private int storyAgeLevel=1;
-	private int storyClosedID=201;
+	private int storyClothID=201;
 	private int storyMale=2;
 
 
-	public void setStoryMode(int agetNum,int male){
+	public void setStoryMode(int ageNum,int male){
 		storyMode = true;
-		storyAgeLevel = agetNum;
+		storyAgeLevel = ageNum;
 		storyMale = male;
 		if (storyAgeLevel == 1) {
-			storyClosedID = 201;
+			storyClothID = 201;
 		} else {
 			storyAgeLevel = 2;
-			storyClosedID = 209;
+			storyClothID = 209;
 		}
 	}
 
 
 
 
-	public event EndCompleteHandle custonEndComplete;
+	public event EndCompleteHandle customEndComplete;
 
 
 
@@ -267,7 +267,7 @@ public class EventLayer : MonoBehaviour {
 		Invoke ("nextEvent", 0.5f);
 	}
 	private void actionIn(){
-		string _modeID = _nowEvents [5];//模型
+		string _modelID = _nowEvents [5];//模型
 		string _sideStr = _nowEvents [6];//方向
 		string _boolMove =  _nowEvents [7];//是否移动
 		string _motionPlay =  _nowEvents [8];//开始动作
@@ -276,9 +276,9 @@ public class EventLayer : MonoBehaviour {
 			_isMove = true;
 		}
 		string _fileName=string.Empty;
-		string _threeNum = _nowEvents[3];
-		if (!_threeNum.Equals(string.Empty)) {
-			string _filePath = "music/" + string.Format ("music_{0}", _threeNum);
+		string _soundID = _nowEvents[3];
+		if (!_soundID.Equals(string.Empty)) {
+			string _filePath = "music/" + string.Format ("music_{0}", _soundID);
 			AudioSource _music = geventSound.GetComponent<AudioSource> ();
 			_music.clip = Resources.Load (_filePath, typeof(AudioClip)) as AudioClip;
 			_music.loop = false;
@@ -287,7 +287,7 @@ public class EventLayer : MonoBehaviour {
 
 
 		//如果是主角的模型id，应该车道字段后去寻找
-		if (_modeID=="2" || _modeID=="1" || _modeID=="3" || _modeID=="4") {
+		if (_modelID=="2" || _modelID=="1" || _modelID=="3" || _modelID=="4") {
 			if(GameManager.Instance._player.playerNormal._year==1&&GameManager.Instance._player.playerNormal._month<4){
 				_fileName = "models/" + "playerModel_0";
 			}else{
@@ -296,10 +296,10 @@ public class EventLayer : MonoBehaviour {
 		
 
 			if (storyMode) {
-				_fileName = "models/" + string.Format ("playerModel_{0}_{1}_{2}", storyMale,storyAgeLevel, storyClosedID);
+				_fileName = "models/" + string.Format ("playerModel_{0}_{1}_{2}", storyMale,storyAgeLevel, storyClothID);
 			}
 		} else {
-			_fileName = "models/" + string.Format ("playerModel_{0}", _modeID);
+			_fileName = "models/" + string.Format ("playerModel_{0}", _modelID);
 		}
 		Debug.Log (_fileName);
 		GameObject _charaPrefabs = Resources.Load (_fileName) as GameObject;
@@ -369,10 +369,10 @@ public class EventLayer : MonoBehaviour {
 		}
 
 	}
-	private GameObject selectPlayerSpriteFromString(string charastr){
-		if (charastr.Equals ("left")) {
+	private GameObject selectPlayerFromString(string sideStr){
+		if (sideStr.Equals ("left")) {
 			return LeftPlayer;
-		} else if (charastr.Equals ("right")) {
+		} else if (sideStr.Equals ("right")) {
 			return RightPlayer;
 		} else {
 			return CenterPlayer;
@@ -400,16 +400,16 @@ public class EventLayer : MonoBehaviour {
 		}else{
 			_begin = leftBegin;
 		}
-		GameObject _addPlayer;
-		 _addPlayer = selectPlayerSpriteFromString(sideStr);
+		GameObject _outPlayer;
+		 _outPlayer = selectPlayerFromString(sideStr);
 
 		if (outStr == "move") {
-			_addPlayer.transform.DOLocalMove (new Vector3 (_begin, 600f, 1000f), 0.5f, true).OnComplete (() => {
-				Destroy (selectPlayerSpriteFromString (sideStr));
+			_outPlayer.transform.DOLocalMove (new Vector3 (_begin, 600f, 1000f), 0.5f, true).OnComplete (() => {
+				Destroy (selectPlayerFromString (sideStr));
 				nextEvent ();
 			});
 		} else {
-			Destroy (selectPlayerSpriteFromString (sideStr));
+			Destroy (selectPlayerFromString (sideStr));
 			Invoke ("nextEvent", 0.5f);
 		}	
 	}
@@ -425,7 +425,7 @@ public class EventLayer : MonoBehaviour {
 			_music.loop = false;
 			_music.Play ();
 		}
-		selectPlayerSpriteFromString (sideStr).GetComponent<live2dPlayer>().setMotion (motionStr);
+		selectPlayerFromString (sideStr).GetComponent<live2dPlayer>().setMotion (motionStr);
 		Invoke ("nextEvent", 0.5f);	
 	}
 
@@ -467,8 +467,8 @@ public class EventLayer : MonoBehaviour {
 	}
 	private void actionWait(){
 		//特殊剧情等待
-		int _person =int.Parse( _nowEvents [4].ToString ());
-		Invoke ("nextEvent",_person);
+		int _waitSeconds =int.Parse( _nowEvents [4].ToString ());
+		Invoke ("nextEvent",_waitSeconds);
 	}
 	private void actionMoveInto(){
 	}
@@ -476,20 +476,20 @@ public class EventLayer : MonoBehaviour {
 		//增加好感度
 		int _rewardID = int.Parse (_nowEvents [4].ToString ());
 		Dictionary<string,string> _rewardArray = new Dictionary<string,string> (GameManager.Instance.getValueFromReward (_rewardID));
-		List<string> _numLevelArray = new List<string> ();
-		_numLevelArray.Add ("npc6");
-		_numLevelArray.Add ("npc7");
-		_numLevelArray.Add ("npc8");
-		_numLevelArray.Add ("npc9");
-		_numLevelArray.Add ("npc10");
-		_numLevelArray.Add ("npc11");
-		_numLevelArray.Add ("npc12");
-		_numLevelArray.Add ("npc13");
+		List<string> _npcArray = new List<string> ();
+		_npcArray.Add ("npc6");
+		_npcArray.Add ("npc7");
+		_npcArray.Add ("npc8");
+		_npcArray.Add ("npc9");
+		_npcArray.Add ("npc10");
+		_npcArray.Add ("npc11");
+		_npcArray.Add ("npc12");
+		_npcArray.Add ("npc13");
 
 		int _index = 0;
 		foreach (string _datastr in _rewardArray.Keys) {
 			if (!_rewardArray [_datastr].Equals (string.Empty)) {
-				if (_numLevelArray.Contains(_datastr)) {
+				if (_npcArray.Contains(_datastr)) {
 					Debug.Log("哈哈哈哈哈哈问问企鹅哦哈佛强化"+_datastr+int.Parse(_rewardArray [_datastr]));
 					GameManager.Instance._player.changeNpcHeart (_datastr, int.Parse (_rewardArray [_datastr]));
 				}
@@ -554,8 +554,8 @@ public class EventLayer : MonoBehaviour {
 	}
 	private void cleanPlane(){
 		for (int i = 0; i < attPlane.transform.childCount; i++) {
-			GameObject _chiceObj = attPlane.transform.GetChild (i).gameObject;
-			Destroy (_chiceObj);
+			GameObject _childObj = attPlane.transform.GetChild (i).gameObject;
+			Destroy (_childObj);
 		}
 	}
 
@@ -608,7 +608,7 @@ public class EventLayer : MonoBehaviour {
 		int _monsterid = int.Parse (_nowEvents [4].ToString ());
 		monsterOBJ = Instantiate (gMonster);
 		monsterOBJ.GetComponent<attackMonsterManager> ().MonsterID = _monsterid;
-		monsterOBJ.GetComponent<attackMonsterManager> ().MonsterAttackEnd += new endCompleteAttack (monterFin);
+		monsterOBJ.GetComponent<attackMonsterManager> ().MonsterAttackEnd += new endCompleteAttack (monsterFin);
 	}
 
 	private void gameresult(){
@@ -631,9 +631,9 @@ public class EventLayer : MonoBehaviour {
 		nextEvent ();
 	}
 
-	private void monterFin(object sender,attackMonsterFin e){
+	private void monsterFin(object sender,attackMonsterFin e){
 		Destroy (monsterOBJ);
-		_attackWin = e.hveWin;
+		_attackWin = e.haveWin;
 		nextEvent ();
 	}
 
@@ -648,45 +648,45 @@ public class EventLayer : MonoBehaviour {
 			}
 		}
 
-		if (custonEndComplete!=null) {
+		if (customEndComplete!=null) {
 			Debug.Log ("事件结束回调");
-			custonEndComplete(this,new EventFin(_eventID));
+			customEndComplete(this,new EventFin(_eventID));
 		}
 		Destroy (this.gameObject);
 	}
 
 
 	private void actionChoose(){
-		string[] _choiceData = _nowEvents [4].Split ("||"[0]);
-		string[] _choiceToData = _nowEvents [5].Split ("||"[0]);
-		string[] _choiceMapData = _nowEvents [6].Split ("||"[0]);
-		List<string> _fixedData = new List<string> ();
-		List<string> _fixedToData = new List<string> ();
-		List<string> _fixedMapData = new List<string> ();
+		string[] _choice1Data = _nowEvents [4].Split ("||"[0]);
+		string[] _choice2Data = _nowEvents [5].Split ("||"[0]);
+		string[] _choice3Data = _nowEvents [6].Split ("||"[0]);
+		List<string> _fixed1Data = new List<string> ();
+		List<string> _fixed2Data = new List<string> ();
+		List<string> _fixed3Data = new List<string> ();
 
-		foreach (string _getDataArray in _choiceData) {
-			if (!_getDataArray.Equals (string.Empty)) {
-				_fixedData.Add (_getDataArray);
+		foreach (string _part in _choice1Data) {
+			if (!_part.Equals (string.Empty)) {
+				_fixed1Data.Add (_part);
 			}
 		}
-		foreach (string _getToArray in _choiceToData) {
-			if (!_getToArray.Equals (string.Empty)) {
-				_fixedToData.Add (_getToArray);
+		foreach (string _part in _choice2Data) {
+			if (!_part.Equals (string.Empty)) {
+				_fixed2Data.Add (_part);
 			}
 		}
-		foreach (string _getChoiceMap in _choiceMapData){
-			if (!_getChoiceMap.Equals (string.Empty)) {
-				_fixedMapData.Add (_getChoiceMap);
+		foreach (string _part in _choice3Data){
+			if (!_part.Equals (string.Empty)) {
+				_fixed3Data.Add (_part);
 			}
 		}
-		if (_choiceData.Length > 1) {
-			chooseMenuInit (gChoose1, _fixedData);
+		if (_choice1Data.Length > 1) {
+			chooseMenuInit (gChoose1, _fixed1Data);
 		} 
-		if (_choiceToData.Length > 1) {
-			chooseMenuInit (gChoose2, _fixedToData);
+		if (_choice2Data.Length > 1) {
+			chooseMenuInit (gChoose2, _fixed2Data);
 		}
-		if (_choiceMapData.Length > 1) {
-			chooseMenuInit (gChoose3, _fixedMapData);
+		if (_choice3Data.Length > 1) {
+			chooseMenuInit (gChoose3, _fixed3Data);
 		}
 	}
 	private void chooseMenuInit(GameObject obj,List<string> strarray){
@@ -755,74 +755,74 @@ public class EventLayer : MonoBehaviour {
 		gWordPanel.SetActive (true);
 		int _maxLength = 15;
 		string _event = _nowEvents [4];
-		List<String> array = new List<string> (_event.Split ("|"[0]));
+		List<String> _paragraphs = new List<string> (_event.Split ("|"[0]));
 		wordVisibleArray.Clear ();
-		for (int _fragment = 0; _fragment < array.Count; _fragment++) {
+		for (int _fragment = 0; _fragment < _paragraphs.Count; _fragment++) {
 			
-			string _getEventStr = array [_fragment];
-			string _charactor = _getEventStr.Replace("$myname", GameManager.Instance._player.playerForever._name.ToString ()).Replace("$girlname", GameManager.Instance._player.playerForever._girlName).Replace("$boyname", GameManager.Instance._player.playerForever._boyName);
+			string _getEventStr = _paragraphs [_fragment];
+			string _paragraphText = _getEventStr.Replace("$myname", GameManager.Instance._player.playerForever._name.ToString ()).Replace("$girlname", GameManager.Instance._player.playerForever._girlName).Replace("$boyname", GameManager.Instance._player.playerForever._boyName);
 
-			List<String> _array = new List<string> ();
-			for (int i = 0; i < _charactor.Length; i+=3) {
-				_array.Add (_charactor.Substring (i, Math.Min (3, _charactor.Length - i)));
+			List<String> _chunks = new List<string> ();
+			for (int i = 0; i < _paragraphText.Length; i+=3) {
+				_chunks.Add (_paragraphText.Substring (i, Math.Min (3, _paragraphText.Length - i)));
 			}
-			if (_array.Count > _maxLength) {
-				while (_array.Count > _maxLength) {
+			if (_chunks.Count > _maxLength) {
+				while (_chunks.Count > _maxLength) {
 					string _str = string.Empty;
 					for (int i = 0; i < 15; i++) {
 						
-						string _getRetWords = _array [0];
-						_array.RemoveAt (0);
+						string _getRetWords = _chunks [0];
+						_chunks.RemoveAt (0);
 						_str += _getRetWords;
 					}
 					wordVisibleArray.Add (_str);
-					if (_array.Count <= _maxLength) {
+					if (_chunks.Count <= _maxLength) {
 						string _nextStr = string.Empty;
-						int _count = _array.Count;
+						int _count = _chunks.Count;
 						for (int _i = 0; _i < _count; _i++) {
-							string _RetWords = _array [0];
-							_array.RemoveAt (0);
+							string _RetWords = _chunks [0];
+							_chunks.RemoveAt (0);
 							_nextStr += _RetWords;
 						}
 						wordVisibleArray.Add (_nextStr);
 					}
 				}
 			} else {
-				wordVisibleArray.Add (_charactor);
+				wordVisibleArray.Add (_paragraphText);
 			}
 		}
 
-		GameObject _bnObj = Instantiate (wordsPrefabs);
-		_bnObj.transform.SetParent (gWordsArea.transform);
-		_bnObj.transform.localPosition = new Vector3 (0, -41, 0);
-		_bnObj.transform.localScale = Vector3.one;
-		_bnObj.GetComponent<Text> ().text = wordVisibleArray[0].ToString ();
-		isWordsUpdete = true;
+		GameObject _wordObj = Instantiate (wordsPrefabs);
+		_wordObj.transform.SetParent (gWordsArea.transform);
+		_wordObj.transform.localPosition = new Vector3 (0, -41, 0);
+		_wordObj.transform.localScale = Vector3.one;
+		_wordObj.GetComponent<Text> ().text = wordVisibleArray[0].ToString ();
+		isWordsUpdate = true;
 	}
 
 	private void actionSay() {
 		visibleButton (true);
-		string _soureFile = _nowEvents [4];
-		string _charactorWords = _nowEvents [5];
+		string _sourceFile = _nowEvents [4];
+		string _characterWords = _nowEvents [5];
 		string _position = _nowEvents [6];
 
-		string _threeNum = _nowEvents [7];
+		string _motionNum = _nowEvents [7];
 		int _firstMotion = 1;
-		if (!_threeNum.Equals(string.Empty)) {
-			_firstMotion = int.Parse (_threeNum);
+		if (!_motionNum.Equals(string.Empty)) {
+			_firstMotion = int.Parse (_motionNum);
 		}
 		List<String> _side = new List<String>(_position.Split ("|"[0]));
-		string _portraitFile = string.Format ("eventRes/portrait_{0}_{1}", _soureFile, _firstMotion);
-			if (_soureFile.Equals ("102")) {
-				_portraitFile = string.Format ("eventRes/portrait_{0}_{1}_{2}", _soureFile,GameManager.Instance._player.playerForever._parentId,_firstMotion);
+		string _portraitFile = string.Format ("eventRes/portrait_{0}_{1}", _sourceFile, _firstMotion);
+			if (_sourceFile.Equals ("102")) {
+				_portraitFile = string.Format ("eventRes/portrait_{0}_{1}_{2}", _sourceFile,GameManager.Instance._player.playerForever._parentId,_firstMotion);
 			}
-		if (int.Parse (_soureFile) > 100) {
+		if (int.Parse (_sourceFile) > 100) {
 			gspeakHead.SetActive (true);
 			Sprite _speakSprite = Resources.Load (_portraitFile, typeof(Sprite)) as Sprite;
 			speakHead.sprite = _speakSprite;
 			speakHead.SetNativeSize ();
-		}else if(int.Parse(_soureFile)>=6&&int.Parse(_soureFile)<=9){
-			_portraitFile = string.Format ("eventRes/portrait_{0}", _soureFile);
+		}else if(int.Parse(_sourceFile)>=6&&int.Parse(_sourceFile)<=9){
+			_portraitFile = string.Format ("eventRes/portrait_{0}", _sourceFile);
 			gspeakHead.SetActive (true);
 			Sprite _speakSprite = Resources.Load (_portraitFile, typeof(Sprite)) as Sprite;
 			speakHead.sprite = _speakSprite;
@@ -830,19 +830,19 @@ public class EventLayer : MonoBehaviour {
 		}else{
 			gspeakHead.SetActive (false);
 		}
-			if (_soureFile.Equals ("1")||_soureFile.Equals ("2")||_soureFile.Equals ("3")||_soureFile.Equals ("4")) {
+			if (_sourceFile.Equals ("1")||_sourceFile.Equals ("2")||_sourceFile.Equals ("3")||_sourceFile.Equals ("4")) {
 				if (GameManager.Instance._player.playerNormal._personId == 1) {
 					personNameText.text = GameManager.Instance._player.playerForever._boyName;
 				} else {
 					personNameText.text = GameManager.Instance._player.playerForever._girlName;
 				}
-			} else if (_soureFile.Equals ("102")) {
+			} else if (_sourceFile.Equals ("102")) {
 				personNameText.text = GameManager.Instance._player.playerForever._name;
 			} else {
 				personNameText.text = string.Empty;
 			}
 		_sentenceArray.Clear ();
-		List<string> _sentenceArraySource = new List<string> (_charactorWords.Split (new string[] { "||" }, StringSplitOptions.None));
+		List<string> _sentenceArraySource = new List<string> (_characterWords.Split (new string[] { "||" }, StringSplitOptions.None));
 		foreach (string _sentenceStr in _sentenceArraySource) {
 			if (!_sentenceStr.Equals (string.Empty)) {
 				_sentenceArray.Add (_sentenceStr);
@@ -870,18 +870,18 @@ public class EventLayer : MonoBehaviour {
 		}
 	}
 	private void sayNew() {
-		string _komeStr = _sentenceArray [_sentencePointer].ToString ();
-		string _komekomeStr = _komeStr.Replace ("|", "\r");
-		string _komekomekomeStr = _komekomeStr.Replace ("$myname",GameManager.Instance._player.playerForever._name).Replace ("$girlname",GameManager.Instance._player.playerForever._girlName).Replace ("$boyname",GameManager.Instance._player.playerForever._boyName);
+		string _rawSentence = _sentenceArray [_sentencePointer].ToString ();
+		string _brokenSentence = _rawSentence.Replace ("|", "\r");
+		string _filledSentence = _brokenSentence.Replace ("$myname",GameManager.Instance._player.playerForever._name).Replace ("$girlname",GameManager.Instance._player.playerForever._girlName).Replace ("$boyname",GameManager.Instance._player.playerForever._boyName);
 		string _visibleString = dialogText.text;
-		if (_visibleString != _komekomekomeStr) {
-			if (_komekomekomeStr.Length >= _charPointer) {
-				if (_komekomekomeStr [_charPointer] > 0) {
+		if (_visibleString != _filledSentence) {
+			if (_filledSentence.Length >= _charPointer) {
+				if (_filledSentence [_charPointer] > 0) {
 					_charPointer++;
 				} else {
 					_charPointer += 3;
 				}
-				dialogText.text = _komekomekomeStr.Substring (0, _charPointer);
+				dialogText.text = _filledSentence.Substring (0, _charPointer);
 				}
 		}else{
 				isUpdate = true;
@@ -890,20 +890,20 @@ public class EventLayer : MonoBehaviour {
 	}
 
 	void FixedUpdate(){
-		if (isWordsUpdete) {
-			_itmeWordsUpdate++;
-			if (_itmeWordsUpdate % 30 == 0) {
-				int _wordArrayToPoint = (int)(_itmeWordsUpdate / 30);
+		if (isWordsUpdate) {
+			_timeWordsUpdate++;
+			if (_timeWordsUpdate % 30 == 0) {
+				int _wordArrayToPoint = (int)(_timeWordsUpdate / 30);
 				if (_wordArrayToPoint < wordVisibleArray.Count) {//只有一行时第一行已经显示
-					GameObject _bnObj = Instantiate (wordsPrefabs);
-					_bnObj.transform.SetParent (gWordsArea.transform);
-					_bnObj.transform.localPosition = new Vector3 (0, -41, 0);
-					_bnObj.transform.localScale = Vector3.one;
-					_bnObj.GetComponent<Text> ().text = wordVisibleArray [_wordArrayToPoint].ToString ();
+					GameObject _wordObj = Instantiate (wordsPrefabs);
+					_wordObj.transform.SetParent (gWordsArea.transform);
+					_wordObj.transform.localPosition = new Vector3 (0, -41, 0);
+					_wordObj.transform.localScale = Vector3.one;
+					_wordObj.GetComponent<Text> ().text = wordVisibleArray [_wordArrayToPoint].ToString ();
 				}
 				if (_wordArrayToPoint >= wordVisibleArray.Count-1) {
-					_itmeWordsUpdate = 0;
-					isWordsUpdete = false;
+					_timeWordsUpdate = 0;
+					isWordsUpdate = false;
 					Invoke ("nextEvent",15f);
 				}
 			}
@@ -913,18 +913,18 @@ public class EventLayer : MonoBehaviour {
 			_timeUpdate++;
 			if (_timeUpdate == 5) {
 				_timeUpdate = 0;
-				string _komeStr = _sentenceArray [_sentencePointer].ToString ();
-				string _komekomeStr = _komeStr.Replace ("|", "\r");
-				string _komekomekomeStr = _komekomeStr.Replace ("$myname",GameManager.Instance._player.playerForever._name).Replace ("$girlname",GameManager.Instance._player.playerForever._girlName).Replace ("$boyname",GameManager.Instance._player.playerForever._boyName);
+				string _rawSentence = _sentenceArray [_sentencePointer].ToString ();
+				string _brokenSentence = _rawSentence.Replace ("|", "\r");
+				string _filledSentence = _brokenSentence.Replace ("$myname",GameManager.Instance._player.playerForever._name).Replace ("$girlname",GameManager.Instance._player.playerForever._girlName).Replace ("$boyname",GameManager.Instance._player.playerForever._boyName);
 				string _visibleString = dialogText.text;
-				if (_visibleString != _komekomekomeStr) {
-					if (_komekomekomeStr.Length >= _charPointer) {
-						if (_komekomekomeStr [_charPointer] > 0) {
+				if (_visibleString != _filledSentence) {
+					if (_filledSentence.Length >= _charPointer) {
+						if (_filledSentence [_charPointer] > 0) {
 							_charPointer++;
 						} else {
 							_charPointer += 3;
 						}
-						dialogText.text = _komekomekomeStr.Substring (0, _charPointer);
+						dialogText.text = _filledSentence.Substring (0, _charPointer);
 					}
 				}else{
 					isUpdate = false;
@@ -935,12 +935,12 @@ public class EventLayer : MonoBehaviour {
 	//	正常对话增加对话框
 	//	检测对话框点击事件
 	public void onClickTextField(){
-		string _komeStr = _sentenceArray [_sentencePointer].ToString ();
-		string _komekomeStr = _komeStr.Replace ("|", "\r");
-		string _komekomekomeStr = _komekomeStr.Replace ("$myname",GameManager.Instance._player.playerForever._name).Replace ("$girlname",GameManager.Instance._player.playerForever._girlName).Replace ("$boyname",GameManager.Instance._player.playerForever._boyName);
+		string _rawSentence = _sentenceArray [_sentencePointer].ToString ();
+		string _brokenSentence = _rawSentence.Replace ("|", "\r");
+		string _filledSentence = _brokenSentence.Replace ("$myname",GameManager.Instance._player.playerForever._name).Replace ("$girlname",GameManager.Instance._player.playerForever._girlName).Replace ("$boyname",GameManager.Instance._player.playerForever._boyName);
 		string _visibleString = dialogText.text;
-		if (_visibleString.Length < _komekomekomeStr.Length) {
-			dialogText.text = _komekomekomeStr;
+		if (_visibleString.Length < _filledSentence.Length) {
+			dialogText.text = _filledSentence;
 		} else {
 			nextSentence ();
 		}

@@ -8,7 +8,7 @@ public class attackMonsterFin : EventArgs {
 		_isWin = isWin;
 	}
 
-	public bool hveWin{
+	public bool haveWin{
 		get{ return _isWin; }
 	}
 }

@@ -142,19 +142,19 @@ public class attackMonsterManager : MonoBehaviour {
 
 		float tempScale = float.Parse (monsterDict ["width"].ToString ());
 
-		int postionScale = int.Parse (monsterDict ["position"].ToString ());
+		int positionScale = int.Parse (monsterDict ["position"].ToString ());
 
 
-		int position = 20 * postionScale - 100;
+		int position = 20 * positionScale - 100;
 
 		Vector2 size = new Vector2 (criticalArea.GetComponent<RectTransform>().sizeDelta.x*tempScale,criticalArea.GetComponent<RectTransform>().sizeDelta.y *tempScale);
-		Vector3 scale = new Vector3 (criticalArea.GetComponent<RectTransform>().sizeDelta.x*tempScale,criticalArea.GetComponent<RectTransform>().sizeDelta.y *tempScale,1);
-		Vector3 position2 = new Vector3 (position,criticalArea.GetComponent<RectTransform>().localPosition.y,0);
+		Vector3 colliderSize = new Vector3 (criticalArea.GetComponent<RectTransform>().sizeDelta.x*tempScale,criticalArea.GetComponent<RectTransform>().sizeDelta.y *tempScale,1);
+		Vector3 areaPosition = new Vector3 (position,criticalArea.GetComponent<RectTransform>().localPosition.y,0);
 
 		criticalArea.GetComponent<RectTransform>().sizeDelta = size;
 
-		criticalArea.GetComponent<BoxCollider> ().size = scale;
-		criticalArea.GetComponent<RectTransform>().localPosition = position2;
+		criticalArea.GetComponent<BoxCollider> ().size = colliderSize;
+		criticalArea.GetComponent<RectTransform>().localPosition = areaPosition;
 
 		//刷新怪UI
 		int monsterHpResult = (int)(((float)_MonsterHp / ((float)_MonsterMaxHp))*100.0f);
@@ -203,7 +203,7 @@ public class attackMonsterManager : MonoBehaviour {
 		
 				string swordType = sword.GetComponent<swordCollider>().getMoveType();
 				if(swordType == "crit"){
-					functionCritcal();
+					functionCritical();
 				}
 				else if(swordType == "normal"){
 					functionAttack();
@@ -266,7 +266,7 @@ public class attackMonsterManager : MonoBehaviour {
 		MonsterAddDamage (false);
 	}
 
-	private void functionCritcal(){
+	private void functionCritical(){
 
 		monsterArea.GetComponent<monsterAreaManager>().MonsterAnimationEnd += onMonsterEnd;
 		monsterArea.GetComponent<Animator>().SetTrigger("critAttack");
@@ -279,8 +279,8 @@ public class attackMonsterManager : MonoBehaviour {
 		monsterArea.GetComponent<Animator>().SetTrigger("critMiss");
 	}
 
-	private void MonsterAddDamage(bool crical){
-		int tempAttackScore = crical?GameManager.Instance._player.playerNormal._attack*2-_MonsterDefence:GameManager.Instance._player.playerNormal._attack-_MonsterDefence;
+	private void MonsterAddDamage(bool critical){
+		int tempAttackScore = critical?GameManager.Instance._player.playerNormal._attack*2-_MonsterDefence:GameManager.Instance._player.playerNormal._attack-_MonsterDefence;
 		if (tempAttackScore <= 0) {
 			 tempAttackScore = 1;
 		}
@@ -407,32 +407,32 @@ public class attackMonsterManager : MonoBehaviour {
 
 		isWinEnd = isWin;
 		endPanel.SetActive (true);
-		List<string> endType = new List<string> ();
+		List<string> endReward = new List<string> ();
 		if (isWin) {
-			endType = new List<string> (monsterDict ["winReward"].Split ('|'));
+			endReward = new List<string> (monsterDict ["winReward"].Split ('|'));
 			
 		} else {
-			endType = new List<string> (monsterDict ["loseReward"].Split ('|'));
+			endReward = new List<string> (monsterDict ["loseReward"].Split ('|'));
 		}
 
 		
-		if (endType [0].Equals ("0")) {
+		if (endReward [0].Equals ("0")) {
 			endItemObj.SetActive (false);
 		} else {
 
-			int tempItemId = int.Parse(endType [0]);
+			int tempItemId = int.Parse(endReward [0]);
 			if (tempItemId == 0) {
 				endSPriteIcon.GetComponent<Image>().sprite = Resources.Load("store/item_coin",typeof(Sprite)) as Sprite;
 			}else{
-				endSPriteIcon.GetComponent<Image>().sprite = Resources.Load("store/item_" + endType [0],typeof(Sprite)) as Sprite;
+				endSPriteIcon.GetComponent<Image>().sprite = Resources.Load("store/item_" + endReward [0],typeof(Sprite)) as Sprite;
 			}
 			
 			
 			endSPriteIcon.GetComponent<Image>().SetNativeSize();
 			endItemObj.GetComponent<Image>().SetNativeSize();
 				
-			endNumText.GetComponent<Text> ().text = endType [1];
-			GameManager.Instance._player.addItemWithIDNum(int.Parse(endType[0]),int.Parse(endType[1]));
+			endNumText.GetComponent<Text> ().text = endReward [1];
+			GameManager.Instance._player.addItemWithIDNum(int.Parse(endReward[0]),int.Parse(endReward[1]));
 		}
 		
 		endPanel.GetComponent<Animator>().SetTrigger("popIn");
@@ -446,13 +446,13 @@ public class attackMonsterManager : MonoBehaviour {
 
 			endBg.GetComponent<Image>().sprite = Resources.Load("explore/zhand_bg_7",typeof(Sprite)) as Sprite;
 			endBg.GetComponent<Image>().SetNativeSize();
-			endMoney.GetComponent<Text> ().text = endType [2];
-			GameManager.Instance._player.playerForever._gold += int.Parse(endType[2]);
+			endMoney.GetComponent<Text> ().text = endReward [2];
+			GameManager.Instance._player.playerForever._gold += int.Parse(endReward[2]);
 		}else{
 			endBg.GetComponent<Image>().sprite = Resources.Load("explore/zhand_bg_8",typeof(Sprite)) as Sprite;
 			endBg.GetComponent<Image>().SetNativeSize();
-			endMoney.GetComponent<Text> ().text = "<color=#ff0000>" +endType[2] +"</color>";
-			GameManager.Instance._player.playerForever._gold += int.Parse(endType[2]);
+			endMoney.GetComponent<Text> ().text = "<color=#ff0000>" +endReward[2] +"</color>";
+			GameManager.Instance._player.playerForever._gold += int.Parse(endReward[2]);
 		}
 		GameManager.Instance._player.saveProfile ();
 	}

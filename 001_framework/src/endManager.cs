@@ -20,7 +20,7 @@ public class endManager : MonoBehaviour
         Debug.Log("this end event is" + EndID);
         GameObject layer = Instantiate(PrefabEvent);
         layer.GetComponent<EventLayer>()._eventID = EndID;
-        layer.GetComponent<EventLayer>().custonEndComplete += new EndCompleteHandle(onEventFin);
+        layer.GetComponent<EventLayer>().customEndComplete += new EndCompleteHandle(onEventFin);
         GameManager.Instance._player.playerForever._endID = EndID;
 
     }

@@ -111,32 +111,32 @@ public class mainManager : MonoBehaviour {
         {//触发回车人引导事件
             GameObject tmpEvent = Instantiate(PrefabEvent) as GameObject;
                         tmpEvent.GetComponent<EventLayer>()._eventID = 2;
-                        tmpEvent.GetComponent<EventLayer>().custonEndComplete += onEventFin;
+                        tmpEvent.GetComponent<EventLayer>().customEndComplete += onEventFin;
         } 
         else if (!GameManager.Instance._player.playerNormal._eventArray.Contains("4") && GameManager.Instance._player.playerNormal._year == 1 && GameManager.Instance._player.playerNormal._month == 4)
         {   //触发进阶事件
              GameObject tmpEvent = Instantiate(PrefabEvent) as GameObject;
                         tmpEvent.GetComponent<EventLayer>()._eventID = 4;
-                        tmpEvent.GetComponent<EventLayer>().custonEndComplete += onEventFin;
+                        tmpEvent.GetComponent<EventLayer>().customEndComplete += onEventFin;
         }
         else if (!GameManager.Instance._player.playerNormal._eventArray.Contains("10") && GameManager.Instance._player.playerNormal._year == 4 && GameManager.Instance._player.playerNormal._month == 1)
         {//触发30天剧情事件
            GameObject tmpEvent = Instantiate(PrefabEvent) as GameObject;
                         tmpEvent.GetComponent<EventLayer>()._eventID = 10;
-                        tmpEvent.GetComponent<EventLayer>().custonEndComplete += onEventFin; 
+                        tmpEvent.GetComponent<EventLayer>().customEndComplete += onEventFin; 
         }
         else if (!GameManager.Instance._player.playerNormal._eventArray.Contains("49") && ( GameManager.Instance._player.playerForever._gold>= 50000||GameManager.Instance._player.playerForever._diamond>=1000 ))
         {   //触发财富事件
           GameObject tmpEvent = Instantiate(PrefabEvent) as GameObject;
                         tmpEvent.GetComponent<EventLayer>()._eventID = 49;
-                        tmpEvent.GetComponent<EventLayer>().custonEndComplete += onEventFin;
+                        tmpEvent.GetComponent<EventLayer>().customEndComplete += onEventFin;
 
         }
          else if (GameManager.Instance._player.playerNormal._tired >= GameManager.Instance._player.playerNormal._energy)
         {//触发生病事件
           GameObject tmpEvent = Instantiate(PrefabEvent) as GameObject;
                         tmpEvent.GetComponent<EventLayer>()._eventID = 21;
-                        tmpEvent.GetComponent<EventLayer>().custonEndComplete += onEventFin;
+                        tmpEvent.GetComponent<EventLayer>().customEndComplete += onEventFin;
 
         }
         else if (mainEventArray.Count == 0)
@@ -181,7 +181,7 @@ public class mainManager : MonoBehaviour {
         GameObject tmpEvent = Instantiate(PrefabEvent) as GameObject;
         Debug.Log("eventIDeventIDeventIDeventIDeventIDeventIDeventID" + mainEventArray[0]);
         tmpEvent.GetComponent<EventLayer>()._eventID = mainEventArray[0];
-        tmpEvent.GetComponent<EventLayer>().custonEndComplete += onEventFin;
+        tmpEvent.GetComponent<EventLayer>().customEndComplete += onEventFin;
     }
   	void Awake()
   	{
@@ -389,7 +389,7 @@ public class mainManager : MonoBehaviour {
        			GameObject tmpEvent = Instantiate(PrefabEvent) as GameObject;
         
         tmpEvent.GetComponent<EventLayer>()._eventID = eventId;
-        tmpEvent.GetComponent<EventLayer>().custonEndComplete += onEventFin;
+        tmpEvent.GetComponent<EventLayer>().customEndComplete += onEventFin;
     }
     public void functionDengLU()//登陆
     {   //弹出登陆界面
@@ -661,7 +661,7 @@ public class mainManager : MonoBehaviour {
       		sayEventMotion = tmpdict["endEmote"].ToString();
       			
       		tmpEvent.GetComponent<EventLayer>()._eventID = sayEventID;
-            tmpEvent.GetComponent<EventLayer>().custonEndComplete += onEventFin;
+            tmpEvent.GetComponent<EventLayer>().customEndComplete += onEventFin;
       	}else{
       				Debug.Log("无可检测播放对话");
       	}

@@ -214,7 +214,7 @@ public class passSceneManager : MonoBehaviour
             {
                 GameObject eventObj = Instantiate(PrefabEvent);
                 eventObj.GetComponent<EventLayer>()._eventID = int.Parse(PassDict["noMoney"].ToString());
-                eventObj.GetComponent<EventLayer>().custonEndComplete += new EndCompleteHandle(onEventHoliday);
+                eventObj.GetComponent<EventLayer>().customEndComplete += new EndCompleteHandle(onEventHoliday);
             }
             else
             {
@@ -223,7 +223,7 @@ public class passSceneManager : MonoBehaviour
                 Debug.Log("度假开始" + eventID);
                 GameObject eventObj = Instantiate(PrefabEvent);
                 eventObj.GetComponent<EventLayer>()._eventID = eventID;
-                eventObj.GetComponent<EventLayer>().custonEndComplete += new EndCompleteHandle(onEventHoliday);
+                eventObj.GetComponent<EventLayer>().customEndComplete += new EndCompleteHandle(onEventHoliday);
                 //计算资源情况
 
                 GameManager.Instance._player.playerForever._gold += int.Parse(classData["coins"].ToString());
@@ -235,7 +235,7 @@ public class passSceneManager : MonoBehaviour
             {
                 GameObject eventObj = Instantiate(PrefabEvent);
                 eventObj.GetComponent<EventLayer>()._eventID = int.Parse(PassDict["noMoney"].ToString());
-                eventObj.GetComponent<EventLayer>().custonEndComplete += new EndCompleteHandle(onEventHoliday);
+                eventObj.GetComponent<EventLayer>().customEndComplete += new EndCompleteHandle(onEventHoliday);
             }
             else
             {
@@ -244,7 +244,7 @@ public class passSceneManager : MonoBehaviour
                 Debug.Log("度假开始" + eventID);
                 GameObject eventObj = Instantiate(PrefabEvent);
                 eventObj.GetComponent<EventLayer>()._eventID = eventID;
-                eventObj.GetComponent<EventLayer>().custonEndComplete += new EndCompleteHandle(onEventHoliday);
+                eventObj.GetComponent<EventLayer>().customEndComplete += new EndCompleteHandle(onEventHoliday);
                 //计算资源情况
 
                 GameManager.Instance._player.playerForever._diamond += int.Parse(classData["diamond"].ToString());
@@ -442,7 +442,7 @@ public class passSceneManager : MonoBehaviour
         {
             GameObject eventObj = Instantiate(PrefabEvent);
             eventObj.GetComponent<EventLayer>()._eventID = int.Parse(PassDict["noMoney"].ToString());
-            eventObj.GetComponent<EventLayer>().custonEndComplete += new EndCompleteHandle(onEventBegan);
+            eventObj.GetComponent<EventLayer>().customEndComplete += new EndCompleteHandle(onEventBegan);
             return;
         }
 
@@ -456,7 +456,7 @@ public class passSceneManager : MonoBehaviour
             {
                 GameObject eventObj = Instantiate(PrefabEvent);
                 eventObj.GetComponent<EventLayer>()._eventID = int.Parse(PassDict["firstEvent"].ToString());
-                eventObj.GetComponent<EventLayer>().custonEndComplete += new EndCompleteHandle(onEventBegan);
+                eventObj.GetComponent<EventLayer>().customEndComplete += new EndCompleteHandle(onEventBegan);
             }
         }
         else
@@ -530,7 +530,7 @@ public class passSceneManager : MonoBehaviour
         {
             GameObject eventObj = Instantiate(PrefabEvent);
             eventObj.GetComponent<EventLayer>()._eventID = eventId;
-            eventObj.GetComponent<EventLayer>().custonEndComplete += new EndCompleteHandle(onEventEnd);
+            eventObj.GetComponent<EventLayer>().customEndComplete += new EndCompleteHandle(onEventEnd);
         }
     }
 
@@ -620,7 +620,7 @@ public class passSceneManager : MonoBehaviour
         Debug.Log("播放的事件是" + eventID);
         GameObject eventObj = Instantiate(PrefabEvent);
         eventObj.GetComponent<EventLayer>()._eventID = eventID;
-        eventObj.GetComponent<EventLayer>().custonEndComplete += new EndCompleteHandle(onEventGoOut);
+        eventObj.GetComponent<EventLayer>().customEndComplete += new EndCompleteHandle(onEventGoOut);
     }
 
     private void onEventGoOut(object sender, System.EventArgs e)
@@ -634,7 +634,7 @@ public class passSceneManager : MonoBehaviour
         {
             GameObject eventObj = Instantiate(PrefabEvent);
             eventObj.GetComponent<EventLayer>()._eventID = 11;
-            eventObj.GetComponent<EventLayer>().custonEndComplete += new EndCompleteHandle(onEventGoOut);
+            eventObj.GetComponent<EventLayer>().customEndComplete += new EndCompleteHandle(onEventGoOut);
         }
 
 
