@@ -23,14 +23,14 @@ public class PlayerModel{
     private static PlayerModel instance;
 
     /// <summary>
-    /// Defaults are set first so every field is valid when nothing is stored; loadWordProfile then
+    /// Defaults are set first so every field is valid when nothing is stored; loadWorldProfile then
     /// overwrites only the lasting struct. loadProfile is never called here, so year, month and the
     /// attributes keep their newModel values after construction.
     /// </summary>
     private PlayerModel(){
 		Debug.Log ("几次进入？？？？？？？？？？？");
         newModel();
-        newWordel();
+        newWorldModel();
         // playerInfo is written only by saveProfile, so lasting data stored through
         // saveWorldProfile alone is not read back on the next launch.
         if (!PlayerPrefs.HasKey("playerInfo"))
@@ -39,7 +39,7 @@ public class PlayerModel{
         }
         else {
             Debug.Log("load game profile");
-            loadWordProfile();
+            loadWorldProfile();
         }
        
     }
@@ -251,7 +251,7 @@ public class PlayerModel{
 
         playerNormal._level = 1;
         playerNormal._personId = 0;
-        // 201 matches one of the two outfits granted in newWordel.
+        // 201 matches one of the two outfits granted in newWorldModel.
         playerNormal._cloutID = 201;
 
         playerNormal._eventArray = new List<string>();
@@ -277,9 +277,9 @@ public class PlayerModel{
 
     /// <summary>
     /// First-launch lasting defaults: 10000 gold, 10 diamonds, no VIP days, music on, no name yet
-    /// and two outfits. When playerInfo is stored, loadWordProfile replaces every one of these.
+    /// and two outfits. When playerInfo is stored, loadWorldProfile replaces every one of these.
     /// </summary>
-    private void newWordel(){
+    private void newWorldModel(){
         //forever data  永久货币数据 服装解锁情况 
 
         playerForever._parentId = 1;
@@ -498,9 +498,9 @@ public class PlayerModel{
     /// <summary>
     /// Mirror of saveWorldProfile, run only from the constructor. Every field is overwritten, so a
     /// key missing from storage becomes 0, an empty string, false or an empty collection rather
-    /// than the newWordel default; a missing clothArray, for example, leaves no outfits at all.
+    /// than the newWorldModel default; a missing clothArray, for example, leaves no outfits at all.
     /// </summary>
-    private void loadWordProfile(){
+    private void loadWorldProfile(){
         playerForever._endID = PlayerPrefs.GetInt("endID");
 
         playerForever._birthDayMonth = PlayerPrefs.GetInt("birthDayMonth");
@@ -797,9 +797,9 @@ public class PlayerModel{
         {
             // "<"[0] is the char <, so Split gets a single separator.
             List<string> tempList = new List<string>(tempStr.Split("<"[0]));
-            foreach (string list in tempList)
+            foreach (string pair in tempList)
             {
-                List<string> arrayList = new List<string>(list.Split("|"[0]));
+                List<string> arrayList = new List<string>(pair.Split("|"[0]));
                 if (arrayList.Count > 1)
                 {
                     newDictInt[int.Parse(arrayList[0].ToString())] = int.Parse(arrayList[1].ToString());
@@ -846,9 +846,9 @@ public class PlayerModel{
         // Joins with | and no escaping, so a value that holds | cannot be told apart from two
         // values once saved.
         string tempstring = string.Empty;
-        foreach (string tempInt in templist)
+        foreach (string item in templist)
         {
-            tempstring = tempstring + tempInt.ToString() + "|";
+            tempstring = tempstring + item.ToString() + "|";
         }
         return tempstring;
     }
@@ -874,10 +874,10 @@ public class PlayerModel{
     }
 
     //bool类型储存
-    private void BSetBool(string keyname,bool isEnalble)
+    private void BSetBool(string keyname,bool isEnable)
     {
         // PlayerPrefs has no bool setter, so true is stored as 1 and false as 0.
-        if (isEnalble)
+        if (isEnable)
         {
             PlayerPrefs.SetInt(keyname, 1);
         }
@@ -887,7 +887,7 @@ public class PlayerModel{
     }
     /// <summary>
     /// False both for a missing key and for any stored int other than 1, so a bool that was never
-    /// saved reads as false even where newWordel defaults it to true, as with music.
+    /// saved reads as false even where newWorldModel defaults it to true, as with music.
     /// </summary>
     public bool BgetBool(string keyname)
     {

@@ -4,11 +4,11 @@ using System.Collections.Generic;
 
 public class loadCsv {
 
-    public string[] readCSV(int eventIDs)
+    public string[] readCSV(int eventID)
     {
-        Debug.Log("EVENT IS :" + eventIDs);
+        Debug.Log("EVENT IS :" + eventID);
         string[] lineArray;
-        string csv_file_path = string.Format("csv/{0}", eventIDs);
+        string csv_file_path = string.Format("csv/{0}", eventID);
         TextAsset csvData = Resources.Load(csv_file_path, typeof(TextAsset)) as TextAsset;
         lineArray = csvData.text.Split("\r"[0]);
         return lineArray;
@@ -52,7 +52,7 @@ public class loadCsv {
         TextAsset csvData = Resources.Load(csv_file_path, typeof(TextAsset)) as TextAsset;
         lineArray = csvData.text.Split("\r"[0]);
         //初始化字典的array_dict
-        List<Dictionary<string, string>> dict = new List<Dictionary<string, string>>();
+        List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
         string[] names = lineArray[0].Split(","[0]);
         //遍历所有数据行
         for (int i = 1; i < lineArray.Length; i++)
@@ -65,8 +65,8 @@ public class loadCsv {
             {
                 single[names[j].ToString()] = lineData[j].ToString();
             }
-            dict.Add(single);
+            rows.Add(single);
         }
-        return dict;
+        return rows;
     }
 }
