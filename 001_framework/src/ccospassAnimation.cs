@@ -5,7 +5,7 @@ using System;
 public class ccospassAnimation : MonoBehaviour {
 
 	public event EventHandler ChangeChooseSubject;
-	public event EventHandler ChangeChooseBoll;
+	public event EventHandler ChangeChooseBool;
 
 	//week1到week4结束 弹出科目
 	public void weekAnimationEnd(){
@@ -16,8 +16,8 @@ public class ccospassAnimation : MonoBehaviour {
 
 	//week1Back到week4Back结束 可以再选周
 	public void weekBackAnimationEnd(){
-		if (ChangeChooseBoll != null) {
-			ChangeChooseBoll (this, EventArgs.Empty);
+		if (ChangeChooseBool != null) {
+			ChangeChooseBool (this, EventArgs.Empty);
 		}
 	}
 }

@@ -16,8 +16,8 @@ public class choosePassDayManager : MonoBehaviour
     private int week1reward, week2reward, week3reward, week4reward;//选好的科目
     private int week1spriteID, week2spriteID, week3spriteID, week4spriteID;//选好的sprite
 
-    private List<GameObject> calssItemArray = new List<GameObject>();//装程序出来的条的队列
-    private string chosseType = string.Empty;
+    private List<GameObject> classItemArray = new List<GameObject>();//装程序出来的条的队列
+    private string chooseType = string.Empty;
     private bool isCanAnimation = true;
     private bool isCanTouchMenu = true;
 
@@ -44,7 +44,7 @@ public class choosePassDayManager : MonoBehaviour
         pilao.text = GameManager.Instance._player.playerNormal._tired.ToString();
         float pilaoMoveX = pilaoMask.GetComponent<RectTransform>().sizeDelta.x * (GameManager.Instance._player.playerNormal._tired / 999.0f);
         pilaoMask.GetComponent<RectTransform>().localPosition = new Vector3(pilaoMoveX - 54, 0, 0);
-        AniController.GetComponent<ccospassAnimation>().ChangeChooseBoll += new System.EventHandler(changeTouchBool);
+        AniController.GetComponent<ccospassAnimation>().ChangeChooseBool += new System.EventHandler(changeTouchBool);
         AniController.GetComponent<ccospassAnimation>().ChangeChooseSubject += new System.EventHandler(changeSubject);
         if (GameManager.Instance._player.playerNormal._lastMonthClass.Count == 0)
         {
@@ -115,7 +115,7 @@ public class choosePassDayManager : MonoBehaviour
     private void changeTouchBool(object sender, System.EventArgs eve)
     {
         isCanAnimation = true;
-        calssItemArray.Clear();
+        classItemArray.Clear();
         for (var i = 0; i < WeekBg.transform.childCount; i++)
         {
             GameObject go = WeekBg.transform.GetChild(i).gameObject;
@@ -153,7 +153,7 @@ public class choosePassDayManager : MonoBehaviour
     IEnumerator WaitCreatClass(bool shunshizhen)
     {
         isCanTouchMenu = false;
-        calssItemArray.Clear();
+        classItemArray.Clear();
         for (var i = 0; i < WeekBg.transform.childCount; i++)
         {
             GameObject go = WeekBg.transform.GetChild(i).gameObject;
@@ -173,7 +173,7 @@ public class choosePassDayManager : MonoBehaviour
                 obj.GetComponent<classMenuManager>().ClassSpriteID = i + 1;
                 obj.GetComponent<classMenuManager>().type = "subject";
                 obj.GetComponent<classMenuManager>().ClassSpriteID = i + 1;
-                calssItemArray.Add(obj);
+                classItemArray.Add(obj);
                 if (i == SubjectPosition.Length - 1)
                 {
                     isCanAnimation = true;
@@ -195,7 +195,7 @@ public class choosePassDayManager : MonoBehaviour
                 obj.GetComponent<classMenuManager>().ClassSpriteID = i + 1;
                 obj.GetComponent<classMenuManager>().type = "subject";
                 obj.GetComponent<classMenuManager>().rewardID = 0;
-                calssItemArray.Add(obj);
+                classItemArray.Add(obj);
                 if (i == 0)
                 {
                     isCanAnimation = true;
@@ -208,10 +208,10 @@ public class choosePassDayManager : MonoBehaviour
 
     IEnumerator WaitDestoryClass()
     {
-        for (var i = calssItemArray.Count - 1; i >= 0; i--)
+        for (var i = classItemArray.Count - 1; i >= 0; i--)
         {
-            yield return new WaitForSeconds((calssItemArray.Count - i) * 0.03f);
-            calssItemArray[i].GetComponent<Animator>().SetTrigger("fadeOut");
+            yield return new WaitForSeconds((classItemArray.Count - i) * 0.03f);
+            classItemArray[i].GetComponent<Animator>().SetTrigger("fadeOut");
             if (i == 0)
             {
                 if (Stage == 1)
@@ -266,7 +266,7 @@ public class choosePassDayManager : MonoBehaviour
 
     }
 
-    public void functionTocalssWithType(int typeID)
+    public void functionToClassWithType(int typeID)
     {
        
         if (!isCanTouchMenu)
@@ -300,17 +300,17 @@ public class choosePassDayManager : MonoBehaviour
     IEnumerator destoryAndCreat(int TypeID)
     {
         isCanTouchMenu = false;
-        for (var i = 0; i < calssItemArray.Count; i++)
+        for (var i = 0; i < classItemArray.Count; i++)
         {
             yield return new WaitForSeconds(i * 0.03f);
-            calssItemArray[i].GetComponent<Animator>().SetTrigger("fadeOut");
-            if (i == calssItemArray.Count - 1)
+            classItemArray[i].GetComponent<Animator>().SetTrigger("fadeOut");
+            if (i == classItemArray.Count - 1)
             {
-                StartCoroutine(WaitCreatScenodClass(TypeID));
+                StartCoroutine(WaitCreatSecondClass(TypeID));
             }
         }
     }
-    IEnumerator WaitCreatScenodClass(int typeID)
+    IEnumerator WaitCreatSecondClass(int typeID)
     {
         Vector3[] TempPosition = null;
         int[] spritesIdsArray = null;
@@ -334,7 +334,7 @@ public class choosePassDayManager : MonoBehaviour
             spritesIdsArray = new int[] { 45, 46, 47 };
             type = "holiday";
         }
-        calssItemArray.Clear();
+        classItemArray.Clear();
         for (var i = 0; i < WeekBg.transform.childCount; i++)
         {
             GameObject go = WeekBg.transform.GetChild(i).gameObject;
@@ -350,7 +350,7 @@ public class choosePassDayManager : MonoBehaviour
                 obj.GetComponent<classMenuManager>().objFather = gameObject;
                 obj.GetComponent<classMenuManager>().ClassSpriteID = spritesIdsArray[i];
                 obj.GetComponent<classMenuManager>().type = type;
-                calssItemArray.Add(obj);
+                classItemArray.Add(obj);
                 if (i == TempPosition.Length - 1)
                 {
                     isCanAnimation = true;
@@ -374,24 +374,24 @@ public class choosePassDayManager : MonoBehaviour
         isCanTouchMenu = false;
     }
 
-    void setSpriteAndReward(int spriteids, int rewardIds) {
+    void setSpriteAndReward(int spriteId, int rewardId) {
         switch (chooseWeek)
         {
             case 1:
-                week1reward = rewardIds;
-                week1spriteID = spriteids;
+                week1reward = rewardId;
+                week1spriteID = spriteId;
                 break;
             case 2:
-                week2reward = rewardIds;
-                week2spriteID = spriteids;
+                week2reward = rewardId;
+                week2spriteID = spriteId;
                 break;
             case 3:
-                week3reward = rewardIds;
-                week3spriteID = spriteids;
+                week3reward = rewardId;
+                week3spriteID = spriteId;
                 break;
             case 4:
-                week4reward = rewardIds;
-                week4spriteID = spriteids;
+                week4reward = rewardId;
+                week4spriteID = spriteId;
                 break;
         }
         if (week1reward != 0 && week2reward != 0 && week3reward != 0 && week4reward != 0)
@@ -402,16 +402,16 @@ public class choosePassDayManager : MonoBehaviour
         }
     }
     //说明文字逻辑
-    public void AlertInit(int rewardId)
+    public void AlertInit(int spriteId)
     {
-        Debug.Log("&&&&&&&&&&&&&&&&&&&&&&&" + rewardId);
+        Debug.Log("&&&&&&&&&&&&&&&&&&&&&&&" + spriteId);
         string str = string.Empty;
         if (GameManager.Instance._player.playerNormal._month <= 3 && GameManager.Instance._player.playerNormal._year == 1)
         {
             str = "长大后开放";
         }
         else {
-            switch (rewardId)
+            switch (spriteId)
             {
                 case 28:
                     str = "第一年内去黎宫解锁~";

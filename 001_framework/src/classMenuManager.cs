@@ -21,7 +21,7 @@ public class classMenuManager : MonoBehaviour {
 		}
 		choosePassDayManager father = objFather.GetComponent<choosePassDayManager> ();
 		if (type == "subject") {
-			father.functionTocalssWithType (ClassSpriteID);
+			father.functionToClassWithType (ClassSpriteID);
 			return;
 		}
 		//第一年前三个月不能上课

@@ -482,13 +482,13 @@ public class passSceneManager : MonoBehaviour
             if (GameManager.Instance._player.playerNormal._passClassDict[ID] >= 10)
             {
                 int spriteId = int.Parse(PassDict["spriteID"]);
-                int forbidId = 2;
+                int maxLevelOffset = 2;
 
                 if (PassDict["type"].Equals("class"))
                 {
-                    forbidId = 3; 
+                    maxLevelOffset = 3; 
                 }
-                if (ID + 1 <= spriteId+forbidId)
+                if (ID + 1 <= spriteId+maxLevelOffset)
                 {
                     //修改当前天数中的信息
                     int objId = ID + 1;
@@ -543,14 +543,14 @@ public class passSceneManager : MonoBehaviour
 
     public void onEventBegan(object sender, EventFin e)
     {
-        int recordeType = _mID;
+        int animationId = _mID;
         if (!classData["coins"].Equals(string.Empty) && int.Parse(classData["coins"].ToString()) + GameManager.Instance._player.playerForever._gold < 0)
         {
-            recordeType = 0;
+            animationId = 0;
         }
-        string name = string.Format("animationPrefabs/class_{0}_{1}", recordeType, GameManager.Instance._player.playerNormal._personId);
-        Debug.Log("开始动画" + name);
-        gifobj = Instantiate(Resources.Load(name) as GameObject);
+        string prefabPath = string.Format("animationPrefabs/class_{0}_{1}", animationId, GameManager.Instance._player.playerNormal._personId);
+        Debug.Log("开始动画" + prefabPath);
+        gifobj = Instantiate(Resources.Load(prefabPath) as GameObject);
         gifobj.transform.SetParent(mainGift.transform);
         gifobj.transform.localPosition = new Vector3(0, 50, -1);
         gifobj.transform.localScale = new Vector3(100, 100, 100);
