@@ -21,7 +21,7 @@ public class adventureManager : MonoBehaviour {
 
 
 	private int stepNum = 1;
-	private int targetSetpNum = 1;
+	private int targetStepNum = 1;
 
 	void initData(){
 
@@ -32,7 +32,7 @@ public class adventureManager : MonoBehaviour {
 		itemDicts = load.readCSVForDict ("adventure");
 
 		stepNum = 1;
-		targetSetpNum = 3;
+		targetStepNum = 3;
 	}
 
 	void initMap(){
@@ -56,11 +56,11 @@ public class adventureManager : MonoBehaviour {
 
 		person = Object.Instantiate (littleGirl);
 		person.transform.SetParent (mapitemsArray.transform);
-		Vector3 temp1 = mapPosition[0];
+		Vector3 girlPosition = mapPosition[0];
 
-		temp1.z = -1;
-		temp1.y += 70;
-		person.transform.localPosition = temp1;
+		girlPosition.z = -1;
+		girlPosition.y += 70;
+		person.transform.localPosition = girlPosition;
 		person.transform.localScale = new Vector3(96,96,1);
 	}
 
@@ -85,7 +85,7 @@ public class adventureManager : MonoBehaviour {
 			person.GetComponent<Animator>().SetTrigger("front");
 		}
 		person.transform.DOLocalMove (temp, moveStepTime,false).onComplete = delegate() {
-			if(stepNum == targetSetpNum || stepNum == mapPosition.Count){
+			if(stepNum == targetStepNum || stepNum == mapPosition.Count){
 				person.GetComponent<Animator>().SetTrigger("idle");
 				person.transform.localRotation = Quaternion.Euler(0,0,0);
 				//寻找好了如该做什么
@@ -97,9 +97,9 @@ public class adventureManager : MonoBehaviour {
 		};
 	}
 
-	private GameObject searchStepWithNum(int wichId){
+	private GameObject searchStepWithNum(int whichId){
 		foreach (GameObject temp in stepsArray) {
-			if(temp.GetComponent<mapitem>().itemId == wichId){
+			if(temp.GetComponent<mapitem>().itemId == whichId){
 				return temp;
 			}
 		}

@@ -29,9 +29,9 @@ public class mantuoluoManager : MonoBehaviour {
     private int timeCount = 0;
     private GameObject touchChooseObj = null;
     /// <summary>
-    /// Holds the screen point where the press began, not a distance.
+    /// Holds the screen point where the press began.
     /// </summary>
-    private Vector2 moveDistance = new Vector2(0, 0);
+    private Vector2 pressStartPoint = new Vector2(0, 0);
     /// <summary>
     /// The held top's Y when the pointer took it; the drag is added to this, not to where it is now.
     /// </summary>
@@ -46,43 +46,43 @@ public class mantuoluoManager : MonoBehaviour {
         DOTween.Init(true, true, LogBehaviour.Verbose);
     }
 
-    void createMOT() {
+    void createMTO() {
         // With distinct positions, fewer tops than slots guarantees randomPosition finds a free
         // slot.
         if (mantouArrays.Count >= positions.Count) return;
-        GameObject a = Instantiate(prefbMTO);
-        a.GetComponent<tuoluoItem>().lifeTime = LifeTime;
-        a.transform.SetParent(MTOArray.transform);
-        a.transform.localScale = new Vector3(96,96,1);
-        a.transform.localPosition = randomPosition();
-        a.GetComponent<Animator>().SetTrigger("tuoin");
-        mantouArrays.Add(a);
+        GameObject top = Instantiate(prefbMTO);
+        top.GetComponent<tuoluoItem>().lifeTime = LifeTime;
+        top.transform.SetParent(MTOArray.transform);
+        top.transform.localScale = new Vector3(96,96,1);
+        top.transform.localPosition = randomPosition();
+        top.GetComponent<Animator>().SetTrigger("tuoin");
+        mantouArrays.Add(top);
     }
     Vector3 randomPosition()
     {
         // A slot counts as free when no tracked top's localPosition equals it, so dragging a top
         // off its slot frees that slot.
-        List<Vector3> ary = new List<Vector3>();
-        List<Vector3> arytool = new List<Vector3>();
+        List<Vector3> freeSlots = new List<Vector3>();
+        List<Vector3> takenSlots = new List<Vector3>();
         foreach (GameObject b in mantouArrays)
         {
-            arytool.Add(b.transform.localPosition);
+            takenSlots.Add(b.transform.localPosition);
         }
         foreach (Vector3 a in positions)
         {
-            if (!arytool.Contains(a))
+            if (!takenSlots.Contains(a))
             {
-                ary.Add(a);
+                freeSlots.Add(a);
             }
         }
         // The integer Random.Range excludes its upper bound, so the index runs from 0 to Count-1.
-        Vector3 v = ary[Random.Range(0, ary.Count)];
+        Vector3 v = freeSlots[Random.Range(0, freeSlots.Count)];
         return v;
     }
 
     void checkOutTimeEx() {
         //存放未过期的 陀螺对象
-        List<GameObject> a = new List<GameObject>();
+        List<GameObject> keptTops = new List<GameObject>();
         // Tops held by a drag are always kept. Other tops are destroyed once endOver is set, and
         // are given the exit trigger while canendOver is set.
         foreach (GameObject g in mantouArrays) {
@@ -98,17 +98,17 @@ public class mantuoluoManager : MonoBehaviour {
                     {
                         g.GetComponent<Animator>().SetTrigger("tuoout");
                     }
-                    a.Add(g);
+                    keptTops.Add(g);
                 }
             }
             else
             {
-                a.Add(g);
+                keptTops.Add(g);
             }
         }
         mantouArrays.Clear();
         // A new list is built instead of removing items inside the foreach, which would throw.
-        mantouArrays = a;
+        mantouArrays = keptTops;
     }
     void FixedUpdate () {
 		//时间记录；
@@ -117,13 +117,13 @@ public class mantuoluoManager : MonoBehaviour {
         if (timeCount == beganTime * 50)
         {
             timeCount = 0;
-            createMOT();
+            createMTO();
         }
 
         if (Input.GetMouseButton(0) && !isPressing)
         {
             isPressing = true;
-            moveDistance = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+            pressStartPoint = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
         }
         else if (Input.GetMouseButton(0))
         {
@@ -142,15 +142,15 @@ public class mantuoluoManager : MonoBehaviour {
                 }
                 touchChooseObj = hit.transform.gameObject;
 
-                // yy is the total drag since the press. At distanceY 40, a 30 px drag moves the
+                // dragY is the total drag since the press. At distanceY 40, a 30 px drag moves the
                 // top up, while a 50 px drag fires the exit trigger and clears isHandle so the
                 // sweep can remove it.
-                if (nowPoint.y > moveDistance.y)
+                if (nowPoint.y > pressStartPoint.y)
                 {
                     //点击 产生 移动效果;
-                    float yy = nowPoint.y - moveDistance.y;
+                    float dragY = nowPoint.y - pressStartPoint.y;
                     touchChooseObj.GetComponent<tuoluoItem>().isHandle = true;
-                    if ((nowPoint.y - moveDistance.y) > distanceY)
+                    if ((nowPoint.y - pressStartPoint.y) > distanceY)
                     {
                         touchChooseObj.GetComponent<Animator>().SetTrigger("tuoout");
                         touchChooseObj.GetComponent<tuoluoItem>().isHandle = false;
@@ -158,7 +158,7 @@ public class mantuoluoManager : MonoBehaviour {
                     else
                     {
                         // Snapping is on, so the target Y is rounded to a whole number.
-                        touchChooseObj.transform.DOLocalMoveY(touchBeganY + yy, 0.02f, true);
+                        touchChooseObj.transform.DOLocalMoveY(touchBeganY + dragY, 0.02f, true);
                     }
                 }
             }
@@ -172,7 +172,7 @@ public class mantuoluoManager : MonoBehaviour {
                 touchChooseObj.GetComponent<Animator>().SetTrigger("backIdle");
                 touchChooseObj.GetComponent<tuoluoItem>().isHandle = false;
             }
-            moveDistance = new Vector2(0, 0);
+            pressStartPoint = new Vector2(0, 0);
             touchChooseObj = null;
         }
         //检查 是否有陀螺过了时间 , 并销毁

@@ -17,9 +17,9 @@ public class taskManager : MonoBehaviour {
 
     private void initData(){
 
-        Vector2 singleItem = itemPrefab.GetComponent<RectTransform>().sizeDelta;
+        Vector2 itemSize = itemPrefab.GetComponent<RectTransform>().sizeDelta;
 
-        Content.GetComponent<RectTransform>().sizeDelta = new Vector2(0,singleItem.y * itemsCount);
+        Content.GetComponent<RectTransform>().sizeDelta = new Vector2(0,itemSize.y * itemsCount);
         
     }
 
