@@ -109,32 +109,32 @@ public class mainManager : MonoBehaviour {
       //检查是否生病
         if (!GameManager.Instance._player.playerNormal._eventArray.Contains("2"))
         {//触发回车人引导事件
-            GameObject tmpEvent = Instantiate(PrefabEvent) as GameObject;
+            GameObject tmpEvent = Instantiate(PrefabEvent);
                         tmpEvent.GetComponent<EventLayer>()._eventID = 2;
                         tmpEvent.GetComponent<EventLayer>().customEndComplete += onEventFin;
         } 
         else if (!GameManager.Instance._player.playerNormal._eventArray.Contains("4") && GameManager.Instance._player.playerNormal._year == 1 && GameManager.Instance._player.playerNormal._month == 4)
         {   //触发进阶事件
-             GameObject tmpEvent = Instantiate(PrefabEvent) as GameObject;
+             GameObject tmpEvent = Instantiate(PrefabEvent);
                         tmpEvent.GetComponent<EventLayer>()._eventID = 4;
                         tmpEvent.GetComponent<EventLayer>().customEndComplete += onEventFin;
         }
         else if (!GameManager.Instance._player.playerNormal._eventArray.Contains("10") && GameManager.Instance._player.playerNormal._year == 4 && GameManager.Instance._player.playerNormal._month == 1)
         {//触发30天剧情事件
-           GameObject tmpEvent = Instantiate(PrefabEvent) as GameObject;
+           GameObject tmpEvent = Instantiate(PrefabEvent);
                         tmpEvent.GetComponent<EventLayer>()._eventID = 10;
                         tmpEvent.GetComponent<EventLayer>().customEndComplete += onEventFin; 
         }
         else if (!GameManager.Instance._player.playerNormal._eventArray.Contains("49") && ( GameManager.Instance._player.playerForever._gold>= 50000||GameManager.Instance._player.playerForever._diamond>=1000 ))
         {   //触发财富事件
-          GameObject tmpEvent = Instantiate(PrefabEvent) as GameObject;
+          GameObject tmpEvent = Instantiate(PrefabEvent);
                         tmpEvent.GetComponent<EventLayer>()._eventID = 49;
                         tmpEvent.GetComponent<EventLayer>().customEndComplete += onEventFin;
 
         }
          else if (GameManager.Instance._player.playerNormal._tired >= GameManager.Instance._player.playerNormal._energy)
         {//触发生病事件
-          GameObject tmpEvent = Instantiate(PrefabEvent) as GameObject;
+          GameObject tmpEvent = Instantiate(PrefabEvent);
                         tmpEvent.GetComponent<EventLayer>()._eventID = 21;
                         tmpEvent.GetComponent<EventLayer>().customEndComplete += onEventFin;
 
@@ -178,7 +178,7 @@ public class mainManager : MonoBehaviour {
     }
     void celebrationEvent()
     {
-        GameObject tmpEvent = Instantiate(PrefabEvent) as GameObject;
+        GameObject tmpEvent = Instantiate(PrefabEvent);
         Debug.Log("eventIDeventIDeventIDeventIDeventIDeventIDeventID" + mainEventArray[0]);
         tmpEvent.GetComponent<EventLayer>()._eventID = mainEventArray[0];
         tmpEvent.GetComponent<EventLayer>().customEndComplete += onEventFin;
@@ -386,7 +386,7 @@ public class mainManager : MonoBehaviour {
 		        }
        			playerModel.GetComponent<live2dPlayer>().isTouchPLay = true;//可互动
        			//进阶变为成人发生事件
-       			GameObject tmpEvent = Instantiate(PrefabEvent) as GameObject;
+       			GameObject tmpEvent = Instantiate(PrefabEvent);
         
         tmpEvent.GetComponent<EventLayer>()._eventID = eventId;
         tmpEvent.GetComponent<EventLayer>().customEndComplete += onEventFin;
@@ -591,7 +591,7 @@ public class mainManager : MonoBehaviour {
   			fucntonFangqi();
   			GameManager.Instance._player.playerForever._gold =GameManager.Instance._player.playerForever._gold-sickNeedMoney;
   			GameManager.Instance._player.playerNormal._tired = 0;
-  			GameObject tmpEvent = Instantiate(PrefabEvent) as GameObject;//治英雄疾病特殊事件
+  			GameObject tmpEvent = Instantiate(PrefabEvent);//治英雄疾病特殊事件
             tmpEvent.GetComponent<EventLayer>()._eventID = 22;
         	GameManager.Instance._player.saveProfile();
   		}
@@ -652,7 +652,7 @@ public class mainManager : MonoBehaviour {
         talkPanel.SetActive(false);//关闭对话界面
         talkButton.SetActive(false);
        	GameManager.Instance._player.playerNormal._monthKes.Add("talk");
-       	GameObject tmpEvent = Instantiate(PrefabEvent) as GameObject;
+       	GameObject tmpEvent = Instantiate(PrefabEvent);
        	GameManager.Instance._player.saveProfile();
       	if(checkDictTrue.Count!=0)
       	{

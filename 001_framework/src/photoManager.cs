@@ -265,7 +265,7 @@ public class photoManager : MonoBehaviour {
     void creatButtonWithID(Dictionary<string, string> tempDict)
     {
         int CGID = int.Parse(tempDict["ID"].ToString());
-        GameObject obj = Instantiate(preButton) as GameObject;
+        GameObject obj = Instantiate(preButton);
         obj.transform.SetParent(itemContent.transform);
         obj.GetComponent<photoMenuItem>().CGID = CGID;
         obj.GetComponent<photoMenuItem>().unlockStr = tempDict["unlock"].ToString();
@@ -285,7 +285,7 @@ public class photoManager : MonoBehaviour {
     void creatENdButtonWithID(Dictionary<string, string> tempDict)
     {
         int CGID = int.Parse(tempDict["ID"].ToString());
-        GameObject obj = Instantiate(preEndButton) as GameObject;
+        GameObject obj = Instantiate(preEndButton);
         obj.transform.SetParent(itemContent.transform);
         obj.GetComponent<photoMenuItem>().CGID = CGID;
         obj.GetComponent<photoMenuItem>().unlockStr = tempDict["unlock"].ToString();
@@ -376,7 +376,7 @@ public class photoManager : MonoBehaviour {
         for (int i = 0; i < choosetempArray.Count; ++i)
         {
             Dictionary<string, string> tempDict = choosetempArray[i];
-            GameObject obj = Instantiate(preNPCButton) as GameObject;
+            GameObject obj = Instantiate(preNPCButton);
             obj.transform.SetParent(NPCContent.transform);
             int eventid = int.Parse(tempDict["eventID"].ToString());
             int ageID = int.Parse(tempDict["age"].ToString());

@@ -146,7 +146,7 @@ public class stroeManager : MonoBehaviour {
 
     private void creatButtonWithItem(int ids){
        Dictionary<string,string> tempDict = new Dictionary<string, string>(GameManager.Instance.getValueFromReward(ids));
-       GameObject obj = Instantiate(preButton) as GameObject;
+       GameObject obj = Instantiate(preButton);
 
        obj.transform.SetParent(itemContent.transform);
 
@@ -177,7 +177,7 @@ public class stroeManager : MonoBehaviour {
 
     private void creatButtonWithGold(Dictionary<string,string> tempDict){
 
-       GameObject obj = Instantiate(preButton) as GameObject;
+       GameObject obj = Instantiate(preButton);
 
        obj.transform.SetParent(itemContent.transform);
 
@@ -198,7 +198,7 @@ public class stroeManager : MonoBehaviour {
     }
 
     private void creatButtonWithDiamond(Dictionary<string,string> tempDict){
-         GameObject obj = Instantiate(preButton) as GameObject;
+         GameObject obj = Instantiate(preButton);
          obj.transform.SetParent(itemContent.transform);
          obj.GetComponent<RectTransform>().localScale = Vector3.one;
 

@@ -133,7 +133,7 @@ public class wareHouseManager : MonoBehaviour {
     }
 
     void creatButtonWithIDAndNum(int ids,int idNum,bool isgray,int canUse){
-        GameObject obj =  Instantiate(preButton) as GameObject;
+        GameObject obj =  Instantiate(preButton);
         obj.transform.SetParent(itemContent.transform);
 
         obj.GetComponent<wareHouseButton>().itemID = ids;
@@ -238,7 +238,7 @@ public class wareHouseManager : MonoBehaviour {
         int cellCount = 0;
         foreach(KeyValuePair<string,string> pair in attAddDict){
             if(!pair.Key.Equals("coins")){
-                GameObject obj = Instantiate(PreAtt) as GameObject;
+                GameObject obj = Instantiate(PreAtt);
                  obj.transform.SetParent(attArray.transform);
 
                  if (itemId == 108){

@@ -25,7 +25,7 @@ public class workPlanManager : MonoBehaviour {
     void initUI(){
         if (isClassOrWokt){
             for(int i = 0; i < classArray.Length;++i){
-                GameObject obj = Instantiate(prefMenu) as GameObject;
+                GameObject obj = Instantiate(prefMenu);
                 obj.GetComponent<classMenuManager>().type = "class";
                 obj.GetComponent<classMenuManager>().ClassSpriteID = classArray[i];
                 obj.transform.SetParent(ItemArray.transform); 
@@ -38,7 +38,7 @@ public class workPlanManager : MonoBehaviour {
             }
         }else{
            for(int i = 0 ; i < workArray.Length ; ++i){
-               GameObject obj = Instantiate(prefMenu) as GameObject;
+               GameObject obj = Instantiate(prefMenu);
                obj.GetComponent<classMenuManager>().type = "work";
                obj.GetComponent<classMenuManager>().ClassSpriteID = workArray[i];
                 obj.transform.SetParent(ItemArray.transform); 
