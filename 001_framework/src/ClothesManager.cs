@@ -150,8 +150,7 @@ public class clothesManager : MonoBehaviour {
 				if (GameManager.Instance._player.playerForever._clothArray.Contains (int.Parse (item ["ID"].ToString ()).ToString ())) {
 					//已经有了
 
-					Dictionary<string,string> tempDict = new Dictionary<string, string>(GameManager.Instance.getValueFromReward(int.Parse(item["ID"])));
-					itemObj.GetComponent<itemCloth> ().detail = tempDict["name"].ToString ();
+					itemObj.GetComponent<itemCloth> ().detail = GameManager.Instance.getValueFromReward(int.Parse(item["ID"]))["name"].ToString ();
 				} else if (!item ["type"].Equals ("vipshop")) {
 				itemObj.GetComponent<itemCloth> ().detail = item ["bottomDesc"];
 				}

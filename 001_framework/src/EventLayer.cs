@@ -543,8 +543,7 @@ public class EventLayer : MonoBehaviour {
 					_attObj.transform.localPosition = new Vector3 ((float)(50 + (_index % 2) * 200), (float)(-50 + (_index / 2) * 60), 0f);
 					_attObj.transform.localScale = Vector3.one;
 					_attObj.GetComponent<attManager> ().keyname = _datastr;
-					int _isAdd= _targetNum;
-					_attObj.GetComponent<attManager> ().addCount = _isAdd;
+					_attObj.GetComponent<attManager> ().addCount = _targetNum;
 					_index++;
 				}
 			}
@@ -769,7 +768,7 @@ public class EventLayer : MonoBehaviour {
 			if (_chunks.Count > _maxLength) {
 				while (_chunks.Count > _maxLength) {
 					string _str = string.Empty;
-					for (int i = 0; i < 15; i++) {
+					for (int i = 0; i < _maxLength; i++) {
 						
 						string _getRetWords = _chunks [0];
 						_chunks.RemoveAt (0);
@@ -893,7 +892,7 @@ public class EventLayer : MonoBehaviour {
 		if (isWordsUpdate) {
 			_timeWordsUpdate++;
 			if (_timeWordsUpdate % 30 == 0) {
-				int _wordArrayToPoint = (int)(_timeWordsUpdate / 30);
+				int _wordArrayToPoint = _timeWordsUpdate / 30;
 				if (_wordArrayToPoint < wordVisibleArray.Count) {//只有一行时第一行已经显示
 					GameObject _wordObj = Instantiate (wordsPrefabs);
 					_wordObj.transform.SetParent (gWordsArea.transform);
@@ -964,9 +963,9 @@ public class EventLayer : MonoBehaviour {
 
 	private void visibleButton(bool isvisible){
 		if (isvisible) {
-			((Transform)dialogButton.transform).SetSiblingIndex (10);
+			dialogButton.transform.SetSiblingIndex (10);
 		} else {
-			((Transform)dialogButton.transform).SetSiblingIndex (2);
+			dialogButton.transform.SetSiblingIndex (2);
 		}
 		gdialogButton.SetActive (isvisible);
 		gTalkPanel.SetActive (isvisible);

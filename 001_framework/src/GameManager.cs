@@ -687,8 +687,7 @@ public class GameManager
 		List<Dictionary<string,string>> truePriorityDates = new List<Dictionary<string, string>> ();
 		for (int i = 0; i < priorityDates.Count; i++) 
 		{
-			Dictionary<string,string> singleDate = new Dictionary<string,string> ();
-			singleDate = priorityDates[i];
+			Dictionary<string,string> singleDate = priorityDates[i];
 			
 			// Compares the priority text with the number's text. For example, qualifying
 			// priorities 2, 5 and 5 leave currentPriority at 5 and keep the two rows marked 5.
@@ -703,15 +702,10 @@ public class GameManager
 			truePriorityDates = priorityDates;
 		}
 		
-		int getEvent = -1;
-		
-		Dictionary<string,string> randomEvent = new Dictionary<string, string> ();
 		// Uniform random choice among the kept rows; the chosen row's event column is returned as
 		// a number.
-		randomEvent = truePriorityDates [UnityEngine.Random.Range (0, truePriorityDates.Count)];
-		getEvent = int.Parse (randomEvent ["event"].ToString ());
-
-		return getEvent;
+		Dictionary<string,string> randomEvent = truePriorityDates [UnityEngine.Random.Range (0, truePriorityDates.Count)];
+		return int.Parse (randomEvent ["event"].ToString ());
 		
 	}
 
@@ -726,8 +720,7 @@ public class GameManager
 		// clears it.
 		if(monthGetAtt.ContainsKey (keyName))
 		{
-			int oldValue = monthGetAtt[keyName];
-			monthGetAtt[keyName] = oldValue+addCount;
+			monthGetAtt[keyName] += addCount;
 		}
 		else
 		{

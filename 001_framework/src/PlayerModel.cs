@@ -734,8 +734,7 @@ public class PlayerModel{
         }
         else
         {
-            int temp = playerForever._itemDict[itemID];
-            playerForever._itemDict[itemID] = temp+1;
+            playerForever._itemDict[itemID] += 1;
         }
     }
     //添加特定个物品数量
@@ -749,8 +748,7 @@ public class PlayerModel{
         }
         else
         {
-            int temp = playerForever._itemDict[itemID];
-            playerForever._itemDict[itemID] = temp + itemNum;
+            playerForever._itemDict[itemID] += itemNum;
         }
     }
     //删除一个物品数量

@@ -96,9 +96,8 @@ public class attackMonsterManager : MonoBehaviour {
 	
 	private void initData(){
 
-		Dictionary<string, Dictionary<string,string>> dict = new Dictionary<string, Dictionary<string, string>>();
 		loadCsv load = new loadCsv ();
-		dict = load.readCSVForDict ("monster");
+		Dictionary<string, Dictionary<string,string>> dict = load.readCSVForDict ("monster");
 
 		monsterDict = dict [MonsterID.ToString()];
 		_MonsterHp = int.Parse (monsterDict ["blood"].ToString ());

@@ -27,7 +27,7 @@ public class choosePassDayManager : MonoBehaviour
         initData();
         if (!GameManager.Instance._player.playerNormal._eventArray.Contains("3"))
         {
-            GameObject ReadEvent = Instantiate(PrefabEvent) as GameObject;
+            GameObject ReadEvent = Instantiate(PrefabEvent);
             ReadEvent.GetComponent<EventLayer>()._eventID = 3;
         }
     }
@@ -166,7 +166,7 @@ public class choosePassDayManager : MonoBehaviour
             {
                 yield return new WaitForSeconds(i * 0.03f);
 
-                GameObject obj = Instantiate(PreClass) as GameObject;
+                GameObject obj = Instantiate(PreClass);
                 obj.transform.SetParent(WeekBg.transform);
                 obj.transform.localPosition = SubjectPosition[i];
                 obj.GetComponent<classMenuManager>().objFather = gameObject;
@@ -188,7 +188,7 @@ public class choosePassDayManager : MonoBehaviour
             {
                 yield return new WaitForSeconds((SubjectPosition.Length - i) * 0.03f);
 
-                GameObject obj = Instantiate(PreClass) as GameObject;
+                GameObject obj = Instantiate(PreClass);
                 obj.transform.SetParent(WeekBg.transform);
                 obj.transform.localPosition = SubjectPosition[i];
                 obj.GetComponent<classMenuManager>().objFather = gameObject;
@@ -344,7 +344,7 @@ public class choosePassDayManager : MonoBehaviour
         {
             yield return new WaitForSeconds(i * 0.03f);
             
-                GameObject obj = Instantiate(PreClass) as GameObject;
+                GameObject obj = Instantiate(PreClass);
                 obj.transform.SetParent(WeekBg.transform);
                 obj.transform.localPosition = TempPosition[i];
                 obj.GetComponent<classMenuManager>().objFather = gameObject;
@@ -456,8 +456,7 @@ public class choosePassDayManager : MonoBehaviour
             GameManager.Instance._player.playerNormal._lastMonthClassReward.Add(week4reward);
             foreach (int tempints in GameManager.Instance._player.playerNormal._lastMonthClassReward)
             {
-                Dictionary<string, string> tempDic = new Dictionary<string, string>();
-                tempDic = GameManager.Instance.allPassReward[tempints.ToString()];
+                Dictionary<string, string> tempDic = GameManager.Instance.allPassReward[tempints.ToString()];
                 tempDic["rewardId"] = tempints.ToString();
                 GameManager.Instance.passArray.Add(tempDic);
             }

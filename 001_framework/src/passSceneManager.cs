@@ -104,8 +104,7 @@ public class passSceneManager : MonoBehaviour
             classData = GameManager.Instance.getValueFromReward(_mID);
             if (GameManager.Instance._player.playerNormal._passClassDict.ContainsKey(_mID))
             {
-                int caveTime = GameManager.Instance._player.playerNormal._passClassDict[_mID] + 1;
-                GameManager.Instance._player.playerNormal._passClassDict[_mID] = caveTime;
+                GameManager.Instance._player.playerNormal._passClassDict[_mID] += 1;
             }
             else
             {
@@ -120,8 +119,7 @@ public class passSceneManager : MonoBehaviour
             classData = GameManager.Instance.getValueFromReward(_mID);
             if (GameManager.Instance._player.playerNormal._passClassDict.ContainsKey(_mID))
             {
-                int caveTime = GameManager.Instance._player.playerNormal._passClassDict[_mID] + 1;
-                GameManager.Instance._player.playerNormal._passClassDict[_mID] = caveTime;
+                GameManager.Instance._player.playerNormal._passClassDict[_mID] += 1;
             }
             else
             {
@@ -136,8 +134,7 @@ public class passSceneManager : MonoBehaviour
             classData = GameManager.Instance.getValueFromReward(_mID);
             if (GameManager.Instance._player.playerNormal._passClassDict.ContainsKey(_mID))
             {
-                int caveTime = GameManager.Instance._player.playerNormal._passClassDict[_mID] + 1;
-                GameManager.Instance._player.playerNormal._passClassDict[_mID] = caveTime;
+                GameManager.Instance._player.playerNormal._passClassDict[_mID] += 1;
             }
             else
             {
@@ -350,8 +347,7 @@ public class passSceneManager : MonoBehaviour
         System.Collections.Generic.Dictionary<string, int> tempDict = new System.Collections.Generic.Dictionary<string, int>();
         foreach (var item in GameManager.Instance.monthGetAtt)
         {
-            int addCount = int.Parse(item.Value.ToString());
-            if (addCount != 0)
+            if (item.Value != 0)
             {
                 tempDict[item.Key] = item.Value;
             }
@@ -363,8 +359,7 @@ public class passSceneManager : MonoBehaviour
             attObj.transform.localPosition = new Vector3(168 + (i % 2) * 256, -148 - (i / 2) * 56, 0);
             attObj.transform.localScale = Vector3.one;
             attObj.GetComponent<attManager>().keyname = item.Key;
-            int addData = int.Parse(item.Value.ToString());
-            attObj.GetComponent<attManager>().addCount = addData;
+            attObj.GetComponent<attManager>().addCount = item.Value;
 
             i++;
         }
@@ -469,13 +464,11 @@ public class passSceneManager : MonoBehaviour
     {
         if (GameManager.Instance._player.playerNormal._passClassDict.ContainsKey(ID) == true && ID == 43)
         {
-            int addData = GameManager.Instance._player.playerNormal._passClassDict[ID] + 1;
-            GameManager.Instance._player.playerNormal._passClassDict[ID] = addData;
+            GameManager.Instance._player.playerNormal._passClassDict[ID] += 1;
         }
         else if (GameManager.Instance._player.playerNormal._passClassDict.ContainsKey(ID) == true && ID != 43 && ID != 0)
         {
-            int addData = GameManager.Instance._player.playerNormal._passClassDict[ID] + 1;
-            GameManager.Instance._player.playerNormal._passClassDict[ID] = addData;
+            GameManager.Instance._player.playerNormal._passClassDict[ID] += 1;
 
             Debug.Log("上过的课程是 " + GameManager.Instance._player.playerNormal._passClassDict[ID]);
 
@@ -502,8 +495,7 @@ public class passSceneManager : MonoBehaviour
                         int compareid = int.Parse(item["rewardId"].ToString());
                         if (compareid == ID)
                         {
-                            System.Collections.Generic.Dictionary<string, string> newDict = new System.Collections.Generic.Dictionary<string, string>();
-                            newDict = GameManager.Instance.allPassReward[objId.ToString()];
+                            System.Collections.Generic.Dictionary<string, string> newDict = GameManager.Instance.allPassReward[objId.ToString()];
                             newDict["rewardId"] = objId.ToString();
                             GameManager.Instance.passArray[i] = newDict;
                             GameManager.Instance._player.playerNormal._lastMonthClassReward[i] = objId;
