@@ -257,7 +257,7 @@ public class photoManager : MonoBehaviour {
             itemContent.GetComponent<RectTransform>().sizeDelta = new Vector2(0, 160 * (ENDArray.Count / 3+2));
             for (int i = 0; i < ENDArray.Count; ++i)
             {
-                creatENdButtonWithID(ENDArray[i]);
+                creatEndButtonWithID(ENDArray[i]);
             }
         }
     }
@@ -277,12 +277,12 @@ public class photoManager : MonoBehaviour {
         }else
         {
             obj.GetComponent<Button>().onClick.AddListener(() => {
-                functionUnlck(tempDict["unlock"].ToString());
+                functionUnlock(tempDict["unlock"].ToString());
             });
         }
     }
 
-    void creatENdButtonWithID(Dictionary<string, string> tempDict)
+    void creatEndButtonWithID(Dictionary<string, string> tempDict)
     {
         int CGID = int.Parse(tempDict["ID"].ToString());
         GameObject obj = Instantiate(preEndButton);
@@ -300,12 +300,12 @@ public class photoManager : MonoBehaviour {
         else
         {
             obj.GetComponent<Button>().onClick.AddListener(() => {
-                functionUnlck(tempDict["unlock"].ToString());
+                functionUnlock(tempDict["unlock"].ToString());
             });
         }
     }
 
-    public void functionUnlck(string detail)
+    public void functionUnlock(string detail)
     {
         popBg.GetComponent<RectTransform>().localScale = Vector3.zero;
         popAlert.SetActive(true);
@@ -385,13 +385,13 @@ public class photoManager : MonoBehaviour {
             {
                 obj.GetComponent<Image>().sprite = Resources.Load("eventRes/btn_film2", typeof(Sprite)) as Sprite;
                 obj.GetComponent<Button>().onClick.AddListener(() => {
-                    fcuntonToevent(eventid, ageID);
+                    functionToEvent(eventid, ageID);
                 });
             }
         }
     }
 
-    public void fcuntonToevent(int eventId, int age)
+    public void functionToEvent(int eventId, int age)
     {
         Debug.Log("age is " + age);
         GameObject eventInstance = Instantiate<GameObject>(preEvent);

@@ -13,7 +13,7 @@ public class protertyManager : MonoBehaviour
 	public GameObject gName,gPosition,gPostionOBJ;
 
 	public GameObject live2dmodelOBj;
-	private GameObject live2dmodelk;
+	private GameObject live2dmodel;
 
 	private List<string> tempKeys = new List<string>();
 
@@ -27,22 +27,22 @@ public class protertyManager : MonoBehaviour
 			modelName = "models/playerModel_0";
 		}
 
-		live2dmodelk = Object.Instantiate (Resources.Load(modelName) as GameObject);
-		live2dmodelk.GetComponent<Transform> ().SetParent (live2dmodelOBj.transform);
+		live2dmodel = Object.Instantiate (Resources.Load(modelName) as GameObject);
+		live2dmodel.GetComponent<Transform> ().SetParent (live2dmodelOBj.transform);
 
 		if(GameManager.Instance._player.playerNormal._personId ==0){
-			live2dmodelk.GetComponent<RectTransform> ().localScale = new Vector3 (140, 140, 140);
-			live2dmodelk.GetComponent<RectTransform> ().localPosition = new Vector3 (0, 214, 2000);
+			live2dmodel.GetComponent<RectTransform> ().localScale = new Vector3 (140, 140, 140);
+			live2dmodel.GetComponent<RectTransform> ().localPosition = new Vector3 (0, 214, 2000);
 		}else if(GameManager.Instance._player.playerNormal._ageLevel == 1){
-			live2dmodelk.GetComponent<RectTransform> ().localScale = new Vector3 (320, 320, 320);
-			live2dmodelk.GetComponent<RectTransform> ().localPosition = new Vector3 (0, 400, 2000);
+			live2dmodel.GetComponent<RectTransform> ().localScale = new Vector3 (320, 320, 320);
+			live2dmodel.GetComponent<RectTransform> ().localPosition = new Vector3 (0, 400, 2000);
 		}
 		else{
-			live2dmodelk.GetComponent<RectTransform> ().localScale = new Vector3 (300, 300, 300);
-			live2dmodelk.GetComponent<RectTransform> ().localPosition = new Vector3 (0, 200, 2000);
+			live2dmodel.GetComponent<RectTransform> ().localScale = new Vector3 (300, 300, 300);
+			live2dmodel.GetComponent<RectTransform> ().localPosition = new Vector3 (0, 200, 2000);
 		}
 
-		live2dmodelk.GetComponent<live2dPlayer> ().isTouchPLay = false;
+		live2dmodel.GetComponent<live2dPlayer> ().isTouchPLay = false;
 	}
 	
 	void Start () {
@@ -78,45 +78,45 @@ public class protertyManager : MonoBehaviour
 
 			if(key.Equals("energy")){
 				textArray [0].text = GameManager.Instance._player.playerNormal._energy.ToString();
-				chanegX (maskArray [0], GameManager.Instance._player.playerNormal._energy/999.0f);
+				changeX (maskArray [0], GameManager.Instance._player.playerNormal._energy/999.0f);
 
 			}else if(key.Equals("tired")){
 				textArray [1].text = GameManager.Instance._player.playerNormal._tired.ToString();
-				chanegX (maskArray [1], GameManager.Instance._player.playerNormal._tired/999.0f);
+				changeX (maskArray [1], GameManager.Instance._player.playerNormal._tired/999.0f);
 
 			}else if(key.Equals("sorcery")){
 				textArray [2].text = GameManager.Instance._player.playerNormal._sorcery.ToString();
-				chanegX (maskArray [2], GameManager.Instance._player.playerNormal._sorcery/999.0f);
+				changeX (maskArray [2], GameManager.Instance._player.playerNormal._sorcery/999.0f);
 			
 			}else if(key.Equals("patron")){
 				textArray [3].text = GameManager.Instance._player.playerNormal._patron.ToString();
-				chanegX (maskArray [3], GameManager.Instance._player.playerNormal._patron/999.0f);
+				changeX (maskArray [3], GameManager.Instance._player.playerNormal._patron/999.0f);
 			
 			}else if(key.Equals("patience")){
 				textArray [4].text = GameManager.Instance._player.playerNormal._patience.ToString();
-				chanegX (maskArray [4], GameManager.Instance._player.playerNormal._patience/999.0f);
+				changeX (maskArray [4], GameManager.Instance._player.playerNormal._patience/999.0f);
 			}else if(key.Equals("stateliness")){
 				textArray [5].text = GameManager.Instance._player.playerNormal._stateliness.ToString();
-				chanegX (maskArray [5], GameManager.Instance._player.playerNormal._stateliness/999.0f);
+				changeX (maskArray [5], GameManager.Instance._player.playerNormal._stateliness/999.0f);
 			}else if(key.Equals("manner")){
 				textArray [6].text = GameManager.Instance._player.playerNormal._manner.ToString();
-				chanegX (maskArray [6], GameManager.Instance._player.playerNormal._manner/999.0f);
+				changeX (maskArray [6], GameManager.Instance._player.playerNormal._manner/999.0f);
 			}else if(key.Equals("charm")){
 				textArray [7].text = GameManager.Instance._player.playerNormal._charm.ToString();
-				chanegX (maskArray [7], GameManager.Instance._player.playerNormal._charm/999.0f);
+				changeX (maskArray [7], GameManager.Instance._player.playerNormal._charm/999.0f);
 			}else if(key.Equals("body")){
 				textArray [8].text = GameManager.Instance._player.playerNormal._body.ToString();
-				chanegX (maskArray [8], GameManager.Instance._player.playerNormal._body/999.0f);
+				changeX (maskArray [8], GameManager.Instance._player.playerNormal._body/999.0f);
 			}else if(key.Equals("face")){
 				textArray [9].text = GameManager.Instance._player.playerNormal._face.ToString();
-				chanegX (maskArray [9], GameManager.Instance._player.playerNormal._face/999.0f);	
+				changeX (maskArray [9], GameManager.Instance._player.playerNormal._face/999.0f);	
 			}else if(key.Equals("attack")){
 				textArray [10].text = GameManager.Instance._player.playerNormal._attack.ToString();
-				chanegX (maskArray [10], GameManager.Instance._player.playerNormal._attack/9999.0f);
+				changeX (maskArray [10], GameManager.Instance._player.playerNormal._attack/9999.0f);
 			
 			}else if(key.Equals("defence")){
 				textArray [11].text = GameManager.Instance._player.playerNormal._defence.ToString();
-				chanegX (maskArray [11], GameManager.Instance._player.playerNormal._defence/9999.0f);
+				changeX (maskArray [11], GameManager.Instance._player.playerNormal._defence/9999.0f);
 			}
 		}
 
@@ -146,7 +146,7 @@ public class protertyManager : MonoBehaviour
 		pridelio_Native.HideAD ();
 	}
 
-    private void chanegX(Image mask, float scale)
+    private void changeX(Image mask, float scale)
     {
         Vector2 temp = mask.GetComponent<RectTransform>().sizeDelta;
         float x = temp.x * scale;
