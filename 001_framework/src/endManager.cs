@@ -50,8 +50,8 @@ public class endManager : MonoBehaviour
     public int checkEndEvent()
     {
         //讀取結局資料
-        loadCsv storyData = new loadCsv();
-        List<Dictionary<string, string>> normalStory = new List<Dictionary<string, string>>(storyData.readCSVForArray("end"));
+        loadCsv loader = new loadCsv();
+        List<Dictionary<string, string>> normalStory = new List<Dictionary<string, string>>(loader.readCSVForArray("end"));
 
 
         //結局條件的檢查
@@ -117,7 +117,7 @@ public class endManager : MonoBehaviour
             if (story.ContainsKey("passday") && !story["passday"].Equals(string.Empty))
             {
                 List<string> temp = new List<string>(story["passday"].Split("|"[0]));
-                int buff = int.Parse(story["count"].ToString());
+                int requiredCount = int.Parse(story["count"].ToString());
                 int passCount = 0;
                 foreach (string n in temp)
                 {
@@ -129,7 +129,7 @@ public class endManager : MonoBehaviour
                 }
 
                 keyCount++;
-                if (passCount >= buff)
+                if (passCount >= requiredCount)
                 {
                     sucCount++;
                 }
@@ -314,14 +314,14 @@ public class endManager : MonoBehaviour
         }
         List<Dictionary<string, string>> priorityList = new List<Dictionary<string, string>>();
         //再次排序
-        int lastPriority = int.MinValue;
+        int highestPriority = int.MinValue;
         foreach (Dictionary<string, string> story in lightList)
         {
             if (story["priority"] != string.Empty)
             {
-                if (int.Parse(story["priority"]) >= lastPriority)
+                if (int.Parse(story["priority"]) >= highestPriority)
                 {
-                    lastPriority = int.Parse(story["priority"].ToString());
+                    highestPriority = int.Parse(story["priority"].ToString());
                     priorityList.Insert(0, story);
                 }
                 else
@@ -339,9 +339,8 @@ public class endManager : MonoBehaviour
         List<Dictionary<string, string>> finalPriorityList = new List<Dictionary<string, string>>();
         for (int i = 0; i < priorityList.Count; i++)
         {
-            Dictionary<string, string> story = new Dictionary<string, string>();
-            story = priorityList[i];
-            if (story["priority"].Equals(lastPriority.ToString()))
+            Dictionary<string, string> story = priorityList[i];
+            if (story["priority"].Equals(highestPriority.ToString()))
             {
                 finalPriorityList.Add(story);
             }
@@ -353,11 +352,8 @@ public class endManager : MonoBehaviour
             finalPriorityList = priorityList;
         }
         //挑機率
-        int eventID = -1;
-        Dictionary<string, string> storyBack = new Dictionary<string, string>();
-        storyBack = finalPriorityList[UnityEngine.Random.Range(0, finalPriorityList.Count)];
-        eventID = int.Parse(storyBack["ID"].ToString());
-        return eventID;
+        Dictionary<string, string> storyBack = finalPriorityList[UnityEngine.Random.Range(0, finalPriorityList.Count)];
+        return int.Parse(storyBack["ID"].ToString());
 
 
 
