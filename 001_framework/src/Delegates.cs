@@ -1,6 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-///   An event raised by a SceneManager when a scene transition is done
+///   Raised by an EventLayer when its event script has ended
 /// </summary>
 public delegate void EndCompleteHandle(object sender, EventFin e);
+
+public delegate void endCompleteAnimation(object sender, animationFin e);
+
+public delegate void endCompleteAttack(object sender, attackMonsterFin e);
