@@ -8,7 +8,7 @@ public class PlayerTests : Session
     [Fact]
     public void TheReadmesExampleSessionRunsAndShowsTheBoughtItem()
     {
-        string readme = File.ReadAllText(Path.Combine(Player.FindResources(), "..", "..", "README.md"));
+        string readme = File.ReadAllText(Path.Combine(Player.FindResources(), "..", "README.md"));
         string example = readme.Substring(readme.IndexOf("### Example session"));
         foreach (string line in example.Split('\n').Skip(1).TakeWhile(l => l.Trim() != "quit").Where(l => l.StartsWith("    ")))
             Do(line.Trim());

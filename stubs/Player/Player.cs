@@ -276,9 +276,9 @@ public sealed class Player : IDisposable
         foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
             for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
             {
-                string candidate = Path.Combine(d.FullName, "001_framework", "Resources");
+                string candidate = Path.Combine(d.FullName, "Resources");
                 if (Directory.Exists(candidate)) return candidate;
             }
-        throw new DirectoryNotFoundException("001_framework/Resources not found; pass --resources");
+        throw new DirectoryNotFoundException("Resources not found; pass --resources");
     }
 }
