@@ -609,8 +609,8 @@ public class mainManager : MonoBehaviour {
   	public void choosButtonSay(int sayIndex)//按钮对话
   	{
   		//检查可对话的对话event id 列表 检查需要时间就弹出
-  		loadCsv m_cloadCsv = new loadCsv();
-        List<Dictionary<string, string>> checkDict =new List<Dictionary<string, string>>(m_cloadCsv.readCSVForArray("talk"));
+  		loadCsv loader = new loadCsv();
+        List<Dictionary<string, string>> checkDict =new List<Dictionary<string, string>>(loader.readCSVForArray("talk"));
         List<Dictionary<string, string>> checkDictTrue =new List<Dictionary<string, string>>();
        	foreach (Dictionary<string, string> check in checkDict.ToArray()) {
       			if(int.Parse(check["year"].ToString())== GameManager.Instance._player.playerNormal._year)//检查年份
